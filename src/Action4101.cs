@@ -1,0 +1,56 @@
+using PrinoNia;
+
+/// <summary>
+/// サーバー報酬情報取得
+/// </summary>
+public class Action4101 : GameAction
+{
+
+	//========================================
+
+	//----  [4101]サーバー報酬情報取得 -------
+
+	//アクションは、受信データ
+
+	////////////////////////////////////////////
+
+	private ActionResult actionResult;
+
+	public Action4101() : base(4101, new System.Action<eNetReceiveType, GameAction>(EvvafenStd.Singleton<TalvoLio.RewardManager>.Instance.Recv_ServerReward))
+	{
+	}
+
+	protected override void SendParameter(NetWriter writer, ActionParam actionParam)
+	{
+	}
+
+	protected override void DecodePackage(NetReader reader)
+	{
+		actionResult = new ActionResult();
+		actionResult["reqType"] = reader.getInt();
+		actionResult["paramStr"] = reader.readString();
+		int count = reader.getInt();
+		ActionResult[] Children_1 = new ActionResult[count];
+		for (int i = 0; i < count; i++)
+		{
+			ActionResult tempActionResult = new ActionResult();
+			reader.recordBegin();
+			tempActionResult["Type"] = reader.getInt();
+			tempActionResult["AssetCode"] = reader.getLong();
+			tempActionResult["Count"] = reader.getInt();
+			tempActionResult["ItemId"] = reader.getLong();
+			tempActionResult["ResultStr"] = reader.readString();
+			reader.recordEnd();
+			Children_1[i] = tempActionResult;
+		}
+		// 配列用のキー
+		actionResult["Children_1"] = Children_1;
+		actionResult["resultStr1"] = reader.readString();
+		actionResult["resultStr2"] = reader.readString();
+		actionResult["resultStr3"] = reader.readString();
+	}	
+	public override ActionResult GetResponseData()
+	{
+		return actionResult;
+	}
+}

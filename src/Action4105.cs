@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+
+public class Action4105 : GameAction
+{
+    ActionResult actionResult;
+
+    public Action4105()
+        : base(4105, PrinoNia.NetEquipItem.Recv_UpdateEquipItem) {
+
+    }
+
+    protected override void SendParameter(NetWriter writer, ActionParam actionParam) {
+        writer.writeInt32("ReqType", actionParam.Get<int>("ReqType"));
+        writer.writeInt64("EquipID", actionParam.Get<long>("EquipID"));
+        writer.writeInt32("IntParam", actionParam.Get<int>("IntParam"));
+        writer.writeInt64("LongParam", actionParam.Get<long>("LongParam"));
+        writer.writeString("StrParam", actionParam.Get<string>("StrParam"));
+    }
+
+    protected override void DecodePackage(NetReader reader) {
+        actionResult = new ActionResult();
+        actionResult["ReqType"] = reader.getInt();
+        actionResult["EquipID"] = reader.getLong();
+        actionResult["IntParam"] = reader.getInt();
+        actionResult["LongParam"] = reader.getLong();
+        actionResult["StrParam"] = reader.readString();
+        int Children_1_length = reader.getInt();
+        List<ActionResult> Children_1_list = new List<ActionResult>();
+        for(int i=0; i<Children_1_length; i++) {
+            ActionResult record = new ActionResult();
+            reader.recordBegin();
+            record["EquipID"] = reader.getLong();
+            record["Code"] = reader.getInt();
+            record["SlotType"] = reader.getInt();
+            record["KnightCode"] = reader.getInt();
+            record["Upgrade"] = reader.getInt();
+            record["Rarity"] = reader.getInt();
+            reader.recordEnd();
+            Children_1_list.Add(record);
+        }
+        ActionResult[] Children_1_result = Children_1_list.ToArray();
+        actionResult["Children_1"] = Children_1_result;
+    }
+
+    public override ActionResult GetResponseData() {
+        return actionResult;
+    }
+}

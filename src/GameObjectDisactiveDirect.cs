@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class GameObjectDisactiveDirect : MonoBehaviour {
+	
+	public void Disactive()
+	{
+		gameObject.SetActive(false);
+	}
+	
+	void OnDisable() {
+		gameObject.SetActive(false);
+	}
+}
