@@ -1,5 +1,4 @@
 using System;
-using DataSerializer;
 using PrinoNia;
 
 [Serializable]

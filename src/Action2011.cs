@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataSerializer;
 using PrinoNia;
 
 using TalvoLio;

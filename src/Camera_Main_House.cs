@@ -116,7 +116,7 @@ public class Camera_Main_House : MonoBehaviour
 		dx_og = dx;
 		dz = -1.5f;
 	}
-	public void SetPosX_Direct(float _factor, bool _moveNow)
+	public void SetPosX_Direct(float _factor, bool _moveNow = false)
 	{
 		dx = _factor;
 		dx_og = dx;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using TalvoLio;
+using Crypto = EvvafenStd.Crypto;
 
 public class Cha_Control : MonoBehaviour
 {
@@ -3492,7 +3493,7 @@ public class Cha_Control : MonoBehaviour
         }
     }
 
-    public void RideTarget(Transform _ridePet, Transform _rideObj, Transform _attachObj)
+    public void RideTarget(Transform _ridePet, Transform _rideObj, Transform _attachObj = null)
     {
         ridePet = _ridePet;
         rideTarget = _rideObj;

@@ -551,7 +551,7 @@ public class Cha_Control_House : MonoBehaviour {
         }	        		
 	}
 
-    public IEnumerator SpeechOn(Cha_AI_House _target, string _txt, string _value, bool _force, eEmotionKind _emotion) {
+    public IEnumerator SpeechOn(Cha_AI_House _target, string _txt, string _value, bool _force, eEmotionKind _emotion = eEmotionKind.noface) {
 
         while(changeCha) {
             yield return null;
@@ -2315,7 +2315,7 @@ public class Cha_Control_House : MonoBehaviour {
 	#region 출정 개체들 메인 컨트롤 해제 
 
 	// 전투 화면 들어갔을 때 거점 바꾸기  
-	public void ReleaseMainCha( bool _release ) {
+	public void ReleaseMainCha( bool _release = false ) {
 		if( _release == false ) {
 			
 			SelectMainKnight( KnightManager.Instance.GetMainKnight() , false); 

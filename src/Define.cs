@@ -231,6 +231,9 @@ public enum eTutorial
     bread, // 빵 충전
     sleep, //itemSleep
     dispatch,
+    assembling,
+    equipLevelUp,
+    land1F_2,
 };
 
 public static class defAttribute
@@ -264,6 +267,7 @@ public static class GM
     {
         None = 0,
         Searcher, //액션/조회만
+        GM = Searcher,
         Master, //슈퍼직원
     }
 
@@ -280,6 +284,14 @@ public static class GM
         Chat_UnBlock = 12,
         CHEAT_TodayLogin = 100, //오늘의 접속 초기화
         CHEAT_MaxHeart = 101,   //체력 최대치
+    }
+
+    public static class GMCC
+    {
+        public const int Critical_Block = (int)Type.Block;
+        public const int SendMailItem = (int)Type.SendMessage;
+        public const int Critical_Chat_Block = (int)Type.Chat_Block;
+        public const int Critical_Chat_UnBlock = (int)Type.Chat_UnBlock;
     }
 };
 

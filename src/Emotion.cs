@@ -7,7 +7,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum eEmotionKind
+public enum eFaceEmotionKind
 {
 	noFace,
 	smile,

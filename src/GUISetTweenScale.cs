@@ -28,7 +28,7 @@ public class GUISetTweenScale : MonoBehaviour
 		TweenStart(true, 0);
 	}
 
-	public void TweenStart(bool _show, float _duration)
+	public void TweenStart(bool _show, float _duration = 0)
 	{
 		//다시 불러오는 방식으로 수정
 		if(tween == null)

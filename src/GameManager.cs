@@ -17,7 +17,6 @@ using EvvafenStd;
 using TalvoLio;
 using PrinoNia;
 using GameAsset;
-using GA_Builtin;
 using LitJson;
 using UTNotifications;
 using CodeStage.AntiCheat.Detectors;
@@ -1048,7 +1047,7 @@ public class GameManager : MonoBehaviour
 	    }
 	}
 	
-	public void SetPortrait(KnightPlayer _knightPlayer, Transform _textureObj, Transform _bgTrans, Transform _levelTrans, Transform _jobTrans)
+	public void SetPortrait(KnightPlayer _knightPlayer, Transform _textureObj, Transform _bgTrans, Transform _levelTrans, Transform _jobTrans = null)
 	{
 		// With no knight the slot is reset to a blank look. In this branch the texture, background
 		// and level transforms must not be null.
@@ -2062,7 +2061,7 @@ public class GameManager : MonoBehaviour
 			popBase.transform.localPosition = Vector3.up*_posY;
 		}
 		
-		public void CommonPopup(eCommonPopupType type, string context, System.Action yesCallback, System.Action noCallback, ActionParam _etcData, long playerId)
+		public void CommonPopup(eCommonPopupType type, string context, System.Action yesCallback = null, System.Action noCallback = null, ActionParam _etcData = null, long playerId = 0)
 		{
 			GameObject temp = CreateCommonPopup(type);
 			if(temp == null)

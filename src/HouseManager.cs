@@ -10,14 +10,8 @@
 using UnityEngine;
 using System.Collections;
 using TalvoLio;
-using EvvafenSql;
-using NetLib;
 using EvvafenStd;
-using GameSw;
 using GameAsset;
-using BuildStat;
-using GameStage;
-using AllyStat;
 
 public class HouseManager : MonoBehaviour 
 {

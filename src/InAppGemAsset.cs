@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Soomla;
 using Soomla.Store;
 
 public class InAppGemAsset : IStoreAssets {

@@ -6,7 +6,6 @@
  * also counts down to repeated retargeting.
  */
 using UnityEngine;
-using EvvafenSql;
 using EvvafenStd;
 
 public class Input_Explore : MonoBehaviour 

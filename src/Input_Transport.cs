@@ -1,4 +1,5 @@
 using UnityEngine;
+using Crypto = EvvafenStd.Crypto;
 
 public class Input_Transport : MonoBehaviour 
 {

@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 /////////////////////////////////////////////////////////////////////////////////////////
 public class KnightManager : EvvafenStd.Singleton<KnightManager>
 {
+    public enum TYPE { Elite = defPlayerType.Knight }
 
     public long         charGenId           { get; private set; }
     public long         timeGenId           { get; private set; }
@@ -1138,7 +1139,7 @@ public class KnightManager : EvvafenStd.Singleton<KnightManager>
     /////////////////////////////////////////////////////////////////////////////////////////
     // SetRaidTeamId()
     /////////////////////////////////////////////////////////////////////////////////////////
-    public bool SetRaidTeamId(int orderIndex, long knightId, bool bSave)
+    public bool SetRaidTeamId(int orderIndex, long knightId, bool bSave = false)
     {
         if (knightId != 0)
         {

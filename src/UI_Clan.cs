@@ -4,9 +4,6 @@ using System;
 using TalvoLio;
 using EvvafenStd;
 using PacketModel;
-using SimpleJSON;
-using ItemData;
-using ObscuredTypes;
 
 public class UI_Clan : MonoBehaviour
 {

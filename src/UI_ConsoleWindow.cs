@@ -1,5 +1,4 @@
 using EvvafenStd;
-using DG.Tweening;
 using UnityEngine;
 using PrinoNia;
 using TalvoLio;

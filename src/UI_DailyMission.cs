@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using EvvafenStd;
 using TalvoLio;
-using GameData;
 using GameAsset;
 using PacketModel;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using GameEnum;
-using BaseFramework;
 using TalvoLio;
 using EvvafenStd;
 using GameAsset;

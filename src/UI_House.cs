@@ -193,7 +193,7 @@ public class UI_House : MonoBehaviour {
 
         UI_Control.Instance.RegistUI(eGUISetID.KnightInfo, eTwinUI_Type.Scale, eGUILayer.Main1, set_character_info, set_character_info, "OnStartUI", "OnCloseUI");
 
-        EvvafenStd.Singleton<TalvoLio.SceneManager>.Instance.OnEnterScene(eSceneType.House);
+        EvvafenStd.Singleton<TalvoLio.SceneManager>.Instance.StartScene(eSceneType.House);
 
 		if(UserManager.Instance.IsDevelopType())
 		{

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TalvoLio;
 using PrinoNia;
 using LitJson;
-using UI;
 using UnityEngine;
 
 public class UI_LogIn : MonoBehaviour
@@ -483,7 +482,7 @@ public class UI_LogIn : MonoBehaviour
 			go.Build(); // Google, Game initialize
 		}
 		
-		SceneManager.Instance.OnEnterScene(eSceneType.Login);
+		SceneManager.Instance.StartScene(eSceneType.Login);
 		GameManager.Instance.SetEnableQuickLogin( false );
 		if (UserManager.Instance.HasLoginAuthToken()) {
 			//LogIn

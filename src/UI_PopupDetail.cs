@@ -280,7 +280,7 @@ public class UI_PopupDetail : MonoBehaviour
     /// <param name="_iconName">아틀라스 이름</param>
     /// <param name="_grade">스타 등급</param>
     /// <param name="_upgrade">업그레이드 수치</param>
-    public void SetIconImg(bool bActive, string _iconName, int _grade, int _upgrade, int _rarity)
+    public void SetIconImg(bool bActive, string _iconName, int _grade, int _upgrade = 0, int _rarity = 0)
     {
         pItemIcon.gameObject.SetActive(bActive);
         pItemIcon.spriteName = _iconName;

@@ -78,7 +78,7 @@ public class UI_Reward : MonoBehaviour
 
     void Awake()
     {
-        Singleton<SceneManager>.Instance.OnEnterScene(eSceneType.Reward);
+        Singleton<SceneManager>.Instance.StartScene(eSceneType.Reward);
 
         float effectValue = Crypto.GetPrefsFloat("volume_sfx", 0.5f);
         audio.volume = effectValue;

@@ -3,7 +3,6 @@ using GameAsset;
 using TalvoLio;
 using EvvafenStd;
 using PrinoNia;
-using GarvonixUI;
 
 public class UI_cheat : MonoBehaviour
 {

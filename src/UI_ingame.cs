@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PacketModel;
 using GameAsset;
-using EvvafenSound;
 using TalvoLio;
 using EvvafenStd;
 
@@ -63,7 +62,7 @@ public class UI_ingame : MonoBehaviour
 		uiRoot = GameObject.FindWithTag("pack_ui");
 
 		showDamage = Crypto.GetPrefsInt("show_damage", 0) > 0;		
-		SceneManager.Instance.OnEnterScene(eSceneType.Game);
+		SceneManager.Instance.StartScene(eSceneType.Game);
 		if (UserManager.Instance.IsDevelopType())
 		{
 			uiRoot.transform.Find("bt_cheat").gameObject.SetActive(true);

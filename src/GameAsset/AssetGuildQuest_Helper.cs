@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PacketData;
-using PacketMessage;
 
 namespace GameAsset
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using PacketData;
-using PacketMessage;
 
 namespace GameAsset
 {

@@ -64,6 +64,8 @@ namespace PrinoNia
 		Twitter = 8,
 		Alvara_IOS = 10,
 		Other = 11,
+		GooglePlay = Google,
+		GameCenter = IOS,
 	}
 
 	public static class netErrorCode

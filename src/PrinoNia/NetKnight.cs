@@ -46,7 +46,7 @@ namespace PrinoNia
 			}
 		}
 
-        public static void Send_UpdateKnight(int reqType, int knightCode, int param1, long param2, string param3, System.Action _successAction, System.Action _failAction)
+        public static void Send_UpdateKnight(int reqType, int knightCode, int param1, long param2, string param3, System.Action _successAction, System.Action _failAction = null)
         {
             ActionParam send_data = new ActionParam();
             send_data["ReqType"] = (int)reqType;

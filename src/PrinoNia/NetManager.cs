@@ -120,7 +120,7 @@ namespace PrinoNia {
 
         // 게스트 로그인.
         public bool GuestLogin() {
-            string strDeviceID = EvvafenStd.Singleton<TalvoLio.GameSetting>.Instance.DeviceID;
+            string strDeviceID = EvvafenStd.Singleton<GameSetting>.Instance.DeviceID;
             if ( strDeviceID.Length <= 0 ) {
                 UnityEngine.Debug.LogError( "deviceId Length is zero." );
                 return false;
@@ -245,7 +245,7 @@ namespace PrinoNia {
             Net.Instance.Send( (int)CommonValue.eProtocolAction.CONN_CONNECT_PING, reqParam, hasLoading, Recv_ConnectPing );
         }
 
-        public void Recv_ConnectPing( PrinoNia.eNetReceiveType type, GameAction gameAction ) {
+        public void Recv_ConnectPing( eNetReceiveType type, GameAction gameAction ) {
             ActionParam reqData = gameAction.GetRequestData();
             ActionResult resData = gameAction.GetResponseData();
 

@@ -8,7 +8,6 @@ using UnityEngine;
 
 using TalvoLio;
 using EvvafenStd;
-using EvvafenPacket;
 using PacketModel;
 
 

@@ -6,7 +6,6 @@ using EventType = GameDefine.EventDefine;
 using GameAsset;
 using TalvoLio;
 using EvvafenStd;
-using EvvafenPacket;
 using PacketModel;
 
 using ICSharpCode.SharpZipLib.GZip;
@@ -739,6 +738,8 @@ namespace PrinoNia
 
     public class TNetPacket<T> : MonoBehaviour where T : class, new()
     {
+        public enum ChatMode { Normal, Direct, Clan }
+
         private static T s_instance;
 
         public static T Instance

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using EvvafenStd;
 using GameAsset;
-using DataSerializer;
 
 namespace TalvoLio
 {

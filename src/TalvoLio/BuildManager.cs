@@ -4,6 +4,7 @@ using PacketModel;
 using System.Collections.Generic;
 using LitJson;
 using Newtonsoft.Json;
+using Crypto = EvvafenStd.Crypto;
 
 namespace TalvoLio
 {
@@ -526,7 +527,7 @@ namespace TalvoLio
 			return true;
 		}
 
-		public bool SetBuildLevelup(int index, bool exp_check, int _saveType)
+		public bool SetBuildLevelup(int index, bool exp_check = true, int _saveType = 0)
 		{
 			HiBuildData buildData = FindIndex(index);
 			

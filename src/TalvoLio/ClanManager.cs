@@ -359,7 +359,7 @@ namespace TalvoLio
         }
 
         //	클랜 커멘드 전용
-        public void Send_ClanCommand(int _cmdType, int _targetID, string _inputParam1, string _inputParam2)
+        public void Send_ClanCommand(int _cmdType, int _targetID, string _inputParam1 = "", string _inputParam2 = "")
         {
             var pSendData = new ActionParam();
             pSendData["CmdType"] = _cmdType;

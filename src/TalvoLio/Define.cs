@@ -141,6 +141,9 @@ namespace TalvoLio
 		ITEMBOX,
 		WALKING,
 		MAX_ACTION,
+		MAX = MAX_ACTION,
+		Normal = NONE,
+		WORK_NORMAL = NONE,
 	}
 
 	public enum eKnightGrade
@@ -167,12 +170,15 @@ namespace TalvoLio
 		Grade_4,
 		Grade_5,
 		Max,
+		Grade_Min = Grade_None,
+		Grade_Max = Max,
 	}
 
 	public enum eKnightTimeType
 	{
 		None = 0,
 		Buff = 1,
+		none = None,
 	}
 
 	/// <summary>
@@ -335,6 +341,7 @@ namespace TalvoLio
 		None = 0,
 		All = 1,
 		Main = 2,
+		Summary = Main,
 	}
 	
 	public enum eFriendReqType 
@@ -391,7 +398,9 @@ namespace TalvoLio
 		dead_rage = 30010,
 		party_heal = 30011,
 		fire_pillar = 30012,
-		pet_master = 30013
+		pet_master = 30013,
+		attention = 30014,
+		lurkark = 30015
 	};
 
 	public static class defEquipIndex

@@ -10,13 +10,10 @@
 using System.Collections.Generic;
 using EvvafenStd;
 using GameAsset;
-using EvvafenGameData;
-using GameData;
 using Newtonsoft.Json;
 using UnityEngine;
 using ProtoBuf;
 using LitJson;
-using PrinoNiawork;
 
 namespace TalvoLio
 {

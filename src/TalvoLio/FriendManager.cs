@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using UnityEngine;
 using EvvafenStd;
 using PrinoNia;
-using PrinoNia.Auth;
 using PacketModel;
 
 namespace TalvoLio
@@ -12,6 +11,8 @@ namespace TalvoLio
     // ファミリアイテムをセーブデータとサーバーに保持します。
     public class FriendManager : Singleton<FriendManager>
     {
+        public enum eDataType { UnSentPoint = defFriendlType.Receive }
+
         public FriendManager()
         {
             bLoadData = false;
@@ -677,7 +678,7 @@ namespace TalvoLio
             ActionParam actionParam = new ActionParam();
 
             actionParam["reqType"] = reqType;
-            actionParam["SrcUserId"] = Singleton<PrinoNia.Auth.UserManager>.Instance.UserId;
+            actionParam["SrcUserId"] = Singleton<TalvoLio.UserManager>.Instance.UserId;
             actionParam["DestUserId"] = destUserId;
             actionParam["DestFriendType"] = friendType;
 

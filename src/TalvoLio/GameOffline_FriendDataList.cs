@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PacketModel;
-using GameStruct;
-using GameEvent;
 using EvvafenStd;
-using GameResource;
 using GameAsset;
-using GameSave;
 
 namespace TalvoLio
 {

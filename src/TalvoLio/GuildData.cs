@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameAsset;
-using EvvafenDebug;
 using EvvafenStd;
 using System;
 using System.Collections.Generic;

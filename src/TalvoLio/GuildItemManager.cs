@@ -346,7 +346,7 @@ namespace TalvoLio
             return itemInventory.IsAddItem(itemCode, itemCount);
         }
 
-        public bool NewItem(int itemCode, int itemCount, bool IsSave)
+        public bool NewItem(int itemCode, int itemCount, bool IsSave = false)
         {
             bool bRet = itemInventory.NewItem(itemCode, itemCount);
             if (bRet && IsSave)
@@ -414,7 +414,7 @@ namespace TalvoLio
         /// <summary>
         /// 아이템 합성 
         /// </summary>
-        public bool CombineItem(HiGuildItem pFindItem, int combineCount, Action _successCB, Action _failCB)
+        public bool CombineItem(HiGuildItem pFindItem, int combineCount, Action _successCB, Action _failCB = null)
         {
             // Refused until the guild reaches level 5; grade 5 is the top, so it cannot combine
             // upward.

@@ -13,6 +13,10 @@ namespace TalvoLio
 {
     public class GuildManager : Singleton<GuildManager>
     {
+        public enum eParam { firstGuide = BUILD_TYPE.GUILD, yardLevel = 3, eventLoginReward = BUILD_TYPE.LOGIN_REWARD_COUNT }
+        public enum eHeartType { Stage = defHeartIndex.Stage }
+        public enum eValueType { Gold = defRewardType.Gold, Crystal = defRewardType.Cash, Coin = defRewardType.Coin, Potion = defRewardType.RedCube, DailyHeart = defRewardType.Heart, BonusHeart = defRewardType.PvpHeart, GachaPoint = defRewardType.GachaPoint, ArenaIndex = defRewardType.ArenaIndex }
+
         private const string s_DefaultDataVersion = "150909e";
 
         private HiGuildData m_GuildData;
@@ -828,7 +832,7 @@ namespace TalvoLio
             return true;
         }
 
-        public int SetGold(int _gold, int _saveType)
+        public int SetGold(int _gold, int _saveType = 0)
         {
             int setValue = m_GuildData.SetGold(_gold);
             SaveGameData(_saveType);
@@ -852,7 +856,7 @@ namespace TalvoLio
             return true;
         }
 
-        public int SetCash(int _cash, int _saveType)
+        public int SetCash(int _cash, int _saveType = 0)
         {
             int setValue =  m_GuildData.SetCash(_cash);
             SaveGameData(_saveType);
@@ -876,7 +880,7 @@ namespace TalvoLio
             return true;
         }
 
-        public void SetCoin(int _coin, int _saveType)
+        public void SetCoin(int _coin, int _saveType = 0)
         {
             m_GuildData.SetCoin(_coin);
             SaveGameData(_saveType);
@@ -899,7 +903,7 @@ namespace TalvoLio
             return true;
         }
 
-        public void SetRedCube(int _redCube, int _saveType)
+        public void SetRedCube(int _redCube, int _saveType = 0)
         {
             m_GuildData.SetRedCube(_redCube);
             SaveGameData(_saveType);
@@ -1582,7 +1586,7 @@ namespace TalvoLio
             return AddParam((int)PARAM_TYPE.QUEST_CLEAR_COUNT, _value, 200);
         }
 
-        public bool AddDispatchClearCount(int _value, bool _save)
+        public bool AddDispatchClearCount(int _value, bool _save = false)
         {
             return AddParam((int)PARAM_TYPE.DISPATCH_CLEAR_COUNT, _value, 200);
         }

@@ -744,7 +744,7 @@ namespace TalvoLio
         }
 
 
-        public bool NewEquipItem(long newItemId, int _equipSlotType, int _assetCode, bool _costumeUpdate)  // equipType = SlotType
+        public bool NewEquipItem(long newItemId, int _equipSlotType, int _assetCode, bool _costumeUpdate = false)  // equipType = SlotType
         {
             HiEquipItemData pExistData = GetItemSlot(_equipSlotType);
             if (pExistData == null)

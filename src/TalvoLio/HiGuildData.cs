@@ -308,7 +308,7 @@ namespace TalvoLio
         /// <summary>
         /// Saves only when asked, passing 1 to SaveHeartData where SetHeart and UpdateHeart pass 0.
         /// </summary>
-        public void SetChargeTime(long _time, bool _save)
+        public void SetChargeTime(long _time, bool _save = false)
         {
             m_Data.chargeTime = _time;
             GameUtil.UpdateHeartData(ref m_Data.count, ref m_Data.chargeTime, m_MaxHeart, m_DefChargeTime);

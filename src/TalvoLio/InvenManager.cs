@@ -12,6 +12,9 @@ namespace TalvoLio
 {
 	public class InvenManager : Singleton<InvenManager>
 	{
+		public enum SLOT_TYPE { Head = defEquipSlotType.Costume1, Body, Glass, Pet, Wing }
+		public enum ARRAY_SLOT_TYPE { Head = defEquipIndex.Head, Body, Glass, Pet, Wing, Max }
+
 		public long equipGenId
 		{
 			get;
@@ -446,7 +449,7 @@ namespace TalvoLio
 			return assetEquipData._resName;
 		}
 
-		public bool NewInvenItem(long newItemId, int _equipCode, int _EquipKnightCode, bool _save)
+		public bool NewInvenItem(long newItemId, int _equipCode, int _EquipKnightCode = 0, bool _save = false)
 		{
 			bool result = false;
 			HiEquipItemData hiEquipItemData = this.NewItem(newItemId, _equipCode, _EquipKnightCode, true);

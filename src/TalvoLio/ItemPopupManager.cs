@@ -19,6 +19,8 @@ namespace TalvoLio
 
 	public class ItemPopupData
 	{
+		public enum ePopupEvent { NONE = 0 }
+
 		public bool m_bAutoDestroy;
 		public int m_posY;
 		public int m_event;

@@ -472,7 +472,7 @@ namespace TalvoLio
             return actionEnergy;
         }
 
-        public bool SetActionEnergy( int _energy, int _saveType )
+        public bool SetActionEnergy( int _energy, int _saveType = 0 )
         {
             if ( _energy == actionEnergy ) return false;
 
@@ -760,7 +760,7 @@ namespace TalvoLio
             return true;
         }
 
-        public bool SetLevelGrade( int _levelGrade, int _saveType )
+        public bool SetLevelGrade( int _levelGrade, int _saveType = 0 )
         {
             if ( _levelGrade > 12 ) return false;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using EvvafenDelegate;
 using TalvoLio;
-using EvvafenScene;
 using EvvafenStd;
-using EvvafenUI;
 
 namespace TalvoLio
 {

@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using Crypto = EvvafenStd.Crypto;
 
 namespace TalvoLio
 {
@@ -217,7 +218,7 @@ namespace TalvoLio
 		/// succeeds. False means nothing was sent. The cost, the currency and the reward all come
 		/// from the good's m_Assset.
 		/// </summary>
-		public bool BuyGoods( HiMaterialGoodsData pGoodsData, Action _successCB, Action _failCB )
+		public bool BuyGoods( HiMaterialGoodsData pGoodsData, Action _successCB, Action _failCB = null )
 		{
 			if( pGoodsData == null )
 				return false;
@@ -535,7 +536,7 @@ namespace TalvoLio
 		/// Returns true when the request is sent. The result arrives only through _successCB or
 		/// _failCB.
 		/// </summary>
-		public bool BuyGoods( HiRedCubeGoodsData pGoodsData, Action _successCB, Action _failCB )
+		public bool BuyGoods( HiRedCubeGoodsData pGoodsData, Action _successCB, Action _failCB = null )
 		{
 			if( pGoodsData == null )
 				return false;

@@ -10,7 +10,6 @@ using GameAsset;
 
 using LitJson;
 using Crypto = EvvafenStd.Crypto;
-using Const = TalvoLio.Const;
 
 namespace TalvoLio
 {

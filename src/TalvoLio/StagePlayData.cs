@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDB;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 

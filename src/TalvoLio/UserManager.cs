@@ -3,9 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LitJson;
-using GM;
+using static GM;
 using GameAsset;
-using GameBill;
 using EvvafenStd;
 using PrinoNia;
 
@@ -174,7 +173,7 @@ namespace TalvoLio
             SaveLocal();
         }
 
-        public void SetAccountName(string _name, bool _save)
+        public void SetAccountName(string _name, bool _save = false)
         {
             AccountName = _name;
             if (_save == true)
@@ -183,7 +182,7 @@ namespace TalvoLio
             }
         }
 
-        public void SetPassword(string _pass, bool _save)
+        public void SetPassword(string _pass, bool _save = false)
         {
             Password = _pass;
             if (_save == true)

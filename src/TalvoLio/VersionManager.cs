@@ -1,5 +1,4 @@
 using UnityEngine;
-using EvvafenDevelop;
 using EvvafenStd;
 using CodeStage.AntiCheat.ObscuredTypes;
 

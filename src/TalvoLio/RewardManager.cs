@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using EvvafenStd;
+using PrinoNia;
+using PacketModel;
+using GameAsset;
+
+namespace TalvoLio
+{
+	public class RewardManager : Singleton<RewardManager>
+	{
+		public enum RewardType
+		{
+			None = 0, Gold = 1, Cash = 2, Coin = 3, RedCube = 4, Heart = 9, PvpHeart = 10, Knight = 11, Equip = 12, Item = 20,
+		}
+
+		public enum ItemType
+		{
+			GOLD = 1, CASH = 2, COIN = 3, REDCUBE = 4, HEART = 9, PVPHEART = 10, KNIGHT = 11, EQUIP = 12, MATERIAL = 20, SCROLL = 26,
+		}
+
+		public enum REQ_OPTION_TYPE
+		{
+			DISPATCH = 31,
+		}
+
+		// SetCallbackAction 으로 정해 두면 콜백 없이 부른 다음 Create 가 쓴다.
+		Action m_callbackAction;
+
+		public void SetCallbackAction(Action _successCB)
+		{
+			m_callbackAction = _successCB;
+		}
+
+		public bool Create(int _type, long _code, int _count)
+		{
+			return Create(_type, _code, _count, 0, true, true, null);
+		}
+
+		public bool Create(int _type, long _code, int _count, int _reqType, bool _isSave, bool _showUI, Action _successCB = null)
+		{
+			CUserRewardPacket packet = new CUserRewardPacket(_reqType, _isSave, _showUI);
+			packet.AddReward(_type, _code, _count, 0, string.Empty);
+			return Create(packet, _successCB, null);
+		}
+
+		public bool Create(CUserRewardPacket _packet)
+		{
+			return Create(_packet, null, null);
+		}
+
+		// 보상 요청: 네트워크면 4100 으로 보내고 응답에서 지급, 로컬이면 바로 지급.
+		public bool Create(CUserRewardPacket _packet, Action _successCB, Action _failCB = null)
+		{
+			Action successCB = _successCB ?? m_callbackAction;
+			m_callbackAction = null;
+
+			if (_packet == null || !IsEnoughCost(_packet.rewardList))
+			{
+				if (_failCB != null)
+					_failCB();
+				return false;
+			}
+
+			if (Singleton<NetManager>.Instance.IsNetworkPlay())
+			{
+				GameAction.Send(4100, new ActionParam(_packet), true,
+					(type, gameAction) => OnUserReward(gameAction, _packet, successCB, _failCB));
+				return true;
+			}
+
+			ExcuteRewards(_packet);
+			if (successCB != null)
+				successCB();
+			return true;
+		}
+
+		// 패킷의 보상을 바로 지급한다. 콜백은 부르는 쪽이 처리한다.
+		public void ExcutePacket(CUserRewardPacket _packet)
+		{
+			m_callbackAction = null;
+			if (_packet != null)
+				ExcuteRewards(_packet);
+		}
+
+		void ExcuteRewards(CUserRewardPacket _packet)
+		{
+			List<CRewardData> ltGet = new List<CRewardData>();
+			foreach (CRewardData reward in _packet.rewardList)
+			{
+				if (ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _packet.isSave))
+					ltGet.Add(reward);
+			}
+			if (_packet.showUI)
+				ShowReward(ltGet);
+		}
+
+		public void Recv_UserReward(eNetReceiveType type, GameAction gameAction)
+		{
+			OnUserReward(gameAction, null, null, null);
+		}
+
+		void OnUserReward(GameAction gameAction, CUserRewardPacket _sendPacket, Action _successCB, Action _failCB)
+		{
+			ActionResult ret = gameAction.GetResponseData();
+			if ((int)ret["resultCode"] != 0)
+			{
+				Debug.LogError("UserReward Fail! reqType=" + ret["reqType"] + " result=" + ret["resultCode"]);
+				if (_failCB != null)
+					_failCB();
+				return;
+			}
+
+			bool isSave = (_sendPacket == null) || _sendPacket.isSave;
+			bool showUI = (_sendPacket == null) || _sendPacket.showUI;
+			ApplyResult((ActionResult[])ret["Children_1"], isSave, showUI);
+			if (_successCB != null)
+				_successCB();
+		}
+
+		// 서버가 지급한 보상.
+		public void Recv_ServerReward(eNetReceiveType type, GameAction gameAction)
+		{
+			ActionResult ret = gameAction.GetResponseData();
+			ApplyResult((ActionResult[])ret["Children_1"], true, true);
+		}
+
+		void ApplyResult(ActionResult[] _children, bool _isSave, bool _showUI)
+		{
+			List<CRewardData> ltGet = new List<CRewardData>();
+			for (int i = 0; _children != null && i < _children.Length; i++)
+			{
+				ActionResult row = _children[i];
+				CRewardData reward = new CRewardData((int)row["Type"], (long)row["AssetCode"], (int)row["Count"], (long)row["ItemId"], (string)row["ResultStr"]);
+				if (ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _isSave))
+					ltGet.Add(reward);
+			}
+			if (_showUI)
+				ShowReward(ltGet);
+		}
+
+		// 차감되는 재화/아이템이 충분한지.
+		bool IsEnoughCost(List<CRewardData> _ltReward)
+		{
+			foreach (CRewardData reward in _ltReward)
+			{
+				if (reward.count >= 0)
+					continue;
+
+				switch (reward.type)
+				{
+					case defRewardType.Gold:
+					case defRewardType.Cash:
+					case defRewardType.Coin:
+					case defRewardType.RedCube:
+						if (!Singleton<GuildManager>.Instance.IsCheckMoney(reward.type, reward.count))
+							return false;
+						break;
+					case defRewardType.Item:
+						if (Singleton<GuildItemManager>.Instance.GetItemCount((int)reward.assetCode) < -reward.count)
+						{
+							GameManager.Instance.SimpleError("errorMsg_005");
+							return false;
+						}
+						break;
+				}
+			}
+			return true;
+		}
+
+		// 보상 하나 지급. 음수는 차감, 장비는 수량이 0 이하면 assetCode(장비ID) 제거.
+		bool ApplyReward(int _type, long _code, int _count, long _itemId, bool _isSave)
+		{
+			switch (_type)
+			{
+				case defRewardType.Gold:
+				case defRewardType.Cash:
+				case defRewardType.Coin:
+				case defRewardType.RedCube:
+					return Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, 0);
+
+				case defRewardType.Heart:
+					Singleton<GuildManager>.Instance.SetHeartCount(defHeartIndex.Stage, Singleton<GuildManager>.Instance.GetHeartCount(defHeartIndex.Stage) + _count);
+					return Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, 0);
+
+				case defRewardType.PvpHeart:
+					Singleton<GuildManager>.Instance.SetPvpHeart(Singleton<GuildManager>.Instance.GetPvpHeart() + _count, _isSave);
+					return true;
+
+				case defRewardType.Knight:
+					if (_count <= 0 || Singleton<KnightManager>.Instance.FindCode((int)_code) != null)
+						return false;
+					KnightPlayer player = Singleton<KnightManager>.Instance.GetCreatePlayer(0, (int)_code);
+					player.SetDefaultKnight(1, 0);
+					Singleton<KnightManager>.Instance.CreateKnight(player);
+					if (_isSave)
+						Singleton<KnightManager>.Instance.Save_KnightData(0, (int)_code);
+					return true;
+
+				case defRewardType.EquipItem:
+					if (_count <= 0)
+						return Singleton<InvenManager>.Instance.RemoveInvenItem(_itemId != 0 ? _itemId : _code, _isSave);
+					bool bAdd = false;
+					for (int i = 0; i < _count; i++)
+					{
+						long newId = (_itemId != 0 && i == 0) ? _itemId : Singleton<InvenManager>.Instance.GenerateItemIndex();
+						if (Singleton<InvenManager>.Instance.NewInvenItem(newId, (int)_code, 0, _isSave))
+						{
+							bAdd = true;
+							Singleton<KnightMissionManager>.Instance.MissionAchieve(defKnightMissionID.GetEquipItem, 1);
+						}
+					}
+					return bAdd;
+
+				case defRewardType.Item:
+					if (_count < 0)
+						return Singleton<GuildItemManager>.Instance.DelItemCode((int)_code, -_count);
+					return Singleton<GuildItemManager>.Instance.NewItem((int)_code, _count, _isSave);
+			}
+
+			Debug.Log("Reward type not granted here: " + _type + " code=" + _code + " count=" + _count);
+			return false;
+		}
+
+		// 받은 보상을 팝업으로 보여준다 (차감은 제외).
+		void ShowReward(List<CRewardData> _ltReward)
+		{
+			ItemPopupData popupData = new ItemPopupData();
+			popupData.SetAutoDestroy(true);
+			popupData.SetPosY(ItemPopupManager.Instance.GetLastPosY());
+			foreach (CRewardData reward in _ltReward)
+			{
+				if (reward.count > 0)
+					popupData.AddItem(reward.type, (int)reward.assetCode, (reward.count).ToString());
+			}
+			if (popupData.GetRewardCount() > 0)
+				ItemPopupManager.Instance.NewItemPopup(popupData);
+		}
+
+		public bool IsValidData(int _type, int _code, int _count)
+		{
+			switch (_type)
+			{
+				case defRewardType.Gold:
+				case defRewardType.Cash:
+				case defRewardType.Coin:
+				case defRewardType.RedCube:
+				case defRewardType.Heart:
+				case defRewardType.PvpHeart:
+					return _count != 0;
+				case defRewardType.Knight:
+					return Singleton<AssetManager>.Instance.KnightList.FindCode(_code) != null;
+				case defRewardType.EquipItem:
+					return Singleton<InvenManager>.Instance.IsValidData(_code);
+				case defRewardType.Item:
+					return Singleton<GuildItemManager>.Instance.IsValidData(_code, _count);
+			}
+			return false;
+		}
+
+		public bool IsMaxInven(int _type, int _code, int _count)
+		{
+			switch (_type)
+			{
+				case defRewardType.EquipItem:
+					return Singleton<InvenManager>.Instance.IsMaxItem(_code);
+				case defRewardType.Item:
+					return Singleton<GuildItemManager>.Instance.IsMaxSlot(_code, _count);
+			}
+			return false;
+		}
+
+		public string GetName(int _type, long _code)
+		{
+			switch (_type)
+			{
+				case defRewardType.Knight:
+					AssetKnightData knight = Singleton<AssetManager>.Instance.KnightList.FindCode((int)_code);
+					return (knight == null) ? string.Empty : Localization.Get("knight_name_" + knight._job);
+				case defRewardType.EquipItem:
+					AssetEquipData equip = Singleton<AssetManager>.Instance.EquipList.FindCode((int)_code);
+					return (equip == null) ? string.Empty : Localization.Get("equipName_" + equip._resName);
+				case defRewardType.Item:
+					return Singleton<GuildItemManager>.Instance.GetItemName((int)_code);
+			}
+			return Localization.Get("rewardType_" + _type);
+		}
+
+		public string GetIconName(int _type, long _code)
+		{
+			switch (_type)
+			{
+				case defRewardType.Gold:
+				case defRewardType.Cash:
+				case defRewardType.Coin:
+				case defRewardType.RedCube:
+					return defMoneyType.GetModeyIcon(_type);
+				case defRewardType.Knight:
+					AssetKnightData knight = Singleton<AssetManager>.Instance.KnightList.FindCode((int)_code);
+					return (knight == null) ? string.Empty : "face_" + knight._resName;
+				case defRewardType.EquipItem:
+					return Singleton<InvenManager>.Instance.GetSpriteName((int)_code);
+				case defRewardType.Item:
+					AssetItemData item = Singleton<AssetManager>.Instance.ItemList.FindCode((int)_code);
+					return (item == null) ? string.Empty : item._sprName;
+			}
+			return "icon_reward";
+		}
+
+		public int GetGrade(int _type, long _code)
+		{
+			switch (_type)
+			{
+				case defRewardType.EquipItem:
+					AssetEquipData equip = Singleton<AssetManager>.Instance.EquipList.FindCode((int)_code);
+					return (equip == null) ? 0 : equip._grade;
+				case defRewardType.Item:
+					AssetItemData item = Singleton<AssetManager>.Instance.ItemList.FindCode((int)_code);
+					return (item == null) ? 0 : item._grade;
+			}
+			return 1;
+		}
+
+		public string GetRewardString(int _type, int _code, int _count)
+		{
+			switch (_type)
+			{
+				case defRewardType.Knight:
+				case defRewardType.EquipItem:
+				case defRewardType.Item:
+					return GetName(_type, _code) + " x" + _count;
+			}
+			return _count.ToString();
+		}
+
+		// 조건에 맞는 장비 중 하나를 무작위로 고른다. 없으면 0.
+		public int GetRandomEquipCode(EquipOptionData _option)
+		{
+			AssetEquipData_Helper equipList = Singleton<AssetManager>.Instance.EquipList;
+			List<int> ltCode = new List<int>();
+			for (int i = 0; i < equipList.GetCount(); i++)
+			{
+				AssetEquipData equip = equipList[i];
+				if (_option.minGrade > 0 && equip._grade < _option.minGrade) continue;
+				if (_option.maxGrade > 0 && equip._grade > _option.maxGrade) continue;
+				if (_option.equipType > 0 && equip._type != _option.equipType) continue;
+				if (_option.sexType >= 0 && equip._sexType != _option.sexType) continue;
+				if (_option.jobType >= 0 && equip._jobType != _option.jobType) continue;
+				if (_option.rarity > 0 && equip._rarity != _option.rarity) continue;
+				ltCode.Add(equip._code);
+			}
+			if (ltCode.Count <= 0)
+				return 0;
+			return ltCode[UnityEngine.Random.Range(0, ltCode.Count)];
+		}
+	}
+}

@@ -1,0 +1,509 @@
+/*
+ * Part of the game server stand-in: accounts, sessions, what each account saved, and the reply of
+ * every action id of the client. Layout tokens: a type (i int, l long, h short, b byte, f float,
+ * d DateTime, s string) alone is zero or empty, "=N" takes field N of the current saved packet or
+ * record, ":Name" the request's field, "!key" a server value; "@A" reads the packet saved by
+ * action A; "*" is an empty list, "*N(...)" one entry per element of field N ("*N/K:Name(" only
+ * those whose field K equals the request's field); "[" and "]" frame a record.
+ */
+using System.Text;
+using System.Text.Json;
+
+static class GameServer
+{
+	const int ErrorCode = 1000, TimeoutCode = 1001;
+	const int BadRequest = 12007, InvalidLoginToken = 12014, MissMatchLoginToken = 12013, FindNotGameUser = 10001, NicknameExist = 20003, NotExistCoupon = 10025;
+
+	static object _lock = new object();
+	static List<Account> _accounts = new List<Account>();
+	static Dictionary<string, Queue<byte[]>> _pushes = new Dictionary<string, Queue<byte[]>>();
+	static Random _random = new Random();
+
+	/// Save actions whose repeated fields are updated element by element: field -> key fields.
+	static Dictionary<int, Dictionary<int, int[]>> _mergeKeys = new Dictionary<int, Dictionary<int, int[]>>
+	{
+		{ 4003, new Dictionary<int, int[]> { { 2, new[] { 1 } } } },
+		{ 4004, new Dictionary<int, int[]> { { 2, new[] { 1 } } } },
+		{ 4005, new Dictionary<int, int[]> { { 2, new[] { 1 } } } },
+		{ 4007, new Dictionary<int, int[]> { { 2, new[] { 1, 2 } } } },
+		{ 4008, new Dictionary<int, int[]> { { 2, new[] { 1 } } } },
+		{ 4009, new Dictionary<int, int[]> { { 2, new[] { 1 } } } },
+		{ 4010, new Dictionary<int, int[]> { { 3, new[] { 1 } }, { 4, new[] { 1 } }, { 5, new[] { 1 } } } },
+	};
+
+	const string Knight = "l=1 i=2 s=3 i=4 h=5 h=6 l=7 i=8 i=9 s=10 b=11 b=12 l=13 i i i";
+	const string Friend = "i=1 i=2 s=3 i=4 i=5 i=7 l=6 i=8 i=9";
+	const string OtherUser = "s!tnick @4002 i=21 i=2 i=12 l!tlogin i i";
+
+	static Dictionary<int, string> _layouts = new Dictionary<int, string>
+	{
+		{ 1, "" },
+		{ 1151, "i!rc i!type s!acc i!uid s!sid i!server d!login s!nick i s!chat" },
+		{ 1160, "i!rc" },
+		{ 1201, "s" },
+		{ 2000, "i!rc s!nick" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i i i * i i i i i s l i i=23 i" },
+		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
+		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
+		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
+		{ 2006, "@4006 i *2( [ i=1 i=2 i=3 l=4 ] )" },
+		{ 2007, "@4007 i i:GameDataCode *2/1:GameDataCode( [ i=1 s=2 s=3 ] )" },
+		{ 2008, "@4008 i *2( [ i=1 i=2 i=3 i=4 ] ) s i i i i i f" },
+		{ 2009, "@4009 i i:ReqType i!mails *2( [ l=1 i=2 i=3 s=4 l=5 i=6 i=7 i=8 l=9 ] )" },
+		{ 2010, "@4010 i i:FriendType *3( [ " + Friend + " b=10 b=11 b=12 ] ) *4( [ " + Friend + " ] ) *5( [ " + Friend + " ] ) *" },
+		{ 2011, "i:ReqType i:ReqAchiveId *" },
+		{ 2012, "i!myrank *!rank( [ i!idx i!tuid @4002 i=12 i=2 s!tnick i i i i i s ] )" },
+		{ 2013, "i *" },
+		{ 2014, "i s i i i i i i s l i l l l l l s s s s s" },
+		{ 2015, "i *" },
+		{ 2016, "i *" },
+		{ 2017, "*" },
+		{ 2018, "*" },
+		{ 2019, "*" },
+		{ 2020, "i:CmdType i s i i i i i i s l i" },
+		{ 2021, "i:CmdType i:FindClanID s:FindClanName *" },
+		{ 2099, "i:ReqType d!last d!login b!first" },
+		{ 2100, "i" },
+		{ 2101, "i!rc i!tuid i " + OtherUser + " @4003 *2( [ l=1 i=2 s=3 i=5 i=9 i i i i i i i i i i i i i ] ) i i * s i" },
+		{ 2102, "i!rc i:ReqType i:SrcUserId i:DestUserId i!tuid i:DestFriendType " + OtherUser },
+		{ 2103, "i i:ReqType i:FriendUserId i" },
+		{ 2104, "i:CmdType i:ClanCount i:ClanID s:ClanName *" },
+		{ 2105, "i:CmdType i:TargetID s:InputParam1 s:InputParam2 s s" },
+		{ 2106, "i * *" },
+		{ 2500, "i:ClientCode i:ServerCode" },
+		{ 2501, "i" },
+		{ 2502, "i l l l s s d!now l!now" },
+		{ 2503, "l!now l" },
+		{ 2504, "i s s s s s s" },
+		{ 3004, "i" },
+		{ 3007, "i" },
+		{ 4002, "i" }, { 4003, "i" }, { 4004, "i" }, { 4005, "i" }, { 4006, "i" }, { 4007, "i" }, { 4008, "i" }, { 4009, "i" }, { 4010, "i" },
+		{ 14002, "i" },
+		{ 4100, "@4100 i i=1 s=4 *8( [ i=1 l=2 i=3 l=4 s=5 ] ) s=5 s=6 s=7" },
+		{ 4101, "i s * s s s" },
+		{ 4102, "i:ReqType i:IntParam l:LongParam s:StrParam *" },
+		{ 4103, "i:ReqType i:KnightCode i:IntParam l:LongParam s:StrParam @4003 *2/2:KnightCode( [ " + Knight + " ] )" },
+		{ 4104, "i:ReqType i:ItemCode i:IntParam l:LongParam s:StrParam @4004 *2/1:ItemCode( [ i=1 i=2 ] )" },
+		{ 4105, "i:ReqType l:EquipID i:IntParam l:LongParam s:StrParam @4005 *2/1:EquipID( [ l=1 i=2 i=3 i=4 i=5 i ] )" },
+		{ 5000, "i i!seed i" },
+		{ 5001, "i i i i i i i i i i l l" },
+		{ 5002, "i" },
+	};
+
+	/// Purchases are never confirmed.
+	static HashSet<int> _purchases = new HashSet<int> { 3000, 3001, 3003, 3005, 3006, 3008 };
+
+	class Context
+	{
+		public Dictionary<string, string> Request;
+		public Account Self, Target;
+		public bool Other;
+		public int Index;
+		public int Result;
+		public string Host;
+	}
+
+	public static byte[] Handle(string text, string host)
+	{
+		lock (_lock)
+		{
+			Dictionary<string, string> request = ParseFields(text);
+			int msgId, actionId;
+			int.TryParse(Field(request, "MsgId"), out msgId);
+			if (int.TryParse(Field(request, "ActionId"), out actionId) == false)
+			{
+				return new Packet().ToPackage(ErrorCode, msgId, "bad request", 0);
+			}
+			if (request.ContainsKey("handler"))
+			{
+				return Encoding.UTF8.GetBytes(AccountAction(actionId, request, host));
+			}
+			var c = new Context { Request = request, Host = host };
+			string sid = Field(request, "Sid");
+			if (actionId != 1151 && actionId != 1160)
+			{
+				c.Self = _accounts.Find(a => a.SessionId != null && a.SessionId == sid);
+				if (c.Self == null)
+				{
+					return WithPushes(new Packet().ToPackage(TimeoutCode, msgId, "session expired", actionId), sid);
+				}
+			}
+			try
+			{
+				byte[] reply = Answer(actionId, msgId, c);
+				return WithPushes(reply, c.Self != null ? c.Self.SessionId : sid);
+			}
+			catch (Exception ex)
+			{
+				Console.Error.WriteLine("action " + actionId + ": " + ex.Message);
+				return new Packet().ToPackage(ErrorCode, msgId, "bad request", actionId);
+			}
+		}
+	}
+
+	/// The friend packet's lists (4010): friends, received requests, sent requests.
+	const int FriendList = 3, ReceiveList = 4, RequestList = 5;
+
+	/// Takes friend out of one list of owner's saved friends and, with add, puts them back in.
+	static void SetFriend(Account owner, int list, Account friend, int friendType, bool add)
+	{
+		Msg friends, guild;
+		if (owner.Saves.TryGetValue(4010, out friends) == false)
+		{
+			owner.Saves[4010] = friends = new Msg();
+		}
+		friends.Fields.RemoveAll(f => f.Key == list && Msg.Parse((byte[])f.Value).Get(1) is long id && id == friend.Id);
+		if (add)
+		{
+			friend.Saves.TryGetValue(4002, out guild);
+			guild = guild ?? new Msg();
+			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, friend.GameLogin.Ticks, guild.Get(12) ?? 0)));
+		}
+	}
+
+	public static Dictionary<string, string> ParseFields(string text)
+	{
+		var fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+		foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+		{
+			int eq = pair.IndexOf('=');
+			if (eq > 0)
+			{
+				fields[pair.Substring(0, eq)] = Uri.UnescapeDataString(pair.Substring(eq + 1));
+			}
+		}
+		return fields;
+	}
+
+	public static int FindUserId(string nickName)
+	{
+		lock (_lock)
+		{
+			Account account = _accounts.Find(a => a.NickName.Length > 0 && a.NickName == nickName);
+			return account != null ? account.Id : 0;
+		}
+	}
+
+	static string Field(Dictionary<string, string> request, string name)
+	{
+		string value;
+		return request.TryGetValue(name, out value) ? value : string.Empty;
+	}
+
+	static int IntField(Context c, string name)
+	{
+		int value;
+		int.TryParse(Field(c.Request, name), out value);
+		return value;
+	}
+
+	static byte[] WithPushes(byte[] reply, string sid)
+	{
+		Queue<byte[]> queue;
+		if (sid == null || _pushes.TryGetValue(sid, out queue) == false)
+		{
+			return reply;
+		}
+		_pushes.Remove(sid);
+		return reply.Concat(queue.SelectMany(p => p)).ToArray();
+	}
+
+	static byte[] Answer(int actionId, int msgId, Context c)
+	{
+		Account self = c.Self;
+		switch (actionId)
+		{
+			case 1151:
+			case 1160:
+				self = c.Self = _accounts.Find(a => a.Id == IntField(c, "EvvafenId") && a.GameToken == Field(c.Request, "GameToken"));
+				if (self == null)
+				{
+					c.Result = MissMatchLoginToken;
+				}
+				else if (actionId == 1160)
+				{
+					Account guest = _accounts.Find(a => a != self && a.DeviceId == Field(c.Request, "DeviceID") && a.Password.Length == 0);
+					if (guest != null && self.Saves.Count == 0)
+					{
+						self.Saves = guest.Saves;
+						self.NickName = self.NickName.Length > 0 ? self.NickName : guest.NickName;
+						guest.Saves = new Dictionary<int, Msg>();
+						guest.NickName = string.Empty;
+						guest.DeviceId = null;
+						self.SessionId = guest.SessionId ?? self.SessionId;
+						guest.SessionId = null;
+					}
+				}
+				else
+				{
+					if (self.SessionId != null)
+					{
+						var kick = new Packet();
+						kick.Str("login from another device");
+						_pushes[self.SessionId] = new Queue<byte[]>(new[] { kick.ToPackage(0, 0, string.Empty, 1201) });
+					}
+					self.SessionId = Guid.NewGuid().ToString("N");
+					self.LastLogin = self.GameLogin;
+					self.GameLogin = DateTime.Now;
+				}
+				break;
+			case 2000:
+				string nick = Field(c.Request, "NickName");
+				if (nick.Length == 0 || _accounts.Exists(a => a != self && a.NickName == nick))
+				{
+					c.Result = NicknameExist;
+				}
+				else
+				{
+					self.NickName = nick;
+				}
+				break;
+			case 2101:
+				c.Other = true;
+				c.Target = _accounts.Find(a => a.Id == IntField(c, "FriendUserId") || (a.NickName.Length > 0 && a.NickName == Field(c.Request, "FriendNickName")));
+				c.Result = c.Target == null ? FindNotGameUser : 0;
+				break;
+			case 2102:
+				c.Other = true;
+				c.Target = _accounts.Find(a => a.Id == IntField(c, "DestUserId"));
+				c.Result = c.Target == null ? FindNotGameUser : 0;
+				if (c.Target != null)
+				{
+					int reqType = IntField(c, "ReqType");
+					SetFriend(c.Target, ReceiveList, self, 3, reqType == 1);
+					SetFriend(c.Target, RequestList, self, 2, false);
+					SetFriend(c.Target, FriendList, self, 1, reqType == 3);
+				}
+				break;
+			case 3002:
+				return new Packet().ToPackage(NotExistCoupon, msgId, "coupon", actionId);
+		}
+		if (_purchases.Contains(actionId))
+		{
+			return new Packet().ToPackage(ErrorCode, msgId, "purchase not confirmed", actionId);
+		}
+		string layout;
+		if (_layouts.TryGetValue(actionId, out layout) == false)
+		{
+			return new Packet().ToPackage(ErrorCode, msgId, "unknown action", actionId);
+		}
+		string data = Field(c.Request, "Data");
+		if (data.Length > 0)
+		{
+			int saveId = actionId == 14002 ? 4002 : actionId;
+			Msg old;
+			self.Saves.TryGetValue(saveId, out old);
+			Dictionary<int, int[]> keys;
+			_mergeKeys.TryGetValue(saveId, out keys);
+			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys);
+		}
+		var packet = new Packet();
+		int pos = 0;
+		Write(packet, layout.Split(' ', StringSplitOptions.RemoveEmptyEntries), ref pos, new Msg(), c);
+		return packet.ToPackage(0, msgId, string.Empty, actionId);
+	}
+
+	static void Write(Packet packet, string[] tokens, ref int pos, Msg msg, Context c)
+	{
+		for (; pos < tokens.Length; pos++)
+		{
+			string token = tokens[pos];
+			if (token == ")")
+			{
+				return;
+			}
+			if (token == "[")
+			{
+				packet.BeginRecord();
+			}
+			else if (token == "]")
+			{
+				packet.EndRecord();
+			}
+			else if (token[0] == '@')
+			{
+				Account account = c.Other ? c.Target : c.Self;
+				Msg saved = null;
+				if (account != null)
+				{
+					account.Saves.TryGetValue(int.Parse(token.Substring(1)), out saved);
+				}
+				msg = saved ?? new Msg();
+			}
+			else if (token[0] == '*')
+			{
+				List<Account> ranking = token == "*!rank(" ? Ranking() : null;
+				List<Msg> items = ranking != null ? ranking.Select(a => msg).ToList() : Items(token, msg, c);
+				packet.Int(items.Count);
+				if (token.Length == 1)
+				{
+					continue;
+				}
+				int start = ++pos;
+				for (int n = 0; n < items.Count; n++)
+				{
+					pos = start;
+					if (ranking != null)
+					{
+						c.Other = true;
+						c.Target = ranking[n];
+						c.Index = n + 1;
+					}
+					Write(packet, tokens, ref pos, items[n], c);
+				}
+				if (items.Count == 0)
+				{
+					Skip(tokens, ref pos);
+				}
+			}
+			else
+			{
+				packet.Value(token[0], Value(token, msg, c));
+			}
+		}
+	}
+
+	static List<Msg> Items(string token, Msg msg, Context c)
+	{
+		if (token.Length == 1)
+		{
+			return new List<Msg>();
+		}
+		string[] loop = token.TrimEnd('(').Substring(1).Split('/');
+		List<Msg> items = msg.All(int.Parse(loop[0]));
+		if (loop.Length > 1)
+		{
+			string[] filter = loop[1].Split(':');
+			string wanted = Field(c.Request, filter[1]);
+			items = items.FindAll(m => Convert.ToString(m.Get(int.Parse(filter[0]))) == wanted);
+		}
+		return items;
+	}
+
+	/// Accounts with a nickname by PvP points (field 12 of the saved guild packet).
+	static List<Account> Ranking()
+	{
+		return _accounts.FindAll(a => a.NickName.Length > 0).OrderByDescending(a => a.Saves.TryGetValue(4002, out Msg guild) && guild.Get(12) is long point ? point : 0).ToList();
+	}
+
+	static void Skip(string[] tokens, ref int pos)
+	{
+		for (int depth = 0; pos < tokens.Length; pos++)
+		{
+			if (tokens[pos].EndsWith("("))
+			{
+				depth++;
+			}
+			else if (tokens[pos] == ")" && depth-- == 0)
+			{
+				return;
+			}
+		}
+	}
+
+	static object Value(string token, Msg msg, Context c)
+	{
+		if (token.Length == 1)
+		{
+			return token[0] == 's' ? string.Empty : (object)0;
+		}
+		string name = token.Substring(2);
+		switch (token[1])
+		{
+			case '=':
+				return msg.Get(int.Parse(name)) ?? (token[0] == 's' ? string.Empty : (object)0);
+			case ':':
+				string value = Field(c.Request, name);
+				return token[0] == 's' ? value : (object)(value.Length > 0 ? long.Parse(value) : 0);
+		}
+		Account self = c.Self, target = c.Target;
+		switch (name)
+		{
+			case "rc": return c.Result;
+			case "uid": return self != null ? self.Id : 0;
+			case "type": return self != null ? self.AccountType : 0;
+			case "acc": return self != null ? self.AccountId : string.Empty;
+			case "sid": return self != null ? self.SessionId : string.Empty;
+			case "nick": return self != null ? self.NickName : string.Empty;
+			case "server": return 1;
+			case "login": return self != null ? self.GameLogin.Ticks : 0;
+			case "last": return self != null ? self.LastLogin.Ticks : 0;
+			case "first": return self != null && self.LastLogin.Date != self.GameLogin.Date ? 1 : 0;
+			case "chat": return "ws://" + c.Host + "/chat";
+			case "now": return DateTime.Now.Ticks;
+			case "seed": return _random.Next();
+			case "mails": return msg.All(2).Count;
+			case "idx": return c.Index;
+			case "myrank": return Ranking().IndexOf(self) + 1;
+			case "tuid": return target != null ? target.Id : 0;
+			case "tnick": return target != null ? target.NickName : string.Empty;
+			case "tlogin": return target != null ? target.GameLogin.Ticks : 0;
+		}
+		throw new InvalidDataException("no value " + token);
+	}
+
+	/// Account actions 1101 (sign up or log in; a guest by device id), 1102 (log in by token)
+	/// and 1103 (channel list), answered as JSON.
+	static string AccountAction(int actionId, Dictionary<string, string> request, string host)
+	{
+		int result = 0;
+		Account account = null;
+		string id = Field(request, "AccountID"), password = Field(request, "AccountPwd"), device = Field(request, "DeviceID");
+		int accountType;
+		int.TryParse(Field(request, "AccountType"), out accountType);
+		if (actionId == 1101)
+		{
+			bool login = Field(request, "LoginType") == "1";
+			account = id.Length == 0 ? _accounts.Find(a => a.DeviceId == device && a.Password.Length == 0) : _accounts.Find(a => a.AccountId == id);
+			if (account == null && login)
+			{
+				result = 1;
+			}
+			else if (account == null)
+			{
+				account = new Account { Id = _accounts.Count + 1, AccountId = id, Password = password, DeviceId = device, AccountType = accountType };
+				if (id.Length == 0)
+				{
+					account.AccountId = "guest" + account.Id;
+				}
+				_accounts.Add(account);
+			}
+			else if (account.Password != password)
+			{
+				result = BadRequest;
+			}
+		}
+		else if (actionId == 1102)
+		{
+			string token = Field(request, "LoginToken");
+			account = _accounts.Find(a => a.LoginToken != null && a.LoginToken == token);
+			result = account == null ? InvalidLoginToken : 0;
+		}
+		else if (actionId == 1103)
+		{
+			var channels = new { ResultCode = 0, DownLoadUrl = string.Empty, ResParam1 = string.Empty, ResParam2 = string.Empty, ResParam3 = string.Empty, ChannelCount = 0, ChannelInfo = "[]" };
+			return JsonSerializer.Serialize(new { StateCode = 0, StateDescription = string.Empty, Data = channels });
+		}
+		else
+		{
+			return JsonSerializer.Serialize(new { StateCode = ErrorCode, StateDescription = "unknown action", Data = (object)null });
+		}
+		if (result == 0)
+		{
+			account.LoginToken = Guid.NewGuid().ToString("N");
+			account.GameToken = Guid.NewGuid().ToString("N");
+		}
+		var auth = new
+		{
+			ResultCode = result,
+			AccountId = account != null ? account.AccountId : id,
+			DeviceId = device,
+			EvvafenId = result == 0 ? account.Id : 0,
+			NickName = result == 0 ? account.NickName : string.Empty,
+			LoginToken = result == 0 ? account.LoginToken : string.Empty,
+			GameToken = result == 0 ? account.GameToken : string.Empty,
+			GameServerUrl = "http://" + host + "/",
+		};
+		return JsonSerializer.Serialize(new { StateCode = 0, StateDescription = string.Empty, Data = auth });
+	}
+}
