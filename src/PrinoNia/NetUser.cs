@@ -220,7 +220,7 @@ namespace PrinoNia
         public static void Send_LoadUserGameData(int _gameCode)
         {
             ActionParam param = new ActionParam();
-            param["GameDataCode"] = _gameCode;
+            param["gameDataCode"] = _gameCode;
 
             GameAction.Send(2007, param, false, Recv_LoadGameData);
         }

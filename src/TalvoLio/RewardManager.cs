@@ -12,12 +12,17 @@ namespace TalvoLio
 	{
 		public enum RewardType
 		{
-			None = 0, Gold = 1, Cash = 2, Coin = 3, RedCube = 4, Heart = 9, PvpHeart = 10, Knight = 11, Equip = 12, Item = 20,
+			Gold = defRewardType.Gold,
+			Cash = defRewardType.Cash,
 		}
 
+		// 운영툴(UI_Master)에서 고르는 보상 종류.
 		public enum ItemType
 		{
-			GOLD = 1, CASH = 2, COIN = 3, REDCUBE = 4, HEART = 9, PVPHEART = 10, KNIGHT = 11, EQUIP = 12, MATERIAL = 20, SCROLL = 26,
+			GOLD = defRewardType.Gold,
+			EQUIP = defRewardType.EquipItem,
+			MATERIAL = defRewardType.Item,
+			SCROLL = defRewardType.PacakgeItem,
 		}
 
 		public enum REQ_OPTION_TYPE
@@ -89,8 +94,7 @@ namespace TalvoLio
 			List<CRewardData> ltGet = new List<CRewardData>();
 			foreach (CRewardData reward in _packet.rewardList)
 			{
-				if (ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _packet.isSave))
-					ltGet.Add(reward);
+				ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _packet.isSave, ltGet);
 			}
 			if (_packet.showUI)
 				ShowReward(ltGet);
@@ -133,8 +137,7 @@ namespace TalvoLio
 			{
 				ActionResult row = _children[i];
 				CRewardData reward = new CRewardData((int)row["Type"], (long)row["AssetCode"], (int)row["Count"], (long)row["ItemId"], (string)row["ResultStr"]);
-				if (ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _isSave))
-					ltGet.Add(reward);
+				ApplyReward(reward.type, reward.assetCode, reward.count, reward.itemId, _isSave, ltGet);
 			}
 			if (_showUI)
 				ShowReward(ltGet);
@@ -169,58 +172,120 @@ namespace TalvoLio
 			return true;
 		}
 
-		// 보상 하나 지급. 음수는 차감, 장비는 수량이 0 이하면 assetCode(장비ID) 제거.
-		bool ApplyReward(int _type, long _code, int _count, long _itemId, bool _isSave)
+		// 보상 하나 지급. 음수는 차감, 장비는 수량이 0 이하면 assetCode(장비ID) 제거. 받은 것은 _ltGet 에 담는다.
+		void ApplyReward(int _type, long _code, int _count, long _itemId, bool _isSave, List<CRewardData> _ltGet)
 		{
+			bool bGet = false;
 			switch (_type)
 			{
 				case defRewardType.Gold:
 				case defRewardType.Cash:
 				case defRewardType.Coin:
 				case defRewardType.RedCube:
-					return Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, 0);
+					bGet = Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, 0);
+					break;
 
 				case defRewardType.Heart:
 					Singleton<GuildManager>.Instance.SetHeartCount(defHeartIndex.Stage, Singleton<GuildManager>.Instance.GetHeartCount(defHeartIndex.Stage) + _count);
-					return Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, 0);
+					bGet = Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, 0);
+					break;
 
 				case defRewardType.PvpHeart:
 					Singleton<GuildManager>.Instance.SetPvpHeart(Singleton<GuildManager>.Instance.GetPvpHeart() + _count, _isSave);
-					return true;
+					bGet = true;
+					break;
+
+				case defRewardType.GachaPoint:
+					Singleton<GuildManager>.Instance.GetData().ChangeGachaPoint(_count);
+					Singleton<GuildManager>.Instance.SaveGameData(0);
+					bGet = true;
+					break;
 
 				case defRewardType.Knight:
 					if (_count <= 0 || Singleton<KnightManager>.Instance.FindCode((int)_code) != null)
-						return false;
+						break;
 					KnightPlayer player = Singleton<KnightManager>.Instance.GetCreatePlayer(0, (int)_code);
 					player.SetDefaultKnight(1, 0);
 					Singleton<KnightManager>.Instance.CreateKnight(player);
 					if (_isSave)
 						Singleton<KnightManager>.Instance.Save_KnightData(0, (int)_code);
-					return true;
+					bGet = true;
+					break;
 
 				case defRewardType.EquipItem:
 					if (_count <= 0)
-						return Singleton<InvenManager>.Instance.RemoveInvenItem(_itemId != 0 ? _itemId : _code, _isSave);
-					bool bAdd = false;
+					{
+						bGet = Singleton<InvenManager>.Instance.RemoveInvenItem(_itemId != 0 ? _itemId : _code, _isSave);
+						break;
+					}
 					for (int i = 0; i < _count; i++)
 					{
 						long newId = (_itemId != 0 && i == 0) ? _itemId : Singleton<InvenManager>.Instance.GenerateItemIndex();
 						if (Singleton<InvenManager>.Instance.NewInvenItem(newId, (int)_code, 0, _isSave))
 						{
-							bAdd = true;
+							bGet = true;
 							Singleton<KnightMissionManager>.Instance.MissionAchieve(defKnightMissionID.GetEquipItem, 1);
 						}
 					}
-					return bAdd;
+					break;
 
 				case defRewardType.Item:
 					if (_count < 0)
-						return Singleton<GuildItemManager>.Instance.DelItemCode((int)_code, -_count);
-					return Singleton<GuildItemManager>.Instance.NewItem((int)_code, _count, _isSave);
-			}
+						bGet = Singleton<GuildItemManager>.Instance.DelItemCode((int)_code, -_count);
+					else
+						bGet = Singleton<GuildItemManager>.Instance.NewItem((int)_code, _count, _isSave);
+					break;
 
-			Debug.Log("Reward type not granted here: " + _type + " code=" + _code + " count=" + _count);
-			return false;
+				// 장비 가챠: 가챠 조건에 맞는 장비를 뽑는다.
+				case defRewardType.FreeGacha:
+					AssetGachaData gacha = Singleton<AssetManager>.Instance.GachaList.FindCode((int)_code);
+					if (gacha == null)
+						break;
+					EquipOptionData option = new EquipOptionData();
+					option.minGrade = gacha._minGrade;
+					option.maxGrade = gacha._maxGrade;
+					option.equipType = gacha._equipType;
+					option.sexType = gacha._sexType;
+					option.jobType = gacha._jobType;
+					option.rarity = gacha._rarityType;
+					for (int i = 0; i < _count; i++)
+						ApplyReward(defRewardType.EquipItem, GetRandomEquipCode(option), 1, 0, _isSave, _ltGet);
+					return;
+
+				// 재료 가챠: 확률에 따라 재료 하나와 그 수량을 뽑는다.
+				case defRewardType.ItemGacha:
+					List<AssetGachaMeterial> ltMeterial = new List<AssetGachaMeterial>();
+					int totalProb = 0;
+					AssetGachaMeterial_Helper meterialList = Singleton<AssetManager>.Instance.MeterialGacha;
+					for (int i = 0; i < meterialList.GetCount(); i++)
+					{
+						if (meterialList[i]._gachaCode == (int)_code)
+						{
+							ltMeterial.Add(meterialList[i]);
+							totalProb += meterialList[i]._probability;
+						}
+					}
+					for (int i = 0; i < _count && totalProb > 0; i++)
+					{
+						int rnd = UnityEngine.Random.Range(0, totalProb);
+						foreach (AssetGachaMeterial meterial in ltMeterial)
+						{
+							rnd -= meterial._probability;
+							if (rnd < 0)
+							{
+								ApplyReward(meterial._rewardType, meterial._itemCode, UnityEngine.Random.Range(meterial._minCount, meterial._maxCount + 1), 0, _isSave, _ltGet);
+								break;
+							}
+						}
+					}
+					return;
+
+				default:
+					Debug.Log("Reward type not granted here: " + _type + " code=" + _code + " count=" + _count);
+					break;
+			}
+			if (bGet)
+				_ltGet.Add(new CRewardData(_type, _code, _count, _itemId, string.Empty));
 		}
 
 		// 받은 보상을 팝업으로 보여준다 (차감은 제외).

@@ -375,7 +375,10 @@ static class GameServer
 		{
 			string[] filter = loop[1].Split(':');
 			string wanted = Field(c.Request, filter[1]);
-			items = items.FindAll(m => Convert.ToString(m.Get(int.Parse(filter[0]))) == wanted);
+			if (wanted != "0")
+			{
+				items = items.FindAll(m => Convert.ToString(m.Get(int.Parse(filter[0]))) == wanted);
+			}
 		}
 		return items;
 	}

@@ -35,3 +35,15 @@ namespace Newtonsoft.Json.ObservableSupport
 		}
 	}
 }
+
+namespace LitJson
+{
+	// The engine's LitJson port asks an object for a key by IsExistKey; the package names it ContainsKey.
+	public static class JsonDataSupport
+	{
+		public static bool IsExistKey(this JsonData data, string key)
+		{
+			return data.IsObject && data.ContainsKey(key);
+		}
+	}
+}

@@ -10,6 +10,7 @@ public abstract class GameAction
 {
 	Action<eNetReceiveType, GameAction> _callback;
 	ActionParam _requestData;
+	internal Action _success, _fail;
 
 	protected GameAction(int actionId, Action<eNetReceiveType, GameAction> callback)
 	{
@@ -32,6 +33,12 @@ public abstract class GameAction
 	public static void Send(int actionId, ActionParam actionParam, bool hasLoading, Action<eNetReceiveType, GameAction> callback)
 	{
 		Net.Instance.Send(actionId, actionParam, hasLoading, callback);
+	}
+
+	/// successCallback runs after the callback of a reply that succeeded; failCallback after a failure.
+	public static void Send(int actionId, ActionParam actionParam, bool hasLoading, Action<eNetReceiveType, GameAction> callback, Action successCallback, Action failCallback)
+	{
+		Net.Instance.Send(actionId, actionParam, hasLoading, callback, successCallback, failCallback);
 	}
 
 	/// A null callback keeps the one the action's constructor names.
@@ -84,10 +91,18 @@ public abstract class GameAction
 		{
 			_callback(type, this);
 		}
+		if (_success != null)
+		{
+			_success();
+		}
 	}
 
 	internal void OnFail(int errorCode, string errorMsg)
 	{
 		PrinoNia.HiNetError.OnCommonErrorCallback(ActionId, errorCode, errorMsg);
+		if (_fail != null)
+		{
+			_fail();
+		}
 	}
 }

@@ -61,11 +61,13 @@ public class Net
 	bool _validSocket;
 	byte[] _heartbeat;
 
-	public void Send(int actionId, ActionParam actionParam, bool hasLoading, Action<eNetReceiveType, GameAction> callback)
+	public void Send(int actionId, ActionParam actionParam, bool hasLoading, Action<eNetReceiveType, GameAction> callback, Action success = null, Action fail = null)
 	{
 		GameAction action = GameAction.Create(actionId, callback);
 		if (action != null)
 		{
+			action._success = success;
+			action._fail = fail;
 			Request(action, actionParam, hasLoading);
 		}
 	}

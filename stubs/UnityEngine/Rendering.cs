@@ -11,22 +11,20 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		internal int m_width, m_height;
-		public virtual int width { get { return m_width; } set { m_width = value; } }
-		public virtual int height { get { return m_height; } set { m_height = value; } }
+		public int width { get { return m_width; } }
+		public int height { get { return m_height; } }
 		public TextureWrapMode wrapMode;
 	}
 
 	public class Texture2D : Texture
 	{
 		byte[] m_data;
-		public TextureFormat format;
 		Texture2D() : this(8, 8) { }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			m_width = width;
 			m_height = height;
-			this.format = format;
 			m_data = new byte[width * height * (format == TextureFormat.RGB24 ? 3 : 4)];
 		}
 		public void ReadPixels(Rect source, int destX, int destY) { }
@@ -53,7 +51,7 @@ namespace UnityEngine
 			name = source.name;
 		}
 		internal Material() { }
-		T Get<T>(string key, T def) { object v; return m_props.TryGetValue(key, out v) ? (T)v : def; }
+		T Get<T>(string key, T def) { object v; return m_props.TryGetValue(key, out v) && v is T ? (T)v : def; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return Get("_MainTex_ST_o", Vector2.zero); } set { SetTextureOffset("_MainTex", value); } }
@@ -89,7 +87,10 @@ namespace UnityEngine
 			{
 				var f = GetComponent<MeshFilter>();
 				Bounds b = f != null ? f.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
-				return new Bounds(transform.TransformPoint(b.center), Vector3.Scale(b.size, transform.lossyScale));
+				var w = new Bounds(transform.TransformPoint(b.center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					w.Encapsulate(transform.TransformPoint(b.center + Vector3.Scale(b.extents, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1))));
+				return w;
 			}
 		}
 	}
