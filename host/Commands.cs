@@ -48,7 +48,7 @@ public class Commands
 		}
 		catch (Exception e)
 		{
-			output.WriteLine("error: " + (e.InnerException ?? e).Message);
+			output.WriteLine("error: " + (e.InnerException ?? e));
 		}
 		return true;
 	}

@@ -2,7 +2,7 @@
 // commands, each standing for what a player does on the device.
 using UnityEngine;
 
-public static class Program
+static class Program
 {
 	public static int Main(string[] args)
 	{

@@ -197,6 +197,23 @@ static class GameServer
 		return value;
 	}
 
+	/// The client's connect task (UserTask 10000) is answered by the two connect notices (2502).
+	const int ConnectTask = 10000, NotifyConnectComplete = 0, NotifyConnectComplete2 = 1;
+
+	static byte[] Notify(int type)
+	{
+		var notice = new Packet();
+		notice.Int(type);
+		notice.Long(0);
+		notice.Long(0);
+		notice.Long(0);
+		notice.Str(string.Empty);
+		notice.Str(string.Empty);
+		notice.Long(DateTime.Now.Ticks);
+		notice.Long(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+		return notice.ToPackage(0, 0, string.Empty, 2502);
+	}
+
 	static byte[] WithPushes(byte[] reply, string sid)
 	{
 		Queue<byte[]> queue;
@@ -256,6 +273,12 @@ static class GameServer
 				else
 				{
 					self.NickName = nick;
+				}
+				break;
+			case 2500:
+				if (IntField(c, "ClientCode") == ConnectTask)
+				{
+					_pushes[self.SessionId] = new Queue<byte[]>(new[] { Notify(NotifyConnectComplete), Notify(NotifyConnectComplete2) });
 				}
 				break;
 			case 2101:

@@ -85,7 +85,7 @@ class Packet
 	}
 }
 
-static class Program
+public static class Program
 {
 	static int Main(string[] args)
 	{
@@ -95,7 +95,26 @@ static class Program
 			Console.Error.WriteLine("usage: GameServer PORT");
 			return 1;
 		}
+		Start(port);
+		Console.WriteLine("GameServer on http://127.0.0.1:" + port + "/ (chat ws://127.0.0.1:" + port + "/chat)");
+		Thread.Sleep(Timeout.Infinite);
+		return 0;
+	}
+
+	/// The version file the login screen reads before it logs in: the service is open to every version.
+	const string VersionFile = "{\"MinVersion\":\"0.0.0\",\"Service\":\"1\",\"Notice\":\"\",\"Banner_on\":\"false\"}";
+
+	public static HttpServer Start(int port)
+	{
 		var server = new HttpServer(IPAddress.Loopback, port);
+		server.OnGet += (sender, e) =>
+		{
+			byte[] reply = Encoding.UTF8.GetBytes(VersionFile);
+			e.Response.StatusCode = e.Request.Url.AbsolutePath == "/Version.html" ? 200 : 404;
+			e.Response.ContentLength64 = reply.Length;
+			e.Response.OutputStream.Write(reply, 0, reply.Length);
+			e.Response.Close();
+		};
 		server.OnPost += (sender, e) =>
 		{
 			byte[] request;
@@ -112,8 +131,6 @@ static class Program
 		};
 		server.AddWebSocketService<ChatService>("/chat");
 		server.Start();
-		Console.WriteLine("GameServer on http://127.0.0.1:" + port + "/ (chat ws://127.0.0.1:" + port + "/chat)");
-		Thread.Sleep(Timeout.Infinite);
-		return 0;
+		return server;
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
 
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }

@@ -87,7 +87,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -96,31 +96,22 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
 	}
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-
-		public GameObject gameObject { get { return collider.gameObject; } }
-
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public struct LayerMask
 	{
 		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 	}
 
 	public class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
+		const int DefaultRaycastLayers = ~4;
 
 		static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
@@ -149,7 +140,6 @@ namespace UnityEngine
 				Vector3 min, max;
 				c.Extent(out min, out max);
 				float near = 0f, far = distance;
-				int axis = -1;
 				for (int i = 0; i < 3 && near <= far; i++)
 				{
 					if (Math.Abs(d[i]) < 1e-8f)
@@ -159,7 +149,7 @@ namespace UnityEngine
 					}
 					float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
 					if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
-					if (t1 > near) { near = t1; axis = i; }
+					near = Math.Max(near, t1);
 					far = Math.Min(far, t2);
 				}
 				if (near > far || (hit && near >= hitInfo.distance)) continue;
@@ -167,9 +157,6 @@ namespace UnityEngine
 				hitInfo.collider = c;
 				hitInfo.distance = near;
 				hitInfo.point = o + d * near;
-				Vector3 n = Vector3.zero;
-				if (axis >= 0) n[axis] = d[axis] > 0f ? -1f : 1f;
-				hitInfo.normal = n;
 			}
 			return hit;
 		}
@@ -209,8 +196,8 @@ namespace UnityEngine
 						n[axis] = ca[axis] >= cb[axis] ? 1f : -1f;
 						Vector3 p = (lo + hi) * 0.5f;
 						Both(a, b, "OnCollisionEnter",
-							new Collision { collider = b, contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = a, otherCollider = b } } },
-							new Collision { collider = a, contacts = new[] { new ContactPoint { point = p, normal = -n, thisCollider = b, otherCollider = a } } });
+							new Collision { collider = b, contacts = new[] { new ContactPoint { point = p, normal = n } } },
+							new Collision { collider = a, contacts = new[] { new ContactPoint { point = p, normal = -n } } });
 					}
 				}
 			foreach (var key in s_touching)

@@ -14,6 +14,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>();
 		// Root script type -> the tag its scene object carries.
 		public static readonly Dictionary<Type, string> Tags = new Dictionary<Type, string>();
+		// Root script type -> the name its scene object carries, where it is not the type's name.
+		public static readonly Dictionary<Type, string> Names = new Dictionary<Type, string>();
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Component> s_components = new List<Component>();
@@ -126,7 +128,8 @@ namespace UnityEngine
 			var created = new List<GameObject>();
 			foreach (Type t in Scenes[name])
 			{
-				var g = new GameObject(t.Name, false);
+				string objName;
+				var g = new GameObject(Names.TryGetValue(t, out objName) ? objName : t.Name, false);
 				g.isPlaceholder = true;
 				string tag;
 				if (Tags.TryGetValue(t, out tag))
@@ -265,7 +268,7 @@ namespace UnityEngine
 			}
 		}
 
-		static MethodInfo[] Methods(Type type, string name)
+		internal static MethodInfo[] Methods(Type type, string name)
 		{
 			MethodInfo[] ms;
 			if (!s_methods.TryGetValue((type, name), out ms))
@@ -519,7 +522,7 @@ namespace UnityEngine
 		// The engine's and plug-ins' own classes, whose fields the stand-ins handle themselves.
 		internal static bool StandIn(Type t)
 		{
-			return t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Plugins";
+			return t.Assembly == typeof(Object).Assembly;
 		}
 
 		internal static bool Serialized(FieldInfo f)
@@ -566,29 +569,39 @@ namespace UnityEngine
 					if (StandIn(t)) continue;
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
+						if (!Serialized(f)) continue;
 						Type ft = f.FieldType;
 						object old = f.GetValue(m);
-						if (!Serialized(f) || old != null && !(old is Object)) continue;
-						if (ft == typeof(string))
+						if (ft == typeof(LayerMask) && ((LayerMask)old).value == 0)
+							f.SetValue(m, new LayerMask { value = ~0 });
+						else if (old != null && !(old is Object)) { }
+						else if (ft == typeof(string))
 							f.SetValue(m, "");
 						else if (ft.IsArray && ft.GetArrayRank() == 1)
 							f.SetValue(m, Array.CreateInstance(ft.GetElementType(), 0));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 							f.SetValue(m, Activator.CreateInstance(ft));
-						if (!typeof(Object).IsAssignableFrom(ft) || (Object)old != null) continue;
-						Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
-						if (v != null) { }
-						else if (ft == typeof(GameObject))
-							v = Child(m.transform, f.Name).gameObject;
-						else if (ft == typeof(Transform))
-							v = Child(m.transform, f.Name);
-						else if (typeof(Component).IsAssignableFrom(ft))
-							v = ft.IsAbstract ? null : Child(m.transform, f.Name).gameObject.AddComponent(ft);
-						else
-							v = Asset(ft, f.Name);
-						if (v != null)
-							f.SetValue(m, v);
+						else if (typeof(Object).IsAssignableFrom(ft) && (Object)old == null)
+						{
+							Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
+							if (v == null && ft == typeof(GameObject))
+								v = Child(m.transform, f.Name).gameObject;
+							else if (v == null && typeof(Component).IsAssignableFrom(ft))
+								v = ft == typeof(Transform) ? Child(m.transform, f.Name) : ft.IsAbstract ? null : Child(m.transform, f.Name).gameObject.AddComponent(ft);
+							else if (v == null)
+								v = Asset(ft, f.Name);
+							if (v != null)
+								f.SetValue(m, v);
+						}
 					}
+				}
+				// A script that takes trigger messages sits on a trigger collider in its prefab.
+				if (!StandIn(m.GetType()) && m.gameObject.GetComponents<Collider>().Length == 0
+					&& (PlayerLoop.Methods(m.GetType(), "OnTriggerEnter").Length > 0 || PlayerLoop.Methods(m.GetType(), "OnTriggerExit").Length > 0))
+				{
+					Collider c = m.gameObject.AddComponent<Collider>();
+					c.isTrigger = true;
+					c.isPlaceholder = true;
 				}
 			}
 			finally

@@ -36,8 +36,7 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active;
-		public int depth;
-		public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
+		public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; }
 	}
 
 	public class Material : Object
@@ -171,8 +170,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true, emit = true;
 		public int particleCount { get; private set; }
-		public void Emit() { Emit(1); }
-		public void Emit(int count) { particleCount += count; }
+		public void Emit() { particleCount++; }
 		public void ClearParticles() { particleCount = 0; }
 	}
 
@@ -182,7 +180,6 @@ namespace UnityEngine
 		public bool loop = true;
 		public float duration = 5f;
 		public bool isPlaying { get { return m_start >= 0f && (loop || Time.time - m_start < duration); } }
-		public float time { get { return m_start < 0f ? 0f : loop ? (Time.time - m_start) % duration : Math.Min(Time.time - m_start, duration); } }
 		public void Play() { if (!isPlaying) m_start = Time.time; }
 		public void Stop() { m_start = -1f; }
 	}

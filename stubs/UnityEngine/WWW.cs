@@ -21,14 +21,19 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
-			Task.Run(() => Fetch(postData));
+			// Fetched at once, as the Scut client's requests are, so the loop stays deterministic.
+			Task.Run(() => Fetch(postData)).Wait();
 		}
 
 		async Task Fetch(byte[] postData)
 		{
 			try
 			{
-				var uri = new Uri(url);
+				// A relative address (the game's server address files are not shipped) goes to the
+				// server that the setting GAME_SERVER names.
+				Uri uri;
+				if (url.StartsWith("/") || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+					uri = new Uri(new Uri(Environment.GetEnvironmentVariable("GAME_SERVER")), url);
 				if (uri.IsFile)
 					m_bytes = File.ReadAllBytes(uri.LocalPath);
 				else

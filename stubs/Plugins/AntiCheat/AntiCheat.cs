@@ -110,7 +110,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		private ObscuredString(string value) { this.value = value; }
 
 		public static implicit operator ObscuredString(string value) { return value == null ? null : new ObscuredString(value); }
-		public static implicit operator string(ObscuredString value) { return value == null ? null : value.value; }
+		public static implicit operator string(ObscuredString value) { return (object)value == null ? null : value.value; }
 		public static bool operator ==(ObscuredString a, ObscuredString b) { return (string)a == (string)b; }
 		public static bool operator !=(ObscuredString a, ObscuredString b) { return (string)a != (string)b; }
 		public int Length { get { return value.Length; } }
