@@ -5,8 +5,8 @@ using UnityEngine;
 
 namespace EvvafenStd
 {
-	// PlayerPrefs values kept obscured with the current key; a value written under another key or
-	// another prefs name reads back as the default.
+	// PlayerPrefs values kept obscured with the current key, apart from the plain values of the same
+	// name; a value written under another key or another prefs name reads back as the default.
 	public static class Crypto
 	{
 		const string DefaultKey = "EvvafenStd.Crypto";
@@ -54,20 +54,25 @@ namespace EvvafenStd
 			}
 		}
 
+		static string PrefsKey(string _key)
+		{
+			return DefaultKey + "." + _key;
+		}
+
 		public static bool HasPrefsKey(string _key)
 		{
-			return PlayerPrefs.HasKey(_key);
+			return PlayerPrefs.HasKey(PrefsKey(_key));
 		}
 
 		public static void SetPrefsString(string _key, string _value)
 		{
-			PlayerPrefs.SetString(_key, Encrypt(_key, _value ?? string.Empty));
+			PlayerPrefs.SetString(PrefsKey(_key), Encrypt(_key, _value ?? string.Empty));
 		}
 
 		public static string GetPrefsString(string _key, string _default = "")
 		{
 			string value;
-			if (!PlayerPrefs.HasKey(_key) || !Decrypt(_key, PlayerPrefs.GetString(_key), out value))
+			if (!HasPrefsKey(_key) || !Decrypt(_key, PlayerPrefs.GetString(PrefsKey(_key)), out value))
 				return _default;
 			return value;
 		}

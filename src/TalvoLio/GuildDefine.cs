@@ -150,13 +150,13 @@ namespace TalvoLio
 		SERVER = defMailSendType.System,
 	}
 
-	// AssetBuildReward._rewardType
+	// AssetBuildReward._rewardType: the dice rows' type is also the type of the reward they give.
 	public enum eRewardPrototype
 	{
-		dice = 1,
+		dice = defRewardType.Item,
 		diceAmountByLevel,
 		diceSameType,
-		diceEquip,
+		diceEquip = defRewardType.EquipItem,
 	}
 
 	public enum eJobType

@@ -16,6 +16,8 @@ namespace UnityEngine
 		public static readonly Dictionary<Type, string> Tags = new Dictionary<Type, string>();
 		// Root script type -> the name its scene object carries, where it is not the type's name.
 		public static readonly Dictionary<Type, string> Names = new Dictionary<Type, string>();
+		// Resources path of a prefab (or "path/child" for a child of it) -> the scripts it holds.
+		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Component> s_components = new List<Component>();
@@ -140,6 +142,14 @@ namespace UnityEngine
 				created.Add(g);
 			}
 			var kept = s_objects.ToArray();
+			// Unity loads every object of the scene before the first Awake.
+			foreach (GameObject g in created)
+				foreach (GameObject d in GameObject.Tree(g))
+				{
+					Register(d);
+					foreach (Component c in d.m_components)
+						Register(c);
+				}
 			foreach (GameObject g in created)
 				g.EnterScene();
 			foreach (GameObject g in kept)

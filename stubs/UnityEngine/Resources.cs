@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -64,6 +65,11 @@ namespace UnityEngine
 				o = Placeholders.Asset(type, path);
 			if (o == null) return null;
 			o.name = Path.GetFileName(path);
+			if (o is GameObject)
+				foreach (var prefab in PlayerLoop.Prefabs.OrderBy(p => -p.Key.Length))
+					if (prefab.Key == path || prefab.Key.StartsWith(path + "/"))
+						foreach (Type script in prefab.Value)
+							(prefab.Key == path ? (GameObject)o : ((GameObject)o).transform.Find(prefab.Key.Substring(path.Length + 1)).gameObject).AddComponent(script);
 			s_loaded[key] = o;
 			return o;
 		}

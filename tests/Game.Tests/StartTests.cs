@@ -8,7 +8,7 @@ public class StartTests
 	[Fact]
 	public void LogoSceneMovesToLogin()
 	{
-		GameScenes.Register();
+		TestGame.Start();
 		Application.LoadLevel("CI");
 		Assert.Equal("CI", Application.loadedLevelName);
 		Commands.Wait(1f);
