@@ -37,6 +37,9 @@ public class Commands
 					Call(words[1], words.Skip(2).ToArray());
 					Wait(Frame);
 					break;
+				case "drag":
+					Drag(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+					break;
 				case "type":
 					Type(words[1], string.Join(" ", words.Skip(2)));
 					Wait(Frame);
@@ -98,6 +101,19 @@ public class Commands
 		object result = method.Invoke(method.IsStatic ? null : script, values);
 		if (result is System.Collections.IEnumerator routine)
 			script.StartCoroutine(routine);
+	}
+
+	// A finger put down in the middle of the screen, moved by (dx, dy) over a third of a second, and lifted.
+	static void Drag(float dx, float dy)
+	{
+		var start = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f);
+		for (int i = 0; i <= 10; i++)
+		{
+			Input.SetMouse(start + new Vector3(dx, dy, 0f) * (i / 10f), true);
+			PlayerLoop.Tick(Frame);
+		}
+		Input.SetMouse(start + new Vector3(dx, dy, 0f), false);
+		PlayerLoop.Tick(Frame);
 	}
 
 	void Type(string path, string text)
