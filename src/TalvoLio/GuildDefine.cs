@@ -112,9 +112,10 @@ namespace TalvoLio
 		NPC_KING_2 = 16,
 	}
 
+	// 200 is the save type GuildManager.Send_SaveData keeps local besides 0; 0 itself goes to the server.
 	public enum eDATA_SAVE_TYPE
 	{
-		LOCAL_ONLY = 0,
+		LOCAL_ONLY = 200,
 	}
 
 	// AssetStageData._mapType

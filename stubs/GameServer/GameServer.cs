@@ -54,20 +54,13 @@ static class GameServer
 		{ 2011, "i:ReqType i:ReqAchiveId *" },
 		{ 2012, "i!myrank *!rank( [ i!idx i!tuid @4002 i=12 i=2 s!tnick i i i i i s ] )" },
 		{ 2013, "i *" },
-		{ 2014, "i s i i i i i i s l i l l l l l s s s s s" },
-		{ 2015, "i *" },
-		{ 2016, "i *" },
 		{ 2017, "*" },
-		{ 2018, "*" },
 		{ 2019, "*" },
-		{ 2020, "i:CmdType i s i i i i i i s l i" },
-		{ 2021, "i:CmdType i:FindClanID s:FindClanName *" },
 		{ 2099, "i:ReqType d!last d!login b!first" },
 		{ 2100, "i" },
 		{ 2101, "i!rc i!tuid i " + OtherUser + " @4003 *2( [ l=1 i=2 s=3 i=5 i=9 i i i i i i i i i i i i i ] ) i i * s i" },
 		{ 2102, "i!rc i:ReqType i:SrcUserId i:DestUserId i!tuid i:DestFriendType " + OtherUser },
 		{ 2103, "i i:ReqType i:FriendUserId i" },
-		{ 2104, "i:CmdType i:ClanCount i:ClanID s:ClanName *" },
 		{ 2105, "i:CmdType i:TargetID s:InputParam1 s:InputParam2 s s" },
 		{ 2106, "i * *" },
 		{ 2500, "i:ClientCode i:ServerCode" },
@@ -79,14 +72,15 @@ static class GameServer
 		{ 3007, "i" },
 		{ 4002, "i" }, { 4003, "i" }, { 4004, "i" }, { 4005, "i" }, { 4006, "i" }, { 4007, "i" }, { 4008, "i" }, { 4009, "i" }, { 4010, "i" },
 		{ 14002, "i" },
-		{ 4100, "@4100 i i=1 s=4 *8( [ i=1 l=2 i=3 l=4 s=5 ] ) s=5 s=6 s=7" },
+		{ 10000, "i!rc i:Type s:Target s!users s s" },
+		{ 4100, "@4100 i!rc i=1 s=4 *8( [ i=1 l=2 i=3 l=4 s=5 ] ) s=5 s=6 s=7" },
 		{ 4101, "i s * s s s" },
 		{ 4102, "i:ReqType i:IntParam l:LongParam s:StrParam *" },
 		{ 4103, "i:ReqType i:KnightCode i:IntParam l:LongParam s:StrParam @4003 *2/2:KnightCode( [ " + Knight + " ] )" },
 		{ 4104, "i:ReqType i:ItemCode i:IntParam l:LongParam s:StrParam @4004 *2/1:ItemCode( [ i=1 i=2 ] )" },
 		{ 4105, "i:ReqType l:EquipID i:IntParam l:LongParam s:StrParam @4005 *2/1:EquipID( [ l=1 i=2 i=3 i=4 i=5 i ] )" },
-		{ 5000, "i i!seed i" },
-		{ 5001, "i i i i i i i i i i l l" },
+		{ 5000, "i i!seed i!startheart" },
+		{ 5001, "i i @4002 i=2 i=3 i=12 i!myrank i i i!heart0 i!heart1 l!hearttime0 l!hearttime1" },
 		{ 5002, "i" },
 	};
 
@@ -141,6 +135,10 @@ static class GameServer
 		}
 	}
 
+	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
+	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
+	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 32;
+
 	/// The friend packet's lists (4010): friends, received requests, sent requests.
 	const int FriendList = 3, ReceiveList = 4, RequestList = 5;
 
@@ -157,9 +155,29 @@ static class GameServer
 		{
 			friend.Saves.TryGetValue(4002, out guild);
 			guild = guild ?? new Msg();
-			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, friend.GameLogin.Ticks, guild.Get(12) ?? 0)));
+			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0)));
 		}
 	}
+
+	/// Sets a flag of the friends in owner's friend list (all of them for friendId 0).
+	static void SetFriendFlag(Account owner, int friendId, int field, long value)
+	{
+		Msg friends;
+		if (owner.Saves.TryGetValue(4010, out friends))
+		{
+			for (int i = 0; i < friends.Fields.Count; i++)
+			{
+				Msg entry = friends.Fields[i].Key == FriendList ? Msg.Parse((byte[])friends.Fields[i].Value) : null;
+				if (entry != null && (friendId == 0 || Convert.ToInt64(entry.Get(1)) == friendId))
+				{
+					friends.Fields[i] = new KeyValuePair<int, object>(FriendList, entry.With(field, value));
+				}
+			}
+		}
+	}
+
+	/// The flags of a friend entry (4010): the friend helped in a quest, a gift sent, a gift to take.
+	const int UseFriend = 10, SendItem = 11, RecvItem = 12;
 
 	public static Dictionary<string, string> ParseFields(string text)
 	{
@@ -214,6 +232,18 @@ static class GameServer
 		return notice.ToPackage(0, 0, string.Empty, 2502);
 	}
 
+	/// What the account saved is loaded on connect (2002-2008), before the connect notices.
+	static int[] _loads = { 2002, 2003, 2004, 2005, 2006, 2007, 2008 };
+
+	static byte[] Load(int actionId, Account self)
+	{
+		var c = new Context { Request = new Dictionary<string, string> { { "GameDataCode", "0" } }, Self = self };
+		var packet = new Packet();
+		int pos = 0;
+		Write(packet, _layouts[actionId].Split(' ', StringSplitOptions.RemoveEmptyEntries), ref pos, new Msg(), c);
+		return packet.ToPackage(0, 0, string.Empty, actionId);
+	}
+
 	static byte[] WithPushes(byte[] reply, string sid)
 	{
 		Queue<byte[]> queue;
@@ -262,6 +292,10 @@ static class GameServer
 					self.SessionId = Guid.NewGuid().ToString("N");
 					self.LastLogin = self.GameLogin;
 					self.GameLogin = DateTime.Now;
+					if (self.LastLogin.Date != self.GameLogin.Date)
+					{
+						SetFriendFlag(self, 0, SendItem, 0);
+					}
 				}
 				break;
 			case 2000:
@@ -278,12 +312,21 @@ static class GameServer
 			case 2500:
 				if (IntField(c, "ClientCode") == ConnectTask)
 				{
-					_pushes[self.SessionId] = new Queue<byte[]>(new[] { Notify(NotifyConnectComplete), Notify(NotifyConnectComplete2) });
+					var connect = new Queue<byte[]>(_loads.Where(load => self.Saves.ContainsKey(load + 2000)).Select(load => Load(load, self)));
+					connect.Enqueue(Notify(NotifyConnectComplete));
+					connect.Enqueue(Notify(NotifyConnectComplete2));
+					_pushes[self.SessionId] = connect;
 				}
 				break;
 			case 2101:
 				c.Other = true;
 				c.Target = _accounts.Find(a => a.Id == IntField(c, "FriendUserId") || (a.NickName.Length > 0 && a.NickName == Field(c.Request, "FriendNickName")));
+				// Request 3 looks for a PvP opponent: any other player with a name.
+				if (IntField(c, "RequestType") == 3)
+				{
+					List<Account> others = _accounts.FindAll(a => a != self && a.NickName.Length > 0);
+					c.Target = others.Count > 0 ? others[_random.Next(others.Count)] : null;
+				}
 				c.Result = c.Target == null ? FindNotGameUser : 0;
 				break;
 			case 2102:
@@ -296,10 +339,67 @@ static class GameServer
 					SetFriend(c.Target, ReceiveList, self, 3, reqType == 1);
 					SetFriend(c.Target, RequestList, self, 2, false);
 					SetFriend(c.Target, FriendList, self, 1, reqType == 3);
+					SetFriend(self, RequestList, c.Target, 2, reqType == 1);
+					SetFriend(self, ReceiveList, c.Target, 3, false);
+					SetFriend(self, FriendList, c.Target, 1, reqType == 3);
+				}
+				break;
+			case 2103:
+				int bread = IntField(c, "ReqType"), to = IntField(c, "FriendUserId");
+				Msg mine;
+				List<int> sent = self.Saves.TryGetValue(4010, out mine) ? mine.All(FriendList).Where(f => !(f.Get(SendItem) is long done && done != 0)).Select(f => Convert.ToInt32(f.Get(1))).ToList() : new List<int>();
+				foreach (Account friend in _accounts.FindAll(a => (bread == 1 && a.Id == to) || (bread == 2 && sent.Contains(a.Id))))
+				{
+					SetFriendFlag(friend, self.Id, RecvItem, 1);
+					SetFriendFlag(self, friend.Id, SendItem, 1);
+				}
+				if (bread == 3 || bread == 4)
+				{
+					SetFriendFlag(self, bread == 3 ? to : 0, RecvItem, 0);
+				}
+				else if (bread == 5)
+				{
+					SetFriendFlag(self, to, UseFriend, 1);
 				}
 				break;
 			case 3002:
 				return new Packet().ToPackage(NotExistCoupon, msgId, "coupon", actionId);
+			case GmCommand:
+				c.Other = true;
+				c.Target = _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
+				c.Result = c.Target == null && IntField(c, "Type") != GmUserCount ? FindNotGameUser : 0;
+				if (c.Result == 0 && IntField(c, "Type") == GmSendMail)
+				{
+					string[] countAndText = Field(c.Request, "Value3").Split('#', 2);
+					Msg mails;
+					if (c.Target.Saves.TryGetValue(4009, out mails) == false)
+					{
+						c.Target.Saves[4009] = mails = new Msg();
+					}
+					long id = mails.All(2).Select(m => m.Get(1) is long n ? n : 0).DefaultIfEmpty(0).Max() + 1;
+					mails.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(id, MailSendGM, MailTypeGM, countAndText.Length > 1 ? countAndText[1] : string.Empty, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), IntField(c, "Value1"), IntField(c, "Value2"), int.Parse(countAndText[0]), 0)));
+				}
+				break;
+			case 2105:
+				c.Result = Clans.Command(self, IntField(c, "CmdType"), IntField(c, "TargetID"), _accounts);
+				if (c.Result != 0)
+				{
+					return new Packet().ToPackage(c.Result, msgId, "clan", actionId);
+				}
+				break;
+			case 4100:
+				Msg reward = Msg.Parse(Convert.FromBase64String(Field(c.Request, "Data"))), box;
+				c.Result = Clans.Create(self, reward);
+				if (reward.Get(1) is long req && req == RewardFromMail && self.Saves.TryGetValue(4009, out box))
+				{
+					box.Fields.RemoveAll(f => f.Key == 2 && Convert.ToString(Msg.Parse((byte[])f.Value).Get(1)) == Encoding.UTF8.GetString((byte[])reward.Get(4) ?? new byte[0]));
+				}
+				break;
+		}
+		var clanReply = new Packet();
+		if (Clans.Answer(actionId, clanReply, self, name => Field(c.Request, name)))
+		{
+			return clanReply.ToPackage(0, msgId, string.Empty, actionId);
 		}
 		if (_purchases.Contains(actionId))
 		{
@@ -455,7 +555,7 @@ static class GameServer
 			case "login": return self != null ? self.GameLogin.Ticks : 0;
 			case "last": return self != null ? self.LastLogin.Ticks : 0;
 			case "first": return self != null && self.LastLogin.Date != self.GameLogin.Date ? 1 : 0;
-			case "chat": return "ws://" + c.Host + "/chat";
+			case "chat": return "ws://" + c.Host.Split(':')[0] + ":" + ChatService.Port + "/chat";
 			case "now": return DateTime.Now.Ticks;
 			case "seed": return _random.Next();
 			case "mails": return msg.All(2).Count;
@@ -463,7 +563,18 @@ static class GameServer
 			case "myrank": return Ranking().IndexOf(self) + 1;
 			case "tuid": return target != null ? target.Id : 0;
 			case "tnick": return target != null ? target.NickName : string.Empty;
-			case "tlogin": return target != null ? target.GameLogin.Ticks : 0;
+			case "startheart":
+				// A PvP start (mode 10) spends PvP hearts, any other stage hearts.
+				Msg start;
+				return Value(self != null && self.Saves.TryGetValue(5000, out start) && start.Get(2) is long mode && mode == 10 ? "i!heart1" : "i!heart0", msg, c);
+			case "heart0": case "heart1": case "hearttime0": case "hearttime1":
+				// The hearts as the account last saved them (4002's heart list): count, charge time.
+				Msg guild;
+				List<Msg> hearts = self != null && self.Saves.TryGetValue(4002, out guild) ? guild.All(24) : new List<Msg>();
+				int heart = name[name.Length - 1] - '0';
+				return hearts.Count > heart ? hearts[heart].Get(name.StartsWith("hearttime") ? 2 : 1) ?? 0 : 0;
+			case "tlogin": return target != null ? new DateTimeOffset(target.GameLogin).ToUnixTimeMilliseconds() : 0;
+			case "users": return _accounts.Count(a => a.SessionId != null).ToString();
 		}
 		throw new InvalidDataException("no value " + token);
 	}
@@ -530,6 +641,7 @@ static class GameServer
 			GameToken = result == 0 ? account.GameToken : string.Empty,
 			GameServerUrl = "http://" + host + "/",
 		};
-		return JsonSerializer.Serialize(new { StateCode = 0, StateDescription = string.Empty, Data = auth });
+		// A missing account (1) is an answer; any other failure is the reply's status.
+		return JsonSerializer.Serialize(new { StateCode = result > 1 ? result : 0, StateDescription = string.Empty, Data = auth });
 	}
 }

@@ -5,7 +5,7 @@
  * action id, string time, then the body in the order the client's action reads it (ints and floats
  * 4 bytes, longs and DateTime ticks 8, strings int length and UTF-8, records int length first),
  * followed by any pushes for that session. The account actions (those with a handler) answer
- * JSON. The chat server is the WebSocket service /chat on the same port.
+ * JSON. The chat server (Chat.cs) listens on a loopback port of its own.
  */
 using System.Net;
 using System.Text;
@@ -96,7 +96,7 @@ public static class Program
 			return 1;
 		}
 		Start(port);
-		Console.WriteLine("GameServer on http://127.0.0.1:" + port + "/ (chat ws://127.0.0.1:" + port + "/chat)");
+		Console.WriteLine("GameServer on http://127.0.0.1:" + port + "/ (chat ws://127.0.0.1:" + ChatService.Port + "/chat)");
 		Thread.Sleep(Timeout.Infinite);
 		return 0;
 	}
@@ -129,7 +129,7 @@ public static class Program
 			e.Response.OutputStream.Write(reply, 0, reply.Length);
 			e.Response.Close();
 		};
-		server.AddWebSocketService<ChatService>("/chat");
+		ChatService.Start();
 		server.Start();
 		return server;
 	}

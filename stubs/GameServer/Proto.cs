@@ -60,6 +60,25 @@ class Msg
 		return stream.ToArray();
 	}
 
+	/// The message with field set to value (numbers as varints, bytes length-delimited).
+	public byte[] With(int field, long value)
+	{
+		var stream = new MemoryStream();
+		Fields.RemoveAll(f => f.Key == field);
+		Fields.Add(new KeyValuePair<int, object>(field, value));
+		foreach (var f in Fields)
+		{
+			byte[] bytes = f.Value as byte[];
+			Varint(stream, (ulong)(f.Key << 3 | (bytes != null ? 2 : 0)));
+			Varint(stream, bytes != null ? (ulong)bytes.Length : (ulong)(long)f.Value);
+			if (bytes != null)
+			{
+				stream.Write(bytes);
+			}
+		}
+		return stream.ToArray();
+	}
+
 	static void Varint(Stream stream, ulong value)
 	{
 		for (; value >= 0x80; value >>= 7)

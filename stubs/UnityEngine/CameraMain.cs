@@ -12,6 +12,10 @@ namespace UnityEngine
 				foreach (Camera c in allCameras)
 					if (c.gameObject.tag == "MainCamera")
 						return c;
+				// The scene's object tagged MainCamera held the camera.
+				GameObject tagged = GameObject.FindWithTag("MainCamera");
+				if (tagged != null && tagged.isPlaceholder)
+					return tagged.GetComponent<Camera>();
 				var g = new GameObject("Main Camera");
 				g.isPlaceholder = true;
 				g.tag = "MainCamera";

@@ -115,7 +115,11 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (type.IsInstanceOfType(c) && !c.m_destroyed)
 					return c;
-			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+			// A prefab's collider asked for by its base type: the characters' capsule.
+			if (isPlaceholder && type == typeof(Collider))
+				type = typeof(CapsuleCollider);
+			// A scene's own tagged script (the player, the spawner, the screen) is never part of a prefab.
+			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !(PlayerLoop.Tags.ContainsKey(type) && type.Assembly.GetName().Name == "Game"))
 				return AddComponent(type);
 			return null;
 		}

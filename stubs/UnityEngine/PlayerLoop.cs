@@ -18,6 +18,11 @@ namespace UnityEngine
 		public static readonly Dictionary<Type, string> Names = new Dictionary<Type, string>();
 		// Resources path of a prefab (or "path/child" for a child of it) -> the scripts it holds.
 		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
+		// "Type.field" of a script -> the path of the field's object under the script's object,
+		// where the scene did not hold it as a direct child; null for a prefab the script copies.
+		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
+		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
+		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Component> s_components = new List<Component>();
@@ -548,6 +553,21 @@ namespace UnityEngine
 			return g.transform;
 		}
 
+		static Transform Place(MonoBehaviour m, FieldInfo f)
+		{
+			string key = f.DeclaringType.Name + "." + f.Name, path;
+			Transform t = !PlayerLoop.Fields.TryGetValue(key, out path) ? Child(m.transform, f.Name) : path == null ? ((GameObject)Asset(typeof(GameObject), f.Name)).transform : m.transform.Find(path);
+			Type[] scripts;
+			if (PlayerLoop.FieldScripts.TryGetValue(key, out scripts))
+				foreach (Type script in scripts)
+					t.gameObject.AddComponent(script);
+			foreach (var child in PlayerLoop.FieldScripts)
+				if (child.Key.StartsWith(key + "/"))
+					foreach (Type script in child.Value)
+						t.Find(child.Key.Substring(key.Length + 1)).gameObject.AddComponent(script);
+			return t;
+		}
+
 		internal static Object Asset(Type type, string name)
 		{
 			if (type == typeof(GameObject))
@@ -584,6 +604,17 @@ namespace UnityEngine
 						object old = f.GetValue(m);
 						if (ft == typeof(LayerMask) && ((LayerMask)old).value == 0)
 							f.SetValue(m, new LayerMask { value = ~0 });
+						// An array the script sizes is filled in by its prefab: each empty element gets a placeholder.
+						else if (old is Array a && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+						{
+							Type et = ft.GetElementType();
+							for (int i = 0; i < a.Length; i++)
+								if (a.GetValue(i) == null)
+								{
+									Transform c = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) ? Child(m.transform, f.Name + i) : null;
+									a.SetValue(c == null ? Asset(et, f.Name + i) : et == typeof(GameObject) ? c.gameObject : c.gameObject.GetComponent(et), i);
+								}
+						}
 						else if (old != null && !(old is Object)) { }
 						else if (ft == typeof(string))
 							f.SetValue(m, "");
@@ -595,9 +626,9 @@ namespace UnityEngine
 						{
 							Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
 							if (v == null && ft == typeof(GameObject))
-								v = Child(m.transform, f.Name).gameObject;
+								v = Place(m, f).gameObject;
 							else if (v == null && typeof(Component).IsAssignableFrom(ft))
-								v = ft == typeof(Transform) ? Child(m.transform, f.Name) : ft.IsAbstract ? null : Child(m.transform, f.Name).gameObject.AddComponent(ft);
+								v = ft == typeof(Transform) ? Place(m, f) : ft.IsAbstract ? null : Place(m, f).gameObject.AddComponent(ft);
 							else if (v == null)
 								v = Asset(ft, f.Name);
 							if (v != null)

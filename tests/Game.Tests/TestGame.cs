@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -9,10 +10,16 @@ public static class TestGame
 {
 	static WebSocketSharp.Server.HttpServer server;
 
+	static string Here([System.Runtime.CompilerServices.CallerFilePath] string file = "")
+	{
+		return Path.GetDirectoryName(file);
+	}
+
 	public static void Start()
 	{
 		if (server == null)
 		{
+			System.Environment.SetEnvironmentVariable("GAME_RESOURCES", Path.GetFullPath(Path.Combine(Here(), "../../src/Resources")));
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -35,5 +42,60 @@ public static class TestGame
 		foreach (string line in lines)
 			commands.Run(line);
 		return output.ToString();
+	}
+
+	// The first active script of a type, as the start's "call" finds it.
+	public static T Active<T>() where T : MonoBehaviour
+	{
+		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).OfType<T>().FirstOrDefault();
+	}
+
+	// Brings the game, from any state, to the house as a logged-in guest, as a player does: log out,
+	// logo, login screen (push question, guest button, nickname), then for a new guest the story and the
+	// tutorial stage, whose end moves to the house; should it not end within a minute, the game is
+	// started again, which leads a player past the tutorial's first step to the house.
+	public static void ToHouse()
+	{
+		Start();
+		GameManager.Instance.LogOutDontMoveScene();
+		Time.timeScale = 1;
+		Application.LoadLevel("CI");
+		bool named = false, skipped = false;
+		for (float t = 0, inStage = 0; t < 600 && Application.loadedLevelName != "House"; t += 0.5f)
+		{
+			Commands.Wait(0.5f);
+			UI_LogIn login = Active<UI_LogIn>();
+			if (Application.loadedLevelName == "LogIn" && login != null)
+			{
+				UIPopupYesNo popup = Active<UIPopupYesNo>();
+				if (popup != null)
+					popup.ClickedYes();
+				else if (TalvoLio.UserManager.Instance.IsLogined() && string.IsNullOrEmpty(TalvoLio.UserManager.Instance.NickName))
+				{
+					if (!named)
+					{
+						login.nickname.value = "T" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+						login.SetNickName();
+						named = true;
+					}
+				}
+				else if (login.loginbox.GetChild(0).gameObject.activeSelf && !login.loginbox.GetChild(1).gameObject.activeSelf)
+					login.GuestBtnClick();
+			}
+			else if (Application.loadedLevelName == "Intro" && !skipped && Active<UI_Intro>() != null)
+			{
+				Active<UI_Intro>().Skip();
+				skipped = true;
+			}
+			else if (Application.loadedLevelName == "Stage" && (inStage += 0.5f) == 60)
+			{
+				// The player leaves and starts the game again: the tutorial stage's start saved its step.
+				Time.timeScale = 1;
+				Application.LoadLevel("CI");
+				named = skipped = false;
+				inStage = 0;
+			}
+		}
+		Commands.Wait(2f);
 	}
 }

@@ -1,0 +1,275 @@
+using EvvafenStd;
+using GameAsset;
+using TalvoLio;
+using UnityEngine;
+using Xunit;
+
+public class HouseTests
+{
+	static T Open<T>(string screen) where T : MonoBehaviour
+	{
+		TestGame.Run("call UI_House.UIOn_" + screen, "wait 1");
+		return TestGame.Active<T>();
+	}
+
+	// A building list already loaded, as the server's load leaves it.
+	class LoadedBuilds : BuildManager
+	{
+		public LoadedBuilds()
+		{
+			m_LoadData = true;
+		}
+	}
+
+	static ActionResult BuildRow(int code, int level, int point)
+	{
+		var row = new ActionResult();
+		row["Code"] = code;
+		row["Level"] = level;
+		row["Point"] = point;
+		row["ChargeTime"] = 0L;
+		return row;
+	}
+
+	// A job not yet hired that gold buys.
+	static short GoldJob()
+	{
+		for (short job = 1; job <= 12; job++)
+			if (!KnightManager.Instance.IsExistJob(job) && AssetManager.Instance.KnightList.FindJob(job)._unLockType == 0)
+				return job;
+		return 0;
+	}
+
+	// Completes the tutorial's house steps that come before the knight level-up one, as their
+	// screens would; the level-up refuses to run while another step is pending.
+	static void ToLevelUpTutorial()
+	{
+		for (int i = 0; i < 5 && GameManager.Instance.GetTutorialIndex() >= 0 && GameManager.Instance.GetTutorialIndex() != (int)eTutorial.knightLevelup; i++)
+			GameManager.Instance.CompleteTutorialIndex();
+	}
+
+	static UIPopupBuyCharacter OpenBuy(short job)
+	{
+		UIPopupBuyCharacter buy = Open<UIPopupBuyCharacter>("BuyCha");
+		buy.scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
+		return buy;
+	}
+
+	[Fact]
+	public void HouseShowsWalkingKnightsAndOpensMenus()
+	{
+		TestGame.ToHouse();
+		Assert.NotNull(TestGame.Active<UI_House>());
+		Assert.NotNull(TestGame.Active<HouseManager>());
+		Transform body = KnightManager.Instance.ltKnightPlayer[0].body;
+		Assert.NotNull(body.GetComponent<Cha_AI_House>());
+		Vector3 start = body.position;
+		for (int i = 0; i < 60 && start == body.position; i++)
+			Commands.Wait(1f);
+		Assert.NotEqual(start, body.position);
+
+		UI_House ui = TestGame.Active<UI_House>();
+		ui.MainMenuOn(false);
+		Assert.True(ui.gameObject.activeInHierarchy);
+		Assert.False(ui.shortCut_main_r.gameObject.activeInHierarchy);
+		ui.MainMenuOn(true);
+		Assert.True(ui.shortCut_main_r.gameObject.activeInHierarchy);
+
+		Assert.NotNull(Open<UI_TeamSet>("TeamSet"));
+		UI_Control.Instance.CloseUI(eGUISetID.TeamSet);
+		Commands.Wait(1f);
+		Assert.Null(TestGame.Active<UI_TeamSet>());
+		Assert.NotNull(Open<UI_OtherKnights>("OtherKnight"));
+	}
+
+	[Fact]
+	public void GuildLevelUpBuildsTheBuildingAndTheServerKeepsIt()
+	{
+		TestGame.ToHouse();
+		GuildManager guild = GuildManager.Instance;
+		AssetGuildReward reward;
+		do
+		{
+			reward = AssetManager.Instance.GuildReward.FindID(guild.GetLevel() + 1);
+			guild.AddExp(guild.GetLevelupNeedExp(guild.GetLevel()) - guild.GetExp());
+		}
+		while (reward._buildCode == 0);
+		int index = AssetManager.Instance.BuildList.FindCode(reward._buildCode)._index;
+		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
+
+		// Shown on the way back to the house; then loaded back from the server alone.
+		GameManager.Instance.MoveScene("House");
+		Commands.Wait(1f);
+		for (int i = 0; i < 30 && GameObject.FindWithTag("houseBase") == null; i++)
+			Commands.Wait(0.5f);
+		Commands.Wait(3f);
+		string objName = AssetManager.Instance.BuildList.FindIndex(index)._objName;
+		Assert.True(GameObject.FindWithTag("houseBase").transform.Find(objName).GetChild(reward._buildLevel - 1).gameObject.activeSelf);
+		BuildManager.Instance.ClearBuildData();
+		Crypto.SetPrefsString("Data_buildList", string.Empty);
+		TestGame.ToHouse();
+		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
+	}
+
+	[Fact]
+	public void KnightIsHiredPutInTheTeamAndLevelledUp()
+	{
+		TestGame.ToHouse();
+		KnightManager knights = KnightManager.Instance;
+		int count = knights.GetCount();
+		GuildManager.Instance.ChargeMoney(1, 200000, false, 0);
+
+		short job = GoldJob();
+		OpenBuy(job).ClickedYes();
+		Commands.Wait(3f);
+		Assert.Equal(count + 1, knights.GetCount());
+		KnightPlayer hired = knights.FindJob(job);
+		Assert.NotNull(hired.body);
+
+		UI_House ui = TestGame.Active<UI_House>();
+		ui.BattleReady_Remove(2, true);
+		ui.OnClick_PlusButton(2);
+		ui.BattleReady_Add(hired, true);
+		Assert.Same(hired, knights.GetGameTeamPlayer(2));
+
+		ToLevelUpTutorial();
+		int gold = GuildManager.Instance.GetGold(), knightLevel = (short)hired.level;
+		TestGame.Active<Cha_Control_House>().OpenChaDetail(hired);
+		Commands.Wait(1f);
+		TestGame.Active<InvenKnightEquip>().LevelUp();
+		Commands.Wait(2f);
+		Assert.Equal(knightLevel + 1, (short)hired.level);
+		Assert.Equal(gold - BALANCE.CostLevelUp(knightLevel), GuildManager.Instance.GetGold());
+	}
+
+	[Fact]
+	public void KnightIsEquippedFromTheEquipmentScreen()
+	{
+		TestGame.ToHouse();
+		KnightPlayer knight = KnightManager.Instance.FindJob(1);
+		AssetEquipData asset = AssetManager.Instance.EquipList.FindEquip((short)EQUIP_SLOT.HEAD, knight.assetData._job, 1);
+		var reward = new PacketModel.CUserRewardPacket();
+		reward.AddReward(defRewardType.EquipItem, asset._code, 1);
+		RewardManager.Instance.ExcutePacket(reward);
+		BetterList<HiEquipItemData> heads = InvenManager.Instance.headList;
+		HiEquipItemData item = heads[heads.size - 1];
+		Assert.Equal(asset._code, item.GetCode());
+
+		TestGame.Active<Cha_Control_House>().OpenChaDetail(knight);
+		Commands.Wait(1f);
+		TestGame.Active<InvenKnightEquip>().set_costume.GetChild(0).gameObject.SendMessage("OnClick");
+		Commands.Wait(1f);
+		InvenEquip inven = TestGame.Active<InvenEquip>();
+		Transform grid = inven.transform.GetChild(0).GetChild(0);
+		for (int i = 0; i < grid.childCount; i++)
+			if (grid.GetChild(i).GetComponent<ButtonHelper_Long>().index == item.GetID())
+				grid.GetChild(i).gameObject.SendMessage("OnClick");
+		inven.EquipItem();
+		Commands.Wait(1f);
+		Assert.Equal(item.GetID(), knight.myEquip.GetItemSlot((int)EQUIP_SLOT.HEAD).GetID());
+		Assert.True(item.IsEquiped());
+	}
+
+	[Fact]
+	public void BuildingLevelUpNeedsExpAndStopsAtFive()
+	{
+		TestGame.Start();
+		var builds = new LoadedBuilds();
+		builds.LoadNetData(true, new[] { BuildRow(50000001, 3, 0) });
+		builds.SetBuildExp(0, 1999, 0);
+		Assert.False(builds.SetBuildLevelup(0));
+		Assert.Equal(3, builds.GetBuildLevel(0));
+		Assert.Equal(1999, builds.GetBuildExp(0));
+
+		builds.SetBuildExp(0, 2100, 0);
+		Assert.True(builds.SetBuildLevelup(0));
+		Assert.Equal(4, builds.GetBuildLevel(0));
+		Assert.Equal(100, builds.GetBuildExp(0));
+		Assert.Equal(80 + 3 * 40, builds.GetBuildPoint(0));
+
+		Assert.True(builds.SetBuildLevelup(0, false));
+		Assert.Equal(0, builds.GetBuildExp(0));
+		Assert.False(builds.SetBuildLevelup(0, false));
+		Assert.Equal(5, builds.GetBuildLevel(0));
+	}
+
+	[Fact]
+	public void ServerBuildListMergesWithTheTableAndPointsStayInBounds()
+	{
+		TestGame.Start();
+		var builds = new LoadedBuilds();
+		builds.LoadNetData(true, new[] { BuildRow(50000011, 2, 0), BuildRow(50000001, 1, 30) });
+		Assert.Equal(AssetManager.Instance.BuildList.GetCount(), builds.m_ltBuildData.Count);
+		Assert.Equal(2, builds.GetBuildLevel(10));
+		Assert.Equal(0, builds.GetBuildLevel(1));
+		builds.LoadNetData(false, new[] { BuildRow(50000011, 3, 0) });
+		Assert.Equal(3, builds.GetBuildLevel(10));
+		Assert.Equal(1, builds.GetBuildLevel(0));
+
+		Assert.False(builds.ChangeBuildPoint(0, -31, 0));
+		Assert.Equal(30, builds.GetBuildPoint(0));
+		Assert.True(builds.ChangeBuildPoint(0, 500, 0));
+		Assert.Equal(80, builds.GetBuildPoint(0));
+
+		Assert.Equal(0, builds.GetLimitBuildLevel(1, 10));
+		Assert.Equal(1, builds.GetLimitBuildLevel(2, 10));
+	}
+
+	[Fact]
+	public void HireAndLevelUpAreRefusedWithoutGoldOrPastTheGradeLimit()
+	{
+		TestGame.ToHouse();
+		KnightManager knights = KnightManager.Instance;
+		GuildManager guild = GuildManager.Instance;
+		guild.ChargeMoney(1, -guild.GetGold(), false, 0);
+		guild.ChargeMoney(2, -guild.GetCash(), false, 0);
+		int count = knights.GetCount();
+		short job = 1;
+		while (knights.IsExistJob(job))
+			job++;
+		OpenBuy(job).ClickedYes();
+		Commands.Wait(2f);
+		Assert.Equal(count, knights.GetCount());
+		Assert.NotNull(TestGame.Active<UIPopupYesNo>());
+		TestGame.Run("call UIPopupYesNo.ClickedNo", "call UIPopupBuyCharacter.ClickedNo", "wait 1");
+
+		ToLevelUpTutorial();
+		KnightPlayer knight = knights.ltKnightPlayer[0];
+		int level = (short)knight.level;
+		TestGame.Active<Cha_Control_House>().OpenChaDetail(knight);
+		Commands.Wait(1f);
+		TestGame.Active<InvenKnightEquip>().LevelUp();
+		Commands.Wait(1f);
+		Assert.Equal(level, (short)knight.level);
+		TestGame.Run("call UIPopupYesNo.ClickedNo", "wait 1");
+
+		guild.ChargeMoney(1, 1000000, false, 0);
+		knight.SetLevel((short)knight.GetMaxLevel(), true, false);
+		TestGame.Active<Cha_Control_House>().OpenChaDetail(knight);
+		Commands.Wait(1f);
+		TestGame.Active<InvenKnightEquip>().LevelUp();
+		Commands.Wait(1f);
+		Assert.Equal(knight.GetMaxLevel(), (short)knight.level);
+		Assert.Equal(1000000, guild.GetGold());
+	}
+
+	[Fact]
+	public void TeamTakesEachKnightOnceAndOnlyKnownKnights()
+	{
+		TestGame.ToHouse();
+		KnightManager knights = KnightManager.Instance;
+		KnightPlayer first = knights.ltKnightPlayer[0];
+		Assert.False(knights.SetGameTeamId(0, 987654321L, false));
+		knights.SetGameTeamId(0, first.id, false);
+		Assert.False(knights.SetGameTeamId(0, first.id, false));
+		Assert.True(knights.SetGameTeamId(1, first.id, false));
+		Assert.Same(first, knights.GetGameTeamPlayer(1));
+		Assert.Null(knights.GetGameTeamPlayer(0));
+
+		UI_TeamSet teamSet = Open<UI_TeamSet>("TeamSet");
+		teamSet.ClearSet();
+		teamSet.SaveTeam();
+		Commands.Wait(1f);
+		Assert.NotNull(TestGame.Active<UI_TeamSet>());
+	}
+}

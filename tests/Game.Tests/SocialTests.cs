@@ -1,0 +1,334 @@
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using EvvafenStd;
+using TalvoLio;
+using UnityEngine;
+using Xunit;
+
+public class SocialTests
+{
+	// A second player on another device, speaking the server's wire format as the client does.
+	class Other
+	{
+		static readonly HttpClient http = new HttpClient();
+		public int Id;
+		public string Sid = "", Nick;
+
+		public Other(string device, string nick = null)
+		{
+			var auth = JsonDocument.Parse(Encoding.UTF8.GetString(Post("ActionId=1101&handler=1&LoginType=0&DeviceID=" + device))).RootElement.GetProperty("Data");
+			Id = auth.GetProperty("EvvafenId").GetInt32();
+			var login = new BinaryReader(new MemoryStream(Post("ActionId=1151&EvvafenId=" + Id + "&GameToken=" + auth.GetProperty("GameToken").GetString())));
+			Skip(login);
+			login.ReadInt32();
+			login.ReadInt32();
+			Str(login);
+			login.ReadInt32();
+			Sid = Str(login);
+			Nick = nick ?? auth.GetProperty("NickName").GetString();
+			if (nick != null)
+				Post("ActionId=2000&NickName=" + nick);
+		}
+
+		static string Str(BinaryReader r)
+		{
+			return Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
+		}
+
+		// Leaves the reader at the body of the reply's first packet.
+		static void Skip(BinaryReader r)
+		{
+			r.ReadInt32();
+			r.ReadInt32();
+			r.ReadInt32();
+			Str(r);
+			r.ReadInt32();
+			Str(r);
+		}
+
+		public byte[] Post(string fields)
+		{
+			var content = new StringContent("MsgId=1&Sid=" + Sid + "&Uid=" + Id + "&" + fields);
+			return http.PostAsync(Net.ServerUrl, content).Result.Content.ReadAsByteArrayAsync().Result;
+		}
+	}
+
+	// The house as a logged-in guest; a tutorial that takes the new guest to its stage is left.
+	static void Home()
+	{
+		TestGame.ToHouse();
+		if (Application.loadedLevelName != "House")
+		{
+			GameManager.Instance.MoveScene("House");
+			Commands.Wait(5f);
+		}
+	}
+
+	static T Open<T>(string screen) where T : MonoBehaviour
+	{
+		TestGame.Run("call UI_House.UIOn_" + screen, "wait 1");
+		return TestGame.Active<T>();
+	}
+
+	static int Find(BetterList<BaseFriendData> list, string nick)
+	{
+		for (int i = 0; i < list.size; i++)
+			if (list[i].strNickName == nick)
+				return i;
+		return -1;
+	}
+
+	[Fact]
+	public void FriendRequestReachesPlayerAndIsAccepted()
+	{
+		Home();
+		var bob = new Other("social-friend-" + Guid.NewGuid(), "Bob" + Environment.TickCount % 100000);
+		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
+
+		UI_FriendMain friends = Open<UI_FriendMain>("Friend");
+		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(3);
+		friends.SetFriendMode(2);
+		BetterList<BaseFriendData> received = Singleton<FriendManager>.Instance.friendData.m_ltReceive;
+		Assert.NotEqual(-1, Find(received, bob.Nick));
+		TestGame.Run("call UI_FriendMain.ButtonClickObject_0 " + Find(received, bob.Nick), "wait 1");
+
+		Assert.Equal(-1, Find(received, bob.Nick));
+		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(1);
+		Assert.NotEqual(-1, Find(Singleton<FriendManager>.Instance.GetMyFriendList(), bob.Nick));
+		Assert.Contains(UserManager.Instance.NickName, Encoding.UTF8.GetString(bob.Post("ActionId=2010&FriendType=1")));
+	}
+
+	[Fact]
+	public void SecondLoginKicksFirstDevice()
+	{
+		Home();
+		new Other(PrinoNia.GameSetting.Instance.GetDeviceID());
+		Commands.Wait(31f);
+
+		UIPopupConfirmScript popup = TestGame.Active<UIPopupConfirmScript>();
+		Assert.NotNull(popup);
+		Assert.Contains("login from another device", TestGame.Run("screen"));
+		TestGame.Run("call UIPopupConfirmScript.ClickedConfirm", "wait 3");
+		Assert.Equal("Login", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ChatMessageIsRelayedToTheChannel()
+	{
+		Home();
+		var heard = new List<string>();
+		var bob = Listen("Bob", heard);
+
+		UI_ConsoleWindow console = Open<UI_ConsoleWindow>("Chatting");
+		console.GetComponent<UIInput>().value = "hello all";
+		TestGame.Run("call UI_ConsoleWindow.OnSubmit");
+		bob.Send("actionid=3001&type=1&message=hi%20Tester");
+		Thread.Sleep(500);
+		TestGame.Run("wait 1");
+		bob.Close();
+
+		lock (heard)
+			Assert.Contains(heard, m => m.Contains("hello all") && m.Contains(UserManager.Instance.NickName));
+		Assert.Contains("hi Tester", string.Join("\n", GameManager.Instance.ConsoleTextList.buffer.Take(GameManager.Instance.ConsoleTextList.size)));
+	}
+
+	[Fact]
+	public void MailIsReceivedAndItsRewardTaken()
+	{
+		Home();
+		UserManager.Instance.SetGMLevel((int)GM.GMLv.Master);
+		int gold = Singleton<GuildManager>.Instance.GetGold();
+		Assert.True(UserManager.Instance.GMC_SendMailItem(UserManager.Instance.NickName, defRewardType.Gold, 0, 500, "gift"));
+
+		Open<UI_MailBox>("Mail");
+		List<MailItemData> mails = MailManager.Instance.mailInven.mailList;
+		int count = mails.Count, index = mails.FindIndex(m => m.strBody == "gift");
+		Assert.Equal(500, mails[index].ItemCount);
+		TestGame.Run("call UI_MailBox.ConfirmMail " + index, "wait 1");
+
+		Assert.Equal(gold + 500, Singleton<GuildManager>.Instance.GetGold());
+		Assert.Equal(count - 1, MailManager.Instance.GetMailCount());
+		MailManager.Instance.SendRequestMail(0, 0, 0);
+		Assert.Equal(count - 1, MailManager.Instance.GetMailCount());
+		Assert.DoesNotContain(mails, m => m.strBody == "gift");
+	}
+
+	[Fact]
+	public void TakingAllMailLeavesTheConfirmOnlyMail()
+	{
+		Home();
+		UserManager.Instance.SetGMLevel((int)GM.GMLv.Master);
+		string nick = UserManager.Instance.NickName;
+		Assert.False(UserManager.Instance.GMC_SendMailItem(nick, defRewardType.Gold, 0, 10, ""));
+		UserManager.Instance.GMC_SendMailItem(nick, 99, 0, 1, "read me");
+		UserManager.Instance.GMC_SendMailItem(nick, defRewardType.Gold, 0, 10, "first");
+		UserManager.Instance.GMC_SendMailItem(nick, defRewardType.Gold, 0, 20, "second");
+		UserManager.Instance.GMC_SendMailItem("Nobody" + Guid.NewGuid().ToString("N"), defRewardType.Gold, 0, 30, "lost");
+		int gold = Singleton<GuildManager>.Instance.GetGold();
+
+		Open<UI_MailBox>("Mail");
+		Assert.Equal(2, MailManager.Instance.mailInven.mailList.Count(m => m.rewardType == defRewardType.Gold));
+		TestGame.Run("call UI_MailBox.GetAll", "wait 3");
+
+		Assert.Equal(gold + 30, Singleton<GuildManager>.Instance.GetGold());
+		Assert.All(MailManager.Instance.mailInven.mailList, m => Assert.Equal(99, m.rewardType));
+		Assert.Contains(MailManager.Instance.mailInven.mailList, m => m.strBody == "read me");
+	}
+
+	[Fact]
+	public void FriendGiftIsSentAndTakenAndHelpIsKept()
+	{
+		Home();
+		var bob = new Other("social-gift-" + Guid.NewGuid(), "Gift" + Environment.TickCount % 100000);
+		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
+		FriendManager friends = Singleton<FriendManager>.Instance;
+		friends.Send_RequestFriend(3, bob.Id, 3);
+		bob.Post("ActionId=2103&ReqType=1&FriendUserId=" + UserManager.Instance.UserId);
+		friends.Send_RefreshFriendInfo(1);
+		int index = Find(friends.GetMyFriendList(), bob.Nick);
+		Assert.True(friends.GetMyFriend(index).recvItem);
+		int coin = Singleton<GuildManager>.Instance.GetCoin();
+
+		Assert.True(friends.RecvBreadTo(index));
+		Assert.Equal(coin + 1, Singleton<GuildManager>.Instance.GetCoin());
+		Assert.False(friends.RecvBreadTo(index));
+		Assert.True(friends.SendBreadTo(index));
+		Assert.False(friends.SendBreadTo(index));
+		friends.Send_RefreshFriendInfo(1);
+		Assert.False(friends.GetMyFriend(index).recvItem);
+		Assert.True(friends.GetMyFriend(index).sendItem);
+		Assert.False(friends.GetMyFriend(index).useFriend);
+		friends.Send_FriendCommand(5, bob.Id);
+		friends.Send_RefreshFriendInfo(1);
+		Assert.True(friends.GetMyFriend(index).useFriend);
+	}
+
+	// A new clan of the player's; a clan the player leads from an earlier run is emptied and disbanded first.
+	static string CreateClan()
+	{
+		Singleton<GuildManager>.Instance.ChargeMoney(1, 1000000, true, 0);
+		string name = "Clan" + Guid.NewGuid().ToString("N").Substring(0, 8);
+		UI_Clan clan = Open<UI_Clan>("Clan");
+		if (ClanManager.Instance.GetID() != 0)
+		{
+			ClanManager.Instance.Send_RequestClanMemberData();
+			foreach (ClanMemberData member in ClanManager.Instance.m_memberList.ToList())
+				if (member.UserID != UserManager.Instance.UserId)
+					ClanManager.Instance.Send_ClanCommand(12, member.UserID);
+			ClanManager.Instance.Send_ClanCommand(1000, ClanManager.Instance.GetID());
+		}
+		clan.transform.Find("pop_Create/inputBox").GetComponent<UIInput>().value = name;
+		TestGame.Run("call UI_Clan.CreatClan", "wait 1");
+		return name;
+	}
+
+	[Fact]
+	public void ClanIsCreated()
+	{
+		Home();
+		int gold = Singleton<GuildManager>.Instance.GetGold() + 1000000;
+		string name = CreateClan();
+
+		Assert.Equal(name, ClanManager.Instance.GetName());
+		Assert.NotEqual(0, ClanManager.Instance.GetID());
+		Assert.True(ClanManager.Instance.IsMaster());
+		Assert.Equal(gold - 1000000, Singleton<GuildManager>.Instance.GetGold());
+	}
+
+	[Fact]
+	public void ClanMasterApprovesAndDisbandsOnlyWhenAlone()
+	{
+		Home();
+		CreateClan();
+		var bob = new Other("social-clan-" + Guid.NewGuid(), "Clanner" + Environment.TickCount % 100000);
+		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
+		ClanManager.Instance.Send_RequestClanRequestData();
+		Assert.Contains(ClanManager.Instance.m_requestList, r => r.NickName == bob.Nick);
+
+		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
+		ClanManager.Instance.Send_RequestClanMemberData();
+		Assert.Equal(2, ClanManager.Instance.m_clanData.UserCount);
+		Assert.Contains(ClanManager.Instance.m_memberList, m => m.NickName == bob.Nick);
+		TestGame.Run("call UI_Clan.ExitClanConfirm", "wait 1");
+		Assert.NotEqual(0, ClanManager.Instance.GetID());
+
+		bob.Post("ActionId=2105&CmdType=3&TargetID=" + ClanManager.Instance.GetID());
+		ClanManager.Instance.Send_RequestClanData();
+		TestGame.Run("call UI_Clan.ExitClanConfirm", "wait 1");
+		Assert.Equal(0, ClanManager.Instance.GetID());
+	}
+
+	[Fact]
+	public void ClanWarFindsTheClanAndChallengesAMember()
+	{
+		Home();
+		CreateClan();
+		var bob = new Other("social-war-" + Guid.NewGuid(), "Warrior" + Environment.TickCount % 100000);
+		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
+		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
+
+		Open<UI_ClanWar>("ClanWar");
+		TestGame.Run("call UI_ClanWar.ButtonClickObject_0 1", "wait 1");
+		Assert.True(UI_Control.Instance.IsOpenUI(eGUISetID.GameMode_Pvp));
+	}
+
+	static WebSocketSharp.WebSocket Listen(string nick, List<string> heard)
+	{
+		var socket = new WebSocketSharp.WebSocket(PrinoNia.TNetPacket<PrinoNia.NetChat>.Instance.GetUrl(0, 0));
+		socket.OnMessage += (sender, e) => { lock (heard) heard.Add(e.Data); };
+		socket.Connect();
+		socket.Send("actionid=1004&UserName=" + nick);
+		Thread.Sleep(300);
+		return socket;
+	}
+
+	[Fact]
+	public void WhisperReachesOnlyItsTargetAndAnAbsentOneIsReported()
+	{
+		Home();
+		List<string> toBob = new List<string>(), toCarl = new List<string>();
+		var bob = Listen("WhisperBob", toBob);
+		var carl = Listen("WhisperCarl", toCarl);
+
+		PrinoNia.TNetPacket<PrinoNia.NetChat>.Instance.SecretMessage("psst", "WhisperBob");
+		PrinoNia.TNetPacket<PrinoNia.NetChat>.Instance.SecretMessage("psst", "Nobody");
+		Thread.Sleep(500);
+		string screen = TestGame.Run("wait 1", "screen");
+		bob.Close();
+		carl.Close();
+
+		lock (toBob)
+			Assert.Contains(toBob, m => m.Contains("psst"));
+		lock (toCarl)
+			Assert.DoesNotContain(toCarl, m => m.Contains("psst"));
+		Assert.Contains("Whisper Msg", screen);
+	}
+
+	[Fact]
+	public void ClanChatReachesOnlyTheClanAndIsKeptForItsMembers()
+	{
+		Home();
+		CreateClan();
+		int clan = ClanManager.Instance.GetID();
+		List<string> toMember = new List<string>(), toOther = new List<string>(), later = new List<string>();
+		var member = Listen("ClanMember&GuildId=" + clan, toMember);
+		var other = Listen("NotInClan", toOther);
+
+		PrinoNia.TNetPacket<PrinoNia.NetChat>.Instance.SendGuildMessage("for the clan");
+		Thread.Sleep(500);
+		var back = Listen("Returning", later);
+		back.Send("actionid=3005&GuildId=" + clan);
+		Thread.Sleep(300);
+		member.Close();
+		other.Close();
+		back.Close();
+
+		lock (toMember)
+			Assert.Contains(toMember, m => m.Contains("for the clan"));
+		lock (toOther)
+			Assert.DoesNotContain(toOther, m => m.Contains("for the clan"));
+		lock (later)
+			Assert.Contains(later, m => m.Contains("\\u0022ActionId\\u0022") || m.Contains("for the clan"));
+	}
+}

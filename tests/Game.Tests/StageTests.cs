@@ -1,0 +1,152 @@
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using PacketModel;
+using GameAsset;
+using TalvoLio;
+using UnityEngine;
+using Xunit;
+
+public class StageTests
+{
+	// A stage needs a team of three: an empty slot takes a knight out of the team, else one hired with gold.
+	static void TeamOfThree()
+	{
+		KnightManager knights = KnightManager.Instance;
+		for (int slot = 0; slot < 3; slot++)
+		{
+			if (knights.GetGameTeamId(slot) != 0)
+				continue;
+			KnightPlayer free = Enumerable.Range(0, knights.GetCount()).Select(i => knights.ltKnightPlayer[i]).FirstOrDefault(k => !knights.ltGameTeamId.Contains(k.id));
+			if (free == null)
+			{
+				GuildManager.Instance.ChargeMoney(1, 200000, false, 0);
+				short job = 1;
+				while (knights.IsExistJob(job) || AssetManager.Instance.KnightList.FindJob(job)._unLockType != 0)
+					job++;
+				TestGame.Run("call UI_House.UIOn_BuyCha", "wait 1");
+				TestGame.Active<UIPopupBuyCharacter>().scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
+				TestGame.Active<UIPopupBuyCharacter>().ClickedYes();
+				Commands.Wait(3f);
+				free = knights.FindJob(job);
+			}
+			UI_House ui = TestGame.Active<UI_House>();
+			ui.OnClick_PlusButton(slot);
+			ui.BattleReady_Add(free, slot, true);
+		}
+	}
+
+	static Enemy_Control[] Monsters()
+	{
+		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Enemy_Control>()).ToArray();
+	}
+
+	// From the house, the explore screen's start button, until the first wave of monsters is out.
+	static void ToStage()
+	{
+		TestGame.ToHouse();
+		TeamOfThree();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart");
+		for (int i = 0; i < 60 && Monsters().Length == 0; i++)
+			Commands.Wait(1f);
+	}
+
+	[Fact]
+	public void StageStartedFromTheHouseSpawnsMonstersAndEndsInTheRewardScene()
+	{
+		ToStage();
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.NotEmpty(Monsters());
+		Assert.All(Monsters(), m => Assert.Same(GameObject.FindWithTag("Respawn").transform, m.transform.parent));
+		for (int i = 0; i < 300 && Application.loadedLevelName == "Stage"; i++)
+			Commands.Wait(1f);
+		Assert.Equal("Reward", Application.loadedLevelName);
+		Assert.NotNull(TestGame.Active<UI_Reward>());
+	}
+
+	[Fact]
+	public void BulletHitLowersTheMonstersHpAndAnAttributeResistsIt()
+	{
+		ToStage();
+		var hpField = typeof(Enemy_Control).GetField("hp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		var attributeField = typeof(Enemy_Control).GetField("attribute", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		Enemy_Control monster = Monsters().First(m => m.name.StartsWith("enemy"));
+		int hp = (int)(CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)hpField.GetValue(monster);
+		monster.BulletHit(new bulletStat { _damage = 3 }, monster.transform);
+		Assert.Equal(hp - 3, (int)(CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)hpField.GetValue(monster));
+
+		((short[])attributeField.GetValue(monster))[0] = 50;
+		monster.BulletHit(new bulletStat { _damage = 4, _attribute = 1 }, monster.transform);
+		Assert.Equal(hp - 5, (int)(CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)hpField.GetValue(monster));
+	}
+
+	[Fact]
+	public void ClearedStageGrantsItsGoldRewardFromTheGiftBox()
+	{
+		ToStage();
+		TestGame.Active<Cha_Control>().StageClear();
+		for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
+			Commands.Wait(1f);
+		Assert.Equal("Reward", Application.loadedLevelName);
+		Commands.Wait(3f);
+		int gold = GuildManager.Instance.GetGold();
+		int stageId = (int)StageManager.Instance.GetPlayData().stageId;
+		AssetStageData stage = AssetManager.Instance.StageList.FindID(stageId);
+		int rewardGold = 0;
+		for (int i = 0; i < AssetManager.Instance.GameReward.GetCount(); i++)
+			if (AssetManager.Instance.GameReward[i]._rewardCode == stage._rewardCode && AssetManager.Instance.GameReward[i]._rewardType == defRewardType.Gold)
+				rewardGold = AssetManager.Instance.GameReward[i]._rewardValue;
+		Assert.DoesNotContain("error", TestGame.Run("call UI_Reward.OpenGiftBox", "wait 1"));
+		Assert.Equal(gold + rewardGold, GuildManager.Instance.GetGold());
+	}
+
+	[Fact]
+	public void StageIsRefusedWithoutEnoughHearts()
+	{
+		TestGame.ToHouse();
+		TeamOfThree();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 4);
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart", "wait 5");
+		Assert.Equal("House", Application.loadedLevelName);
+		Assert.Equal(4, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
+	}
+
+	// Another named player with a team of three, signed up on another device, for the PvP search to find.
+	static void Rival(string nick)
+	{
+		var http = new HttpClient();
+		byte[] Post(string fields) => http.PostAsync(Net.ServerUrl, new StringContent("MsgId=1&" + fields)).Result.Content.ReadAsByteArrayAsync().Result;
+		var auth = JsonDocument.Parse(Post("ActionId=1101&handler=1&LoginType=0&DeviceID=rival-" + nick)).RootElement.GetProperty("Data");
+		var login = new System.IO.BinaryReader(new System.IO.MemoryStream(Post("ActionId=1151&EvvafenId=" + auth.GetProperty("EvvafenId") + "&GameToken=" + auth.GetProperty("GameToken").GetString())));
+		string Str() => System.Text.Encoding.UTF8.GetString(login.ReadBytes(login.ReadInt32()));
+		login.ReadBytes(12); Str(); login.ReadInt32(); Str(); login.ReadBytes(8); Str(); login.ReadInt32();
+		string sid = "Sid=" + Str();
+		Post("ActionId=2000&" + sid + "&NickName=" + nick);
+		var team = new CKnightPacket { _saveType = 100 };
+		for (int i = 1; i <= 3; i++)
+			team.knightList.Add(new CKnightData { knightID = i, Code = 30001000 + i, Level = 1 });
+		byte[] data = ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(team);
+		Post("ActionId=4003&" + sid + "&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(data)));
+	}
+
+	[Fact]
+	public void PvpFindsAnotherPlayerAndFightsItsTeam()
+	{
+		TestGame.Start();
+		Rival("Rival");
+		TestGame.ToHouse();
+		TeamOfThree();
+		TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
+		UIStage_Pvp pvp = TestGame.Active<UIStage_Pvp>();
+		for (int i = 0; i < 30 && PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"; i++)
+			TestGame.Run("call UIStage_Pvp.OnStartUI", "wait 1");
+		Assert.Equal("Rival", pvp.transform.Find("set_enemy/txt_name").GetComponent<UILabel>().text);
+		Assert.Equal(3, PvpManager.Instance.GetCountPvp());
+
+		TestGame.Run("call UIStage_Pvp.StageStart", "wait 5");
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Equal(GAMEMODE.PVP, StageManager.Instance.m_gameMode);
+		Assert.Equal(new[] { 30001001, 30001002, 30001003 }, PvpManager.Instance.enemyKnight.GetPvpPlayerList().Select(k => (int)k.code).OrderBy(c => c));
+	}
+}
