@@ -6,12 +6,6 @@ using Xunit;
 
 public class HouseTests
 {
-	static T Open<T>(string screen) where T : MonoBehaviour
-	{
-		TestGame.Run("call UI_House.UIOn_" + screen, "wait 1");
-		return TestGame.Active<T>();
-	}
-
 	// A building list already loaded, as the server's load leaves it.
 	class LoadedBuilds : BuildManager
 	{
@@ -50,7 +44,7 @@ public class HouseTests
 
 	static UIPopupBuyCharacter OpenBuy(short job)
 	{
-		UIPopupBuyCharacter buy = Open<UIPopupBuyCharacter>("BuyCha");
+		UIPopupBuyCharacter buy = TestGame.Open<UIPopupBuyCharacter>("BuyCha");
 		buy.scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
 		return buy;
 	}
@@ -75,11 +69,11 @@ public class HouseTests
 		ui.MainMenuOn(true);
 		Assert.True(ui.shortCut_main_r.gameObject.activeInHierarchy);
 
-		Assert.NotNull(Open<UI_TeamSet>("TeamSet"));
+		Assert.NotNull(TestGame.Open<UI_TeamSet>("TeamSet"));
 		UI_Control.Instance.CloseUI(eGUISetID.TeamSet);
 		Commands.Wait(1f);
 		Assert.Null(TestGame.Active<UI_TeamSet>());
-		Assert.NotNull(Open<UI_OtherKnights>("OtherKnight"));
+		Assert.NotNull(TestGame.Open<UI_OtherKnights>("OtherKnight"));
 	}
 
 	[Fact]
@@ -266,7 +260,7 @@ public class HouseTests
 		Assert.Same(first, knights.GetGameTeamPlayer(1));
 		Assert.Null(knights.GetGameTeamPlayer(0));
 
-		UI_TeamSet teamSet = Open<UI_TeamSet>("TeamSet");
+		UI_TeamSet teamSet = TestGame.Open<UI_TeamSet>("TeamSet");
 		teamSet.ClearSet();
 		teamSet.SaveTeam();
 		Commands.Wait(1f);

@@ -8,12 +8,6 @@ using Xunit;
 
 public class ShopTests
 {
-	static T Open<T>(string screen) where T : MonoBehaviour
-	{
-		TestGame.Run("call UI_House.UIOn_" + screen, "wait 1");
-		return TestGame.Active<T>();
-	}
-
 	// Presses a button of the screen as a touch does.
 	static void Click(Transform button)
 	{
@@ -50,7 +44,7 @@ public class ShopTests
 		HiMaterialGoodsData goods = shop.m_ltGoodsData[index];
 		int gold = guild.GetGold(), count = GuildItemManager.Instance.GetItemCodeCount(goods.m_Assset._rewardCode);
 
-		UI_Shop_Material screen = Open<UI_Shop_Material>("ShopMaterial");
+		UI_Shop_Material screen = TestGame.Open<UI_Shop_Material>("ShopMaterial");
 		Transform row = screen.itemList[index];
 		Assert.Equal(goods.m_Assset._buyCost.ToString(), row.Find("set_cost/num_cost").GetComponent<UILabel>().text);
 		Click(row.Find("set_cost/bt_buy"));
@@ -68,7 +62,7 @@ public class ShopTests
 		KnightManager knights = KnightManager.Instance;
 		UTNotifications.Manager.Instance.CancelAllNotifications();
 		PlayerPrefs.SetInt("pushOn", 1);
-		UI_Dispatch screen = Open<UI_Dispatch>("Dispatch");
+		UI_Dispatch screen = TestGame.Open<UI_Dispatch>("Dispatch");
 		Click(screen.transform.GetChild(0).GetChild(0).GetChild(0));
 		Click(Field<Transform[]>(screen, "c_portrait")[1]);
 		KnightPlayer knight = knights.ltKnightPlayer[1];
@@ -80,7 +74,7 @@ public class ShopTests
 
 		Give(defRewardType.Cash, 1000);
 		int cash = Singleton<GuildManager>.Instance.GetCash(), cleared = Singleton<GuildManager>.Instance.GetParam((int)PARAM_TYPE.DISPATCH_CLEAR_COUNT);
-		Open<UI_Dispatch>("Dispatch");
+		TestGame.Open<UI_Dispatch>("Dispatch");
 		TestGame.Run("call UI_Dispatch.CompleteNowConfirm", "wait 2");
 		Assert.False(knight.GetEnterRaid());
 		Assert.Equal(cleared + 1, Singleton<GuildManager>.Instance.GetParam((int)PARAM_TYPE.DISPATCH_CLEAR_COUNT));
@@ -93,7 +87,7 @@ public class ShopTests
 	{
 		TestGame.ToHouse();
 		PlayerPrefs.SetInt("rankingFactor", 0);
-		UI_Ranking screen = Open<UI_Ranking>("Ranking");
+		UI_Ranking screen = TestGame.Open<UI_Ranking>("Ranking");
 		string nick = UserManager.Instance.NickName;
 		Assert.Equal(nick, screen.transform.Find("myRank/txt_nick").GetComponent<UILabel>().text);
 		var ranks = Field<System.Collections.Generic.List<Packet_RankData>>(screen, "rankData");
@@ -123,7 +117,7 @@ public class ShopTests
 		Give(defRewardType.Item, 2, orb);
 		int orbs = GuildItemManager.Instance.GetItemCodeCount(orb);
 		var before = Enumerable.Range(0, 12).Select(i => GuildItemManager.Instance.GetItemCodeCount(AssetManager.Instance.CasinoGoods[i]._rewardCode)).ToArray();
-		UI_Roulette screen = Open<UI_Roulette>("Roulette");
+		UI_Roulette screen = TestGame.Open<UI_Roulette>("Roulette");
 		TestGame.Run("call UI_Roulette.RotationRoulette", "wait 1");
 		AssetCasinoGoods prize = Field<AssetCasinoGoods>(screen, "pCasinoData");
 
@@ -141,7 +135,7 @@ public class ShopTests
 		int orbs = GuildItemManager.Instance.GetItemCodeCount(orb);
 		if (orbs > 0)
 			Give(defRewardType.Item, -orbs, orb);
-		UI_Roulette screen = Open<UI_Roulette>("Roulette");
+		UI_Roulette screen = TestGame.Open<UI_Roulette>("Roulette");
 		TestGame.Run("call UI_Roulette.RotationRoulette", "wait 1");
 
 		Assert.Null(Field<AssetCasinoGoods>(screen, "pCasinoData"));
@@ -157,7 +151,7 @@ public class ShopTests
 		int day = guild.GetParam((int)eLocalParam.RewardDay);
 		AssetTodayReward reward = AssetManager.Instance.TodayReward.FindIndex(day);
 		int gold = guild.GetGold();
-		Open<UI_Present>("Present");
+		TestGame.Open<UI_Present>("Present");
 		Commands.Wait(1f);
 
 		Assert.Equal(1, guild.GetParam((int)eLocalParam.RewardTodayReceive));
@@ -165,7 +159,7 @@ public class ShopTests
 		Assert.Equal(gold + (reward._rewardType == defRewardType.Gold ? reward._rewardValue : 0), guild.GetGold());
 		UI_Control.Instance.CloseUI(eGUISetID.Present);
 		Commands.Wait(1f);
-		Open<UI_Present>("Present");
+		TestGame.Open<UI_Present>("Present");
 		Commands.Wait(1f);
 		Assert.Equal((day + 1) % 28, guild.GetParam((int)eLocalParam.RewardDay));
 	}
@@ -206,7 +200,7 @@ public class ShopTests
 	{
 		TestGame.ToHouse();
 		GuildManager guild = Singleton<GuildManager>.Instance;
-		UI_DailyMission screen = Open<UI_DailyMission>("DailyMission");
+		UI_DailyMission screen = TestGame.Open<UI_DailyMission>("DailyMission");
 		screen.SetTab(1);
 		var valid = typeof(UI_DailyMission).GetMethod("ValidFlagCheck", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
 		System.Func<int, bool> met = i => (bool)valid.Invoke(screen, new object[] { AssetManager.Instance.FlagList[i]._unLockType, AssetManager.Instance.FlagList[i]._unLockValue });
@@ -240,7 +234,7 @@ public class ShopTests
 		Give(defRewardType.RedCube, goods.m_Assset._buyCost);
 		int cubes = guild.GetRedCube(), count = GuildItemManager.Instance.GetItemCodeCount(goods.m_Assset._rewardCode);
 
-		UI_Shop_Material screen = Open<UI_Shop_Material>("ShopMaterial");
+		UI_Shop_Material screen = TestGame.Open<UI_Shop_Material>("ShopMaterial");
 		screen.SetTab(1);
 		Assert.Equal(cubes.ToString(), Field<GameObject>(screen, "set_cube").transform.Find("num_amount").GetComponent<UILabel>().text);
 		Click(screen.itemList[index].Find("set_cost/bt_buy"));
@@ -266,7 +260,7 @@ public class ShopTests
 		}
 		HiMaterialGoodsData goods = shop.m_ltGoodsData[index];
 		int gold = guild.GetGold(), count = GuildItemManager.Instance.GetItemCodeCount(goods.m_Assset._rewardCode);
-		UI_Shop_Material screen = Open<UI_Shop_Material>("ShopMaterial");
+		UI_Shop_Material screen = TestGame.Open<UI_Shop_Material>("ShopMaterial");
 		Click(screen.itemList[index].Find("set_cost/bt_buy"));
 
 		Assert.Equal(gold, guild.GetGold());
@@ -281,7 +275,7 @@ public class ShopTests
 		TestGame.ToHouse();
 		int orb = AssetManager.Instance.ItemList.FindTypeAndIndex(14, 1)._code;
 		Give(defRewardType.Item, 3, orb);
-		InvenGuildItem box = Open<InvenGuildItem>("Inven");
+		InvenGuildItem box = TestGame.Open<InvenGuildItem>("Inven");
 		int slot = Enumerable.Range(0, 64).First(i => GuildItemManager.Instance.FindIndex(i) != null && GuildItemManager.Instance.FindIndex(i).assetData._code == orb);
 		Transform item = Field<Transform[]>(box, "c_item")[slot];
 
@@ -294,7 +288,7 @@ public class ShopTests
 	{
 		TestGame.ToHouse();
 		int level = Singleton<GuildManager>.Instance.GetLevel();
-		UI_GuildLevelReward screen = Open<UI_GuildLevelReward>("Guild");
+		UI_GuildLevelReward screen = TestGame.Open<UI_GuildLevelReward>("Guild");
 		Assert.Equal(level.ToString(), screen.transform.Find("bg_guild_info/set_guildLV/num_LV").GetComponent<UILabel>().text);
 		UILabel next = screen.transform.Find("bg_guild_info/set_nextLV/txt_title").GetComponent<UILabel>();
 		screen.Level_Next();
@@ -314,7 +308,7 @@ public class ShopTests
 		dungeons.m_ltDailyDungeon[0].SetClear(true);
 		HiBuildData dealer = Singleton<BuildManager>.Instance.FindID(12);
 		int cost = BALANCE.CostRefreshQuest(dungeons.GetDungeonLevel(), (int)dealer.m_Data.m_chargeCount), gold = guild.GetGold();
-		Open<UI_Quest>("Quest");
+		TestGame.Open<UI_Quest>("Quest");
 		TestGame.Run("call UI_Quest.RefreshQuestConfirm", "wait 1");
 
 		Assert.Equal(gold - cost, guild.GetGold());
@@ -326,7 +320,7 @@ public class ShopTests
 	{
 		TestGame.ToHouse();
 		PlayerPrefs.SetInt("rankingFactor", 1);
-		UI_Ranking screen = Open<UI_Ranking>("Ranking");
+		UI_Ranking screen = TestGame.Open<UI_Ranking>("Ranking");
 		Transform mine = screen.transform.Find("myRank");
 		Assert.Equal(((int)Singleton<GuildManager>.Instance.GetData().defenseScore).ToString(), mine.Find("num_WinPoint").GetComponent<UILabel>().text);
 		Assert.False(mine.Find("num_WinPoint/icon_league").gameObject.activeSelf);
@@ -339,7 +333,7 @@ public class ShopTests
 		TestGame.ToHouse();
 		PlayerPrefs.SetInt("noticeNo", -1);
 		Assert.True(GameManager.Instance.GetNotice());
-		Open<UI_Notice>("Notice");
+		TestGame.Open<UI_Notice>("Notice");
 		TestGame.Run("call UI_Notice.Delete", "wait 1");
 
 		Assert.False(GameManager.Instance.GetNotice());
@@ -351,7 +345,7 @@ public class ShopTests
 	{
 		TestGame.ToHouse();
 		int cash = Singleton<GuildManager>.Instance.GetCash();
-		UI_Shop shop = Open<UI_Shop>("Shop_Event");
+		UI_Shop shop = TestGame.Open<UI_Shop>("Shop_Event");
 		Transform slot = Field<Transform>(shop, "set_goods").GetChild(0);
 		AssetBillingItem goods = Field<System.Collections.Generic.List<AssetBillingItem>>(shop, "ltGoods")[0];
 		Assert.Equal(goods._cost.ToString(), slot.Find("num_cost").GetComponent<UILabel>().text);

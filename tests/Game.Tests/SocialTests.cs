@@ -1,6 +1,4 @@
-using System.Net.Http;
 using System.Text;
-using System.Text.Json;
 using EvvafenStd;
 using TalvoLio;
 using UnityEngine;
@@ -8,52 +6,6 @@ using Xunit;
 
 public class SocialTests
 {
-	// A second player on another device, speaking the server's wire format as the client does.
-	class Other
-	{
-		static readonly HttpClient http = new HttpClient();
-		public int Id;
-		public string Sid = "", Nick;
-
-		public Other(string device, string nick = null)
-		{
-			var auth = JsonDocument.Parse(Encoding.UTF8.GetString(Post("ActionId=1101&handler=1&LoginType=0&DeviceID=" + device))).RootElement.GetProperty("Data");
-			Id = auth.GetProperty("EvvafenId").GetInt32();
-			var login = new BinaryReader(new MemoryStream(Post("ActionId=1151&EvvafenId=" + Id + "&GameToken=" + auth.GetProperty("GameToken").GetString())));
-			Skip(login);
-			login.ReadInt32();
-			login.ReadInt32();
-			Str(login);
-			login.ReadInt32();
-			Sid = Str(login);
-			Nick = nick ?? auth.GetProperty("NickName").GetString();
-			if (nick != null)
-				Post("ActionId=2000&NickName=" + nick);
-		}
-
-		static string Str(BinaryReader r)
-		{
-			return Encoding.UTF8.GetString(r.ReadBytes(r.ReadInt32()));
-		}
-
-		// Leaves the reader at the body of the reply's first packet.
-		static void Skip(BinaryReader r)
-		{
-			r.ReadInt32();
-			r.ReadInt32();
-			r.ReadInt32();
-			Str(r);
-			r.ReadInt32();
-			Str(r);
-		}
-
-		public byte[] Post(string fields)
-		{
-			var content = new StringContent("MsgId=1&Sid=" + Sid + "&Uid=" + Id + "&" + fields);
-			return http.PostAsync(Net.ServerUrl, content).Result.Content.ReadAsByteArrayAsync().Result;
-		}
-	}
-
 	// The house as a logged-in guest; a tutorial that takes the new guest to its stage is left.
 	static void Home()
 	{
@@ -63,12 +15,6 @@ public class SocialTests
 			GameManager.Instance.MoveScene("House");
 			Commands.Wait(5f);
 		}
-	}
-
-	static T Open<T>(string screen) where T : MonoBehaviour
-	{
-		TestGame.Run("call UI_House.UIOn_" + screen, "wait 1");
-		return TestGame.Active<T>();
 	}
 
 	static int Find(BetterList<BaseFriendData> list, string nick)
@@ -83,10 +29,10 @@ public class SocialTests
 	public void FriendRequestReachesPlayerAndIsAccepted()
 	{
 		Home();
-		var bob = new Other("social-friend-" + Guid.NewGuid(), "Bob" + Environment.TickCount % 100000);
+		var bob = new OtherPlayer("social-friend-" + Guid.NewGuid(), "Bob" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
 
-		UI_FriendMain friends = Open<UI_FriendMain>("Friend");
+		UI_FriendMain friends = TestGame.Open<UI_FriendMain>("Friend");
 		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(3);
 		friends.SetFriendMode(2);
 		BetterList<BaseFriendData> received = Singleton<FriendManager>.Instance.friendData.m_ltReceive;
@@ -103,7 +49,7 @@ public class SocialTests
 	public void SecondLoginKicksFirstDevice()
 	{
 		Home();
-		new Other(PrinoNia.GameSetting.Instance.GetDeviceID());
+		new OtherPlayer(PrinoNia.GameSetting.Instance.GetDeviceID());
 		Commands.Wait(31f);
 
 		UIPopupConfirmScript popup = TestGame.Active<UIPopupConfirmScript>();
@@ -120,7 +66,7 @@ public class SocialTests
 		var heard = new List<string>();
 		var bob = Listen("Bob", heard);
 
-		UI_ConsoleWindow console = Open<UI_ConsoleWindow>("Chatting");
+		UI_ConsoleWindow console = TestGame.Open<UI_ConsoleWindow>("Chatting");
 		console.GetComponent<UIInput>().value = "hello all";
 		TestGame.Run("call UI_ConsoleWindow.OnSubmit");
 		bob.Send("actionid=3001&type=1&message=hi%20Tester");
@@ -141,7 +87,7 @@ public class SocialTests
 		int gold = Singleton<GuildManager>.Instance.GetGold();
 		Assert.True(UserManager.Instance.GMC_SendMailItem(UserManager.Instance.NickName, defRewardType.Gold, 0, 500, "gift"));
 
-		Open<UI_MailBox>("Mail");
+		TestGame.Open<UI_MailBox>("Mail");
 		List<MailItemData> mails = MailManager.Instance.mailInven.mailList;
 		int count = mails.Count, index = mails.FindIndex(m => m.strBody == "gift");
 		Assert.Equal(500, mails[index].ItemCount);
@@ -167,7 +113,7 @@ public class SocialTests
 		UserManager.Instance.GMC_SendMailItem("Nobody" + Guid.NewGuid().ToString("N"), defRewardType.Gold, 0, 30, "lost");
 		int gold = Singleton<GuildManager>.Instance.GetGold();
 
-		Open<UI_MailBox>("Mail");
+		TestGame.Open<UI_MailBox>("Mail");
 		Assert.Equal(2, MailManager.Instance.mailInven.mailList.Count(m => m.rewardType == defRewardType.Gold));
 		TestGame.Run("call UI_MailBox.GetAll", "wait 3");
 
@@ -180,7 +126,7 @@ public class SocialTests
 	public void FriendGiftIsSentAndTakenAndHelpIsKept()
 	{
 		Home();
-		var bob = new Other("social-gift-" + Guid.NewGuid(), "Gift" + Environment.TickCount % 100000);
+		var bob = new OtherPlayer("social-gift-" + Guid.NewGuid(), "Gift" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
 		FriendManager friends = Singleton<FriendManager>.Instance;
 		friends.Send_RequestFriend(3, bob.Id, 3);
@@ -209,7 +155,7 @@ public class SocialTests
 	{
 		Singleton<GuildManager>.Instance.ChargeMoney(1, 1000000, true, 0);
 		string name = "Clan" + Guid.NewGuid().ToString("N").Substring(0, 8);
-		UI_Clan clan = Open<UI_Clan>("Clan");
+		UI_Clan clan = TestGame.Open<UI_Clan>("Clan");
 		if (ClanManager.Instance.GetID() != 0)
 		{
 			ClanManager.Instance.Send_RequestClanMemberData();
@@ -241,7 +187,7 @@ public class SocialTests
 	{
 		Home();
 		CreateClan();
-		var bob = new Other("social-clan-" + Guid.NewGuid(), "Clanner" + Environment.TickCount % 100000);
+		var bob = new OtherPlayer("social-clan-" + Guid.NewGuid(), "Clanner" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
 		ClanManager.Instance.Send_RequestClanRequestData();
 		Assert.Contains(ClanManager.Instance.m_requestList, r => r.NickName == bob.Nick);
@@ -264,11 +210,11 @@ public class SocialTests
 	{
 		Home();
 		CreateClan();
-		var bob = new Other("social-war-" + Guid.NewGuid(), "Warrior" + Environment.TickCount % 100000);
+		var bob = new OtherPlayer("social-war-" + Guid.NewGuid(), "Warrior" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
 		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
 
-		Open<UI_ClanWar>("ClanWar");
+		TestGame.Open<UI_ClanWar>("ClanWar");
 		TestGame.Run("call UI_ClanWar.ButtonClickObject_0 1", "wait 1");
 		Assert.True(UI_Control.Instance.IsOpenUI(eGUISetID.GameMode_Pvp));
 	}

@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net.Http;
-using System.Text.Json;
 using PacketModel;
 using GameAsset;
 using TalvoLio;
@@ -115,19 +113,12 @@ public class StageTests
 	// Another named player with a team of three, signed up on another device, for the PvP search to find.
 	static void Rival(string nick)
 	{
-		var http = new HttpClient();
-		byte[] Post(string fields) => http.PostAsync(Net.ServerUrl, new StringContent("MsgId=1&" + fields)).Result.Content.ReadAsByteArrayAsync().Result;
-		var auth = JsonDocument.Parse(Post("ActionId=1101&handler=1&LoginType=0&DeviceID=rival-" + nick)).RootElement.GetProperty("Data");
-		var login = new System.IO.BinaryReader(new System.IO.MemoryStream(Post("ActionId=1151&EvvafenId=" + auth.GetProperty("EvvafenId") + "&GameToken=" + auth.GetProperty("GameToken").GetString())));
-		string Str() => System.Text.Encoding.UTF8.GetString(login.ReadBytes(login.ReadInt32()));
-		login.ReadBytes(12); Str(); login.ReadInt32(); Str(); login.ReadBytes(8); Str(); login.ReadInt32();
-		string sid = "Sid=" + Str();
-		Post("ActionId=2000&" + sid + "&NickName=" + nick);
+		var rival = new OtherPlayer("rival-" + nick, nick);
 		var team = new CKnightPacket { _saveType = 100 };
 		for (int i = 1; i <= 3; i++)
 			team.knightList.Add(new CKnightData { knightID = i, Code = 30001000 + i, Level = 1 });
 		byte[] data = ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(team);
-		Post("ActionId=4003&" + sid + "&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(data)));
+		rival.Post("ActionId=4003&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(data)));
 	}
 
 	[Fact]

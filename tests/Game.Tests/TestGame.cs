@@ -45,6 +45,13 @@ public static class TestGame
 	}
 
 	// The first active script of a type, as the start's "call" finds it.
+	// Opens a screen of the house through its menu handler, and gives its script.
+	public static T Open<T>(string screen) where T : MonoBehaviour
+	{
+		Run("call UI_House.UIOn_" + screen, "wait 1");
+		return Active<T>();
+	}
+
 	public static T Active<T>() where T : MonoBehaviour
 	{
 		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).OfType<T>().FirstOrDefault();
