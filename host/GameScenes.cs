@@ -27,11 +27,13 @@ public static class GameScenes
 		PlayerLoop.Tags[typeof(BulletManager)] = "bulletManager";
 		PlayerLoop.Tags[typeof(Pet_Control)] = "pet";
 		PlayerLoop.Tags[typeof(Cha_Magic)] = "magic";
+		PlayerLoop.Tags[typeof(RenderKnightImage)] = "render";
+		PlayerLoop.Tags[typeof(Camera_Main_House)] = "MainCamera";
+		PlayerLoop.Tags[typeof(Camera_Main)] = "MainCamera";
 		// The reward screen hides the collected gold with the box it stands in.
 		PlayerLoop.Fields["UI_Reward.num_collectedGold"] = "box_collectedGold/num_collectedGold";
 		// The characters' collider prefab: its first child is the magnet that draws coins.
 		PlayerLoop.FieldScripts["Cha_Control.childCollider_og/magnetic"] = new[] { typeof(SphereCollider) };
-		PlayerLoop.Tags[typeof(RenderKnightImage)] = "render";
 		// The house's main shortcuts stand in one group, which MainMenuOn shows and hides.
 		PlayerLoop.Fields["UI_House.shortCut_main_c"] = "shortCut_main/shortCut_main_c";
 		PlayerLoop.Fields["UI_House.shortCut_main_r"] = "shortCut_main/shortCut_main_r";
@@ -45,8 +47,6 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_invenEquip"] = new[] { typeof(InvenEquip) };
 		PlayerLoop.Prefabs["UI/set_teamSet"] = new[] { typeof(UI_TeamSet) };
 		PlayerLoop.Prefabs["UI/set_otherKnight"] = new[] { typeof(UI_OtherKnights) };
-		PlayerLoop.Tags[typeof(Camera_Main_House)] = "MainCamera";
-		PlayerLoop.Tags[typeof(Camera_Main)] = "MainCamera";
 		// The house's screens: prefab -> the scripts it holds.
 		PlayerLoop.Prefabs["UI/set_shop"] = new[] { typeof(UI_Shop) };
 		PlayerLoop.Prefabs["UI/set_shop_material"] = new[] { typeof(UI_Shop_Material) };
