@@ -102,6 +102,17 @@ public static class GameScenes
 		PlayerLoop.Names[typeof(GetVolmue)] = "BGM";
 		PlayerLoop.Scenes["dummy"] = new[] { typeof(UIPanel), typeof(UI_Dummy), typeof(UISprite) };
 		PlayerLoop.Scenes["House"] = new[] { typeof(UIPanel), typeof(Camera_Main_House), typeof(Sound_manager), typeof(EffectManager), typeof(HouseBase), typeof(HouseManager), typeof(UI_House), typeof(Cha_Control_House), typeof(Pet_Control), typeof(RenderKnightImage), typeof(GetVolmue) };
+		// The hit colliders the knights' bullets look for: a monster's child colliders (the boss's
+		// included) are child hinges, an obstacle's first child is wood.
+		PlayerLoop.Layers["ChildColliders.colliders"] = 8;
+		PlayerLoop.Layers["Hurdle_Move"] = 14;
+		// The knight's stage clips and their events: drawing the weapon links it to the hand, the attack
+		// shoots from the right hand each cycle and takes a thrown weapon back, the extra attack throws its
+		// skill, the ultimate's magic cast strikes and then ends the cast's darkness.
+		PlayerLoop.Clips["equipSwitch=true"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "SwitchWeapon", time = 0.3f } } };
+		PlayerLoop.Clips["shootMode=1"] = new AnimationClip { wrapMode = WrapMode.Loop, events = new[] { new AnimationEvent { functionName = "Shoot", time = 0.3f }, new AnimationEvent { functionName = "AttackThrow", time = 0.7f } } };
+		PlayerLoop.Clips["ex1"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "ShootExtra", time = 0.2f } } };
+		PlayerLoop.Clips["magicCastOn=true"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "UltimateImpact", time = 0.5f }, new AnimationEvent { functionName = "ResetAction", time = 0.9f } } };
 		PlayerLoop.Scenes["Stage"] = new[] { typeof(UIPanel), typeof(Camera_Main), typeof(Sound_manager), typeof(EffectManager), typeof(BulletManager), typeof(Respawn), typeof(UI_ingame), typeof(Cha_Magic), typeof(Cha_Control), typeof(Pet_Control), typeof(GetVolmue) };
 		PlayerLoop.Scenes["Reward"] = new[] { typeof(UIPanel), typeof(Sound_manager), typeof(UI_Reward) };
 	}

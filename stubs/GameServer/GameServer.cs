@@ -42,16 +42,16 @@ static class GameServer
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i i i * i i i i i s l i i=23 i" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i i i i s l i i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
 		{ 2006, "@4006 i *2( [ i=1 i=2 i=3 l=4 ] )" },
 		{ 2007, "@4007 i i:GameDataCode *2/1:GameDataCode( [ i=1 s=2 s=3 ] )" },
-		{ 2008, "@4008 i *2( [ i=1 i=2 i=3 i=4 ] ) s i i i i i f" },
+		{ 2008, "@4008 i *2( [ i=1 i=2 i=3 i=4 ] ) s!weeklyknights i i i i i f" },
 		{ 2009, "@4009 i i:ReqType i!mails *2( [ l=1 i=2 i=3 s=4 l=5 i=6 i=7 i=8 l=9 ] )" },
 		{ 2010, "@4010 i i:FriendType *3( [ " + Friend + " b=10 b=11 b=12 ] ) *4( [ " + Friend + " ] ) *5( [ " + Friend + " ] ) *" },
-		{ 2011, "i:ReqType i:ReqAchiveId *" },
+		{ 2011, "@2011 i:ReqType i:ReqAchiveId *2/14:ReqType( [ i=1 i=2 l=3 l=4 i=5 i=6 i=7 s=8 s=9 i=10 i=11 i=12 i=13 i=14 i=15 i=16 i=17 i=18 i=19 i=20 i=21 ] )" },
 		{ 2012, "i!myrank *!rank( [ i!idx i!tuid @4002 i=12 i=2 s!tnick i i i i i s ] )" },
 		{ 2013, "i *" },
 		{ 2017, "*" },
@@ -80,7 +80,7 @@ static class GameServer
 		{ 4104, "i:ReqType i:ItemCode i:IntParam l:LongParam s:StrParam @4004 *2/1:ItemCode( [ i=1 i=2 ] )" },
 		{ 4105, "i:ReqType l:EquipID i:IntParam l:LongParam s:StrParam @4005 *2/1:EquipID( [ l=1 i=2 i=3 i=4 i=5 i ] )" },
 		{ 5000, "i i!seed i!startheart" },
-		{ 5001, "i i @4002 i=2 i=3 i=12 i!myrank i i i!heart0 i!heart1 l!hearttime0 l!hearttime1" },
+		{ 5001, "i i!addexp @4002 i=2 i=3 i=12 i!myrank i!weekly i i!heart0 i!heart1 l!hearttime0 l!hearttime1" },
 		{ 5002, "i" },
 	};
 
@@ -138,6 +138,104 @@ static class GameServer
 	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
 	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
 	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 32;
+
+	/// The reward packet's (4100) knight hire, with gold and with cash.
+	const int RewardHireGold = 29, RewardHireCash = 30;
+
+	/// The arena's stage mode, its last of ten places, and the guild value update (4102 of type
+	/// Guild_UpdateValue) that sets the arena place (value ArenaIndex).
+	const int ArenaMode = 19, ArenaPlaces = 10, GuildUpdateValue = 4103, ValueArenaIndex = 51;
+
+	/// The daily achievements (2011, kept as the account's save 2011, field 2 one record in the order
+	/// the client reads it) by clear type (defAchiveClearType): login, stage clears, daily dungeon
+	/// clears, PvP games, friend gifts, and all the others' rewards taken; each with the count to reach
+	/// and its reward (type, count). A reward packet (4100) of type AchiveReward takes one met once.
+	const int Connected = 1, StageExplore = 2, QuestComplete = 5, PvpPlay = 7, FriendItemSend = 8, DailyAchiveAllClear = 9;
+	const int AchiveDaily = 2, AchiveCompleted = 1, AchiveReceived = 2, RewardAchive = 47;
+	static readonly int[][] DailyAchives =
+	{
+		new[] { Connected, 1, 1, 1000 }, new[] { StageExplore, 3, 1, 3000 }, new[] { QuestComplete, 1, 1, 2000 },
+		new[] { PvpPlay, 1, 3, 30 }, new[] { FriendItemSend, 1, 3, 30 }, new[] { DailyAchiveAllClear, 5, 2, 20 },
+	};
+
+	static Msg NewDailyAchives()
+	{
+		long today = new DateTimeOffset(DateTime.Today).ToUnixTimeMilliseconds();
+		var list = new Msg();
+		for (int i = 0; i < DailyAchives.Length; i++)
+		{
+			int[] a = DailyAchives[i];
+			list.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(i + 1, 0, today, today + 86400000, a[2], 0, a[3], string.Empty, string.Empty, 2, 0, 24, -1, AchiveDaily, a[0], a[1], 0, 0, 0, 0, 0)));
+		}
+		return list;
+	}
+
+	/// Counts count more of a clear type towards the account's achievements not yet met.
+	static void Achieve(Account self, int clearType, int count)
+	{
+		Msg list;
+		if (self.Saves.TryGetValue(2011, out list) == false)
+		{
+			return;
+		}
+		for (int i = 0; i < list.Fields.Count; i++)
+		{
+			Msg a = Msg.Parse((byte[])list.Fields[i].Value);
+			if (Convert.ToInt32(a.Get(15)) == clearType && Convert.ToInt32(a.Get(19)) == 0)
+			{
+				long value = Convert.ToInt64(a.Get(20)) + count;
+				a.With(20, value);
+				list.Fields[i] = new KeyValuePair<int, object>(2, a.With(19, value >= Convert.ToInt64(a.Get(16)) ? AchiveCompleted : 0));
+			}
+		}
+	}
+
+	/// The stage modes a start counts apart, and the entries a day gives (the client's OnTodayFirstLogin).
+	const int PvpMode = 10, WeeklyMode = 12, DefenceMode = 13, WeeklyPerDay = 3, DefencePerDay = 2;
+
+	/// The weekly dungeon's knight jobs by day of the week (2008): four of the twelve jobs whose weekly
+	/// stage the client's table holds, each job on two or three days.
+	const string WeeklyKnights = "[{\"knightCodeList\":[1,2,3,4]},{\"knightCodeList\":[5,6,7,8]},{\"knightCodeList\":[9,10,11,12]},{\"knightCodeList\":[1,5,9,2]},{\"knightCodeList\":[6,10,3,7]},{\"knightCodeList\":[11,4,8,12]},{\"knightCodeList\":[1,2,3,4]}]";
+
+	/// The client's heart caps at VIP level 0 (MAX.STAGE_HEART, MAX.PVP_HEART) and charge times in ms.
+	static readonly int[] HeartMax = { 30, 9 };
+	static readonly long[] HeartChargeTime = { 300000, 1800000 };
+
+	/// A stage of the client's table by its code 110MMCCSS (map type, chapter, stage): its heart cost
+	/// and clear exp, ten per level. Story and daily stages cost 5, the weekly map's arena stage 1, the
+	/// others none; a chapter (story, dispatch area) is its level, the second story's 40 above, the
+	/// weekly map's 10, a daily or tutorial stage's 1.
+	static int[] Stage(object stageId)
+	{
+		long code = Convert.ToInt64(stageId ?? 0L);
+		long map = code / 10000 % 100, chapter = code / 100 % 100;
+		long level = map == 2 ? chapter + 40 : map == 4 ? 10 : map == 3 || map == 10 ? 1 : chapter;
+		return new[] { map <= 3 ? 5 : map == 4 && code % 10000 == 102 ? 1 : 0, (int)level * 10 };
+	}
+
+	/// Takes cost from the saved hearts (4002's heart list) as the client counts them
+	/// (GameUtil.UpdateHeartData, GuildManager.UseHeart): one back per charge time up to the cap, none
+	/// taken when too few.
+	static void SpendHearts(Account self, int heart, int cost)
+	{
+		Msg guild;
+		if (self.Saves.TryGetValue(4002, out guild) == false || guild.All(24).Count <= heart)
+		{
+			return;
+		}
+		Msg saved = guild.All(24)[heart];
+		long count = Convert.ToInt64(saved.Get(1) ?? 0L), time = Convert.ToInt64(saved.Get(2) ?? 0L), now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		if (count < HeartMax[heart] && time > 0)
+		{
+			long restored = Math.Max(now - time, 0) / HeartChargeTime[heart];
+			count = Math.Min(count + restored, HeartMax[heart]);
+			time += restored * HeartChargeTime[heart];
+		}
+		count -= count >= cost ? cost : 0;
+		time = count >= HeartMax[heart] ? 0 : time > 0 ? time : now;
+		int at = guild.Fields.Select((f, i) => f.Key == 24 ? i : -1).Where(i => i >= 0).ElementAt(heart);
+		guild.Fields[at] = new KeyValuePair<int, object>(24, Msg.Encode(count, time));
+	}
 
 	/// The friend packet's lists (4010): friends, received requests, sent requests.
 	const int FriendList = 3, ReceiveList = 4, RequestList = 5;
@@ -232,7 +330,8 @@ static class GameServer
 		return notice.ToPackage(0, 0, string.Empty, 2502);
 	}
 
-	/// What the account saved is loaded on connect (2002-2008), before the connect notices.
+	/// What the account saved is loaded on connect (2002-2008), before the connect notices; 2008 always,
+	/// for the weekly dungeon's knights.
 	static int[] _loads = { 2002, 2003, 2004, 2005, 2006, 2007, 2008 };
 
 	static byte[] Load(int actionId, Account self)
@@ -295,7 +394,11 @@ static class GameServer
 					if (self.LastLogin.Date != self.GameLogin.Date)
 					{
 						SetFriendFlag(self, 0, SendItem, 0);
+						self.WeeklyCount = WeeklyPerDay;
+						self.DefenceCount = DefencePerDay;
+						self.Saves[2011] = NewDailyAchives();
 					}
+					Achieve(self, Connected, 1);
 				}
 				break;
 			case 2000:
@@ -312,7 +415,7 @@ static class GameServer
 			case 2500:
 				if (IntField(c, "ClientCode") == ConnectTask)
 				{
-					var connect = new Queue<byte[]>(_loads.Where(load => self.Saves.ContainsKey(load + 2000)).Select(load => Load(load, self)));
+					var connect = new Queue<byte[]>(_loads.Where(load => self.Saves.ContainsKey(load + 2000) || load == 2008).Select(load => Load(load, self)));
 					connect.Enqueue(Notify(NotifyConnectComplete));
 					connect.Enqueue(Notify(NotifyConnectComplete2));
 					_pushes[self.SessionId] = connect;
@@ -352,6 +455,7 @@ static class GameServer
 				{
 					SetFriendFlag(friend, self.Id, RecvItem, 1);
 					SetFriendFlag(self, friend.Id, SendItem, 1);
+					Achieve(self, FriendItemSend, 1);
 				}
 				if (bread == 3 || bread == 4)
 				{
@@ -360,6 +464,80 @@ static class GameServer
 				else if (bread == 5)
 				{
 					SetFriendFlag(self, to, UseFriend, 1);
+				}
+				break;
+			case 5000:
+				// A start spends what the client's StageManager counts for its mode: a weekly or defence
+				// entry, one PvP heart, or the stage's hearts.
+				Msg begin = Msg.Parse(Convert.FromBase64String(Field(c.Request, "Data")));
+				long startMode = begin.Get(2) is long m ? m : 0;
+				if (startMode == WeeklyMode)
+				{
+					self.WeeklyCount--;
+				}
+				else if (startMode == DefenceMode)
+				{
+					self.DefenceCount--;
+				}
+				else
+				{
+					SpendHearts(self, startMode == PvpMode ? 1 : 0, startMode == PvpMode ? 1 : Stage(begin.Get(1))[0]);
+				}
+				break;
+			case 2106:
+				// The arena: up to ten other named players by PvP points, the strongest at the last place,
+				// each with its first three knights; the player stands at its own place.
+				List<Account> arena = Ranking().Where(a => a != self).Take(ArenaPlaces).Reverse().ToList();
+				var places = new Packet();
+				places.Int(self.ArenaIndex);
+				places.Int(arena.Count);
+				for (int i = 0; i < arena.Count; i++)
+				{
+					Msg guild;
+					arena[i].Saves.TryGetValue(4002, out guild);
+					places.BeginRecord();
+					places.Int(i + 1);
+					places.Int(arena[i].Id);
+					places.Str(arena[i].NickName);
+					places.Str(Clans.Of(arena[i])?.Name);
+					places.Int(Convert.ToInt32(guild?.Get(2) ?? 0L));
+					places.Int(Ranking().IndexOf(arena[i]) + 1);
+					places.EndRecord();
+				}
+				List<KeyValuePair<int, Msg>> team = arena.SelectMany((a, i) => (a.Saves.TryGetValue(4003, out Msg k) ? k.All(2) : new List<Msg>()).Take(3).Select(m => new KeyValuePair<int, Msg>(i, m))).ToList();
+				places.Int(team.Count);
+				foreach (var knight in team)
+				{
+					places.BeginRecord();
+					places.Int(knight.Key + 1);
+					places.Int(arena[knight.Key].Id);
+					places.Long(Convert.ToInt64(knight.Value.Get(1) ?? 0L));
+					places.Int(Convert.ToInt32(knight.Value.Get(2) ?? 0L));
+					places.Int(Convert.ToInt32(knight.Value.Get(5) ?? 1L));
+					places.Int(Convert.ToInt32(knight.Value.Get(9) ?? 0L));
+					for (int i = 0; i < 13; i++)
+					{
+						places.Int(0);
+					}
+					places.EndRecord();
+				}
+				return places.ToPackage(0, msgId, string.Empty, actionId);
+			case 5001:
+				// A stage cleared, a daily dungeon cleared or a PvP game played counts for the achievements; an
+				// arena stage won moves the player one place on, and the client is told by a guild value update.
+				Msg result = Msg.Parse(Convert.FromBase64String(Field(c.Request, "Data")));
+				long clearMode = result.Get(3) is long mode ? mode : 0;
+				bool won = result.Get(4) is long clear && clear != 0;
+				Achieve(self, clearMode == PvpMode ? PvpPlay : !won ? 0 : clearMode == 0 ? StageExplore : clearMode >= 4 && clearMode <= 9 ? QuestComplete : 0, 1);
+				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
+				{
+					var update = new Packet();
+					update.Int(GuildUpdateValue);
+					update.Int(ValueArenaIndex);
+					update.Long(++self.ArenaIndex);
+					update.Str(string.Empty);
+					update.Int(0);
+					_pushes[self.SessionId] = new Queue<byte[]>(new[] { update.ToPackage(0, 0, string.Empty, 4102) });
 				}
 				break;
 			case 3002:
@@ -393,6 +571,30 @@ static class GameServer
 				if (reward.Get(1) is long req && req == RewardFromMail && self.Saves.TryGetValue(4009, out box))
 				{
 					box.Fields.RemoveAll(f => f.Key == 2 && Convert.ToString(Msg.Parse((byte[])f.Value).Get(1)) == Encoding.UTF8.GetString((byte[])reward.Get(4) ?? new byte[0]));
+				}
+				if (reward.Get(1) is long taken && taken == RewardAchive)
+				{
+					Msg achives;
+					int at = self.Saves.TryGetValue(2011, out achives) ? achives.Fields.FindIndex(f => Convert.ToString(Msg.Parse((byte[])f.Value).Get(1)) == Encoding.UTF8.GetString((byte[])reward.Get(4) ?? new byte[0])) : -1;
+					Msg achive = at >= 0 ? Msg.Parse((byte[])achives.Fields[at].Value) : null;
+					c.Result = achive != null && Convert.ToInt32(achive.Get(19)) == AchiveCompleted ? 0 : BadRequest;
+					if (c.Result == 0)
+					{
+						achives.Fields[at] = new KeyValuePair<int, object>(2, achive.With(19, AchiveReceived));
+						Achieve(self, Convert.ToInt32(achive.Get(15)) != DailyAchiveAllClear ? DailyAchiveAllClear : 0, 1);
+					}
+				}
+				// A knight hired with gold or cash joins the account's knights as the client makes it (KnightData.InitData):
+				// its code as id, level 1, full energy, grade 1, no weapon level, twelve properties at 0.
+				if (c.Result == 0 && reward.Get(1) is long hire && (hire == RewardHireGold || hire == RewardHireCash))
+				{
+					long code = long.Parse(Encoding.UTF8.GetString((byte[])reward.Get(4)));
+					Msg knights;
+					if (self.Saves.TryGetValue(4003, out knights) == false)
+					{
+						self.Saves[4003] = knights = new Msg();
+					}
+					knights.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(code, code, string.Empty, 0, 1, 100, 0, 1, 0, string.Join("|", Enumerable.Repeat("0", 12)))));
 				}
 				break;
 		}
@@ -567,6 +769,14 @@ static class GameServer
 				// A PvP start (mode 10) spends PvP hearts, any other stage hearts.
 				Msg start;
 				return Value(self != null && self.Saves.TryGetValue(5000, out start) && start.Get(2) is long mode && mode == 10 ? "i!heart1" : "i!heart0", msg, c);
+			case "arena": return self != null ? self.ArenaIndex : 0;
+			case "weekly": return self != null ? self.WeeklyCount : 0;
+			case "defence": return self != null ? self.DefenceCount : 0;
+			case "weeklyknights": return WeeklyKnights;
+			case "addexp":
+				// The stage's clear exp, which the reward scene adds for a clear of any mode but defence.
+				Msg clear;
+				return self != null && self.Saves.TryGetValue(5001, out clear) && clear.Get(4) is long won && won != 0 && !(clear.Get(3) is long cleared && cleared == DefenceMode) ? Stage(clear.Get(2))[1] : 0;
 			case "heart0": case "heart1": case "hearttime0": case "hearttime1":
 				// The hearts as the account last saved them (4002's heart list): count, charge time.
 				Msg guild;

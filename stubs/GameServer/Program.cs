@@ -15,7 +15,8 @@ class Account
 {
 	public int Id;
 	public string AccountId, Password = string.Empty, DeviceId, NickName = string.Empty, LoginToken, GameToken, SessionId;
-	public int AccountType;
+	public int AccountType, WeeklyCount, DefenceCount;
+	public int ArenaIndex = 1;
 	public DateTime LastLogin, GameLogin;
 	public Dictionary<int, Msg> Saves = new Dictionary<int, Msg>();
 }

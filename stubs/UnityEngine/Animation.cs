@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: legacy Animation and the Animator, state only. Clips are not
 // sampled; a state runs its clip's length (1 s for a blank clip) at its speed on the game clock.
+// The Animator raises the events of the clips PlayerLoop.Clips gives its states, after Update.
 using System;
 using System.Collections.Generic;
 
@@ -8,10 +9,19 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum AnimationBlendMode { Blend, Additive }
 
+	// An event at a time in a clip: its function gets the string argument where one is set, else the int.
+	public sealed class AnimationEvent
+	{
+		public string functionName, stringParameter;
+		public int intParameter;
+		public float time;
+	}
+
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
 		public WrapMode wrapMode;
+		public AnimationEvent[] events = new AnimationEvent[0];
 		public AnimationClip() { }
 	}
 
@@ -191,6 +201,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, object> m_params = new Dictionary<int, object>();
 		readonly Dictionary<int, float> m_layerWeights = new Dictionary<int, float>();
+		readonly Dictionary<string, float> m_clipTimes = new Dictionary<string, float>();
 		string m_state = "";
 		float m_start;
 		public RuntimeAnimatorController runtimeAnimatorController;
@@ -227,6 +238,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			m_state = stateName;
+			m_clipTimes.Remove(stateName);
 			m_start = Time.time - normalizedTime / (speed == 0f ? 1f : speed);
 		}
 		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
@@ -235,6 +247,39 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			return new AnimatorStateInfo { m_name = m_state, m_time = (Time.time - m_start) * speed };
+		}
+
+		// A state is one Play entered, or "parameter=value" for the state a parameter holding that value leads to.
+		bool In(string state)
+		{
+			int i = state.IndexOf('=');
+			object v;
+			if (i < 0) return state == m_state;
+			return m_params.TryGetValue(StringToHash(state.Substring(0, i)), out v) && string.Equals(v.ToString(), state.Substring(i + 1), StringComparison.OrdinalIgnoreCase);
+		}
+
+		// Runs the clips of the states the animator is in by this frame's time, sending each event passed
+		// to the object's scripts; a looping clip raises its events every cycle, another once from its entry.
+		internal static void UpdateAll()
+		{
+			foreach (Component c in PlayerLoop.Components().ToArray())
+			{
+				Animator a = c as Animator;
+				if (a == null || !a.isActiveAndEnabled) continue;
+				foreach (KeyValuePair<string, AnimationClip> state in PlayerLoop.Clips)
+				{
+					if (!a.In(state.Key)) { a.m_clipTimes.Remove(state.Key); continue; }
+					AnimationClip clip = state.Value;
+					float from, to;
+					a.m_clipTimes.TryGetValue(state.Key, out from);
+					a.m_clipTimes[state.Key] = to = from + Time.deltaTime * a.speed;
+					bool loop = clip.wrapMode == WrapMode.Loop;
+					for (float cycle = loop ? (float)Math.Floor(from / clip.length) * clip.length : 0f; cycle < to && (loop || cycle == 0f); cycle += clip.length)
+						foreach (AnimationEvent e in clip.events)
+							if (cycle + e.time >= from && cycle + e.time < to && !a.m_destroyed)
+								a.gameObject.SendMessage(e.functionName, (object)e.stringParameter ?? e.intParameter);
+				}
+			}
 		}
 
 		public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }

@@ -23,6 +23,10 @@ namespace UnityEngine
 		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
 		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
+		// Script type name -> the layer of the hit collider its prefab holds as first child; "Type.field" -> the layer of the field's objects.
+		public static readonly Dictionary<string, int> Layers = new Dictionary<string, int>();
+		// Animator state (or "parameter=value") -> the clip it plays, with the clip's events.
+		public static readonly Dictionary<string, AnimationClip> Clips = new Dictionary<string, AnimationClip>();
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Component> s_components = new List<Component>();
@@ -72,6 +76,7 @@ namespace UnityEngine
 			Each("Update");
 			Resume();
 			RunInvokes();
+			Animator.UpdateAll();
 			Each("LateUpdate");
 			for (int i = 0; i < s_toDestroy.Count; i++)
 				if (s_toDestroy[i].Value <= Time.time)
@@ -594,6 +599,13 @@ namespace UnityEngine
 			s_filling.Add(m);
 			try
 			{
+				int layer;
+				if (PlayerLoop.Layers.TryGetValue(m.GetType().Name, out layer))
+				{
+					Transform hinge = m.transform.GetChild(0);
+					hinge.gameObject.layer = layer;
+					hinge.GetComponent<Collider>();
+				}
 				for (Type t = m.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 				{
 					if (StandIn(t)) continue;
@@ -612,6 +624,8 @@ namespace UnityEngine
 								if (a.GetValue(i) == null)
 								{
 									Transform c = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) ? Child(m.transform, f.Name + i) : null;
+									if (c != null && PlayerLoop.Layers.TryGetValue(t.Name + "." + f.Name, out layer))
+										c.gameObject.layer = layer;
 									a.SetValue(c == null ? Asset(et, f.Name + i) : et == typeof(GameObject) ? c.gameObject : c.gameObject.GetComponent(et), i);
 								}
 						}

@@ -25,13 +25,22 @@ public class HouseTests
 		return row;
 	}
 
-	// A job not yet hired that gold buys.
+	// A job not yet hired that gold buys. The server keeps hired knights, so with all hired the last is
+	// let go there (a knight save of type delete) and the game loaded again without it.
 	static short GoldJob()
 	{
+		short hired = 0;
 		for (short job = 1; job <= 12; job++)
-			if (!KnightManager.Instance.IsExistJob(job) && AssetManager.Instance.KnightList.FindJob(job)._unLockType == 0)
+		{
+			if (AssetManager.Instance.KnightList.FindJob(job)._unLockType != 0)
+				continue;
+			if (!KnightManager.Instance.IsExistJob(job))
 				return job;
-		return 0;
+			hired = job;
+		}
+		KnightManager.Instance.Send_KnightData(3, (int)KnightManager.Instance.FindJob(hired).code);
+		TestGame.ToHouse();
+		return hired;
 	}
 
 	// Completes the tutorial's house steps that come before the knight level-up one, as their
@@ -110,10 +119,10 @@ public class HouseTests
 	{
 		TestGame.ToHouse();
 		KnightManager knights = KnightManager.Instance;
+		short job = GoldJob();
 		int count = knights.GetCount();
 		GuildManager.Instance.ChargeMoney(1, 200000, false, 0);
 
-		short job = GoldJob();
 		OpenBuy(job).ClickedYes();
 		Commands.Wait(3f);
 		Assert.Equal(count + 1, knights.GetCount());
@@ -134,6 +143,20 @@ public class HouseTests
 		Commands.Wait(2f);
 		Assert.Equal(knightLevel + 1, (short)hired.level);
 		Assert.Equal(gold - BALANCE.CostLevelUp(knightLevel), GuildManager.Instance.GetGold());
+	}
+
+	[Fact]
+	public void KnightHiredWithGoldIsStillThereAfterANewLogin()
+	{
+		TestGame.ToHouse();
+		short job = GoldJob();
+		GuildManager.Instance.ChargeMoney(1, 200000, false, 0);
+		OpenBuy(job).ClickedYes();
+		Commands.Wait(3f);
+		Assert.NotNull(KnightManager.Instance.FindJob(job));
+
+		TestGame.ToHouse();
+		Assert.NotNull(KnightManager.Instance.FindJob(job));
 	}
 
 	[Fact]

@@ -11,8 +11,7 @@ public class LoginTests
 		TestGame.Start();
 		if (newDevice)
 			PlayerPrefs.DeleteAll();
-		GameManager.Instance.LogOutDontMoveScene();
-		Application.LoadLevel("CI");
+		TestGame.Restart();
 		Commands.Wait(4f);
 		UIPopupYesNo push = TestGame.Active<UIPopupYesNo>();
 		if (push != null)

@@ -15,6 +15,12 @@ public class SocialTests
 			GameManager.Instance.MoveScene("House");
 			Commands.Wait(5f);
 		}
+		// The chat connects after the login; the player waits for it.
+		for (int i = 0; i < 50 && !PrinoNia.TNetPacket<PrinoNia.NetChat>.Instance.IsValid(); i++)
+		{
+			Thread.Sleep(100);
+			Commands.Wait(0.1f);
+		}
 	}
 
 	static int Find(BetterList<BaseFriendData> list, string nick)

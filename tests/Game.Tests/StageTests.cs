@@ -8,7 +8,7 @@ using Xunit;
 public class StageTests
 {
 	// A stage needs a team of three: an empty slot takes a knight out of the team, else one hired with gold.
-	static void TeamOfThree()
+	internal static void TeamOfThree()
 	{
 		KnightManager knights = KnightManager.Instance;
 		for (int slot = 0; slot < 3; slot++)
@@ -39,19 +39,21 @@ public class StageTests
 		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Enemy_Control>()).ToArray();
 	}
 
-	// From the house, the explore screen's start button, until the first wave of monsters is out.
+	// From the house, the explore screen's start button, until the first wave of monsters is out. The
+	// house closes its screens when the walking knight leaves a building: the player opens it again.
 	static void ToStage()
 	{
 		TestGame.ToHouse();
 		TeamOfThree();
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
-		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart");
+		for (int i = 0; i < 5 && Application.loadedLevelName == "House"; i++)
+			TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart", "wait 1");
 		for (int i = 0; i < 60 && Monsters().Length == 0; i++)
 			Commands.Wait(1f);
 	}
 
 	[Fact]
-	public void StageStartedFromTheHouseSpawnsMonstersAndEndsInTheRewardScene()
+	public void StageStartedFromTheHouseIsClearedByTheKnightsFireAndEndsInTheRewardScene()
 	{
 		ToStage();
 		Assert.Equal("Stage", Application.loadedLevelName);
@@ -60,6 +62,9 @@ public class StageTests
 		for (int i = 0; i < 300 && Application.loadedLevelName == "Stage"; i++)
 			Commands.Wait(1f);
 		Assert.Equal("Reward", Application.loadedLevelName);
+		Assert.True(StageManager.Instance.GetPlayData().IsClear());
+		var damage = (System.Collections.Generic.Dictionary<int, long>)typeof(StageManager).GetField("m_battleHistory", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(StageManager.Instance);
+		Assert.True(damage.Values.Sum() > 0);
 		Assert.NotNull(TestGame.Active<UI_Reward>());
 	}
 
@@ -110,8 +115,8 @@ public class StageTests
 		Assert.Equal(4, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
 	}
 
-	// Another named player with a team of three, signed up on another device, for the PvP search to find.
-	static void Rival(string nick)
+	// Another named player with a team of three, signed up on another device, for the PvP search and the arena to find.
+	internal static void Rival(string nick)
 	{
 		var rival = new OtherPlayer("rival-" + nick, nick);
 		var team = new CKnightPacket { _saveType = 100 };
@@ -128,10 +133,11 @@ public class StageTests
 		Rival("Rival");
 		TestGame.ToHouse();
 		TeamOfThree();
-		TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
+		for (int i = 0; i < 5 && TestGame.Active<UIStage_Pvp>() == null; i++)
+			TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
 		UIStage_Pvp pvp = TestGame.Active<UIStage_Pvp>();
-		for (int i = 0; i < 30 && PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"; i++)
-			TestGame.Run("call UIStage_Pvp.OnStartUI", "wait 1");
+		for (int i = 0; i < 300 && PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"; i++)
+			TestGame.Run("call UIStage_Pvp.OnStartUI", "wait 0.2");
 		Assert.Equal("Rival", pvp.transform.Find("set_enemy/txt_name").GetComponent<UILabel>().text);
 		Assert.Equal(3, PvpManager.Instance.GetCountPvp());
 

@@ -8,8 +8,7 @@ public class StartTests
 	[Fact]
 	public void LogoSceneMovesToLogin()
 	{
-		TestGame.Start();
-		Application.LoadLevel("CI");
+		TestGame.Restart();
 		Assert.Equal("CI", Application.loadedLevelName);
 		Commands.Wait(1f);
 		Assert.Equal("CI", Application.loadedLevelName);

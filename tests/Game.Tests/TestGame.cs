@@ -57,16 +57,26 @@ public static class TestGame
 		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).OfType<T>().FirstOrDefault();
 	}
 
+	// Logs out and opens the game again at its logo, once a loading screen under way has ended (else the
+	// game keeps loading the scene it was going to), as a player waits for it before leaving.
+	public static void Restart()
+	{
+		Start();
+		Time.timeScale = 1;
+		var loading = typeof(GameManager).GetField("loadSceneOn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		for (int i = 0; i < 120 && (bool)loading.GetValue(GameManager.Instance); i++)
+			Commands.Wait(0.5f);
+		GameManager.Instance.LogOutDontMoveScene();
+		Application.LoadLevel("CI");
+	}
+
 	// Brings the game, from any state, to the house as a logged-in guest, as a player does: log out,
 	// logo, login screen (push question, guest button, nickname), then for a new guest the story and the
 	// tutorial stage, whose end moves to the house; should it not end within a minute, the game is
 	// started again, which leads a player past the tutorial's first step to the house.
 	public static void ToHouse()
 	{
-		Start();
-		GameManager.Instance.LogOutDontMoveScene();
-		Time.timeScale = 1;
-		Application.LoadLevel("CI");
+		Restart();
 		bool named = false, skipped = false;
 		for (float t = 0, inStage = 0; t < 600 && Application.loadedLevelName != "House"; t += 0.5f)
 		{
@@ -104,5 +114,8 @@ public static class TestGame
 			}
 		}
 		Commands.Wait(2f);
+		// A story shown on entering the house closes the screens opened meanwhile: the player waits for its end.
+		for (int i = 0; i < 60 && Active<Cha_Control_House>() != null && Active<Cha_Control_House>().IsStoryOn(); i++)
+			Commands.Wait(1f);
 	}
 }

@@ -1,0 +1,153 @@
+using GameAsset;
+using TalvoLio;
+using UnityEngine;
+using Xunit;
+
+public class StageModeTests : System.IDisposable
+{
+	int tutorial = -1;
+
+	// The house as a guest with a team of three.
+	void ToHouse()
+	{
+		TestGame.ToHouse();
+		tutorial = GuildManager.Instance.GetParam(11);
+		StageTests.TeamOfThree();
+	}
+
+	// The tutorial steps a stage started here passed are the shared guest's again for the tests that follow.
+	public void Dispose()
+	{
+		if (tutorial >= 0)
+			GuildManager.Instance.SetParam(11, tutorial, 1);
+	}
+
+	// Waits for the stage scene a start moves to.
+	static void ToStageScene()
+	{
+		for (int i = 0; i < 30 && Application.loadedLevelName != "Stage"; i++)
+			Commands.Wait(1f);
+	}
+
+	// Presses a button of the screen: the NGUI button under it is the current one while its handler runs.
+	static void Press(Transform button, System.Action handler)
+	{
+		UIButton.current = button.GetComponent<UIButton>();
+		handler();
+		UIButton.current = null;
+	}
+
+	// Hires a knight of a job with cash, as the hire screen does for a job not yet unlocked.
+	static void Hire(short job)
+	{
+		GuildManager.Instance.ChargeMoney(2, 1000, false, 0);
+		TestGame.Run("call UI_House.UIOn_BuyCha", "wait 1");
+		TestGame.Active<UIPopupBuyCharacter>().scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
+		TestGame.Active<UIPopupBuyCharacter>().ClickedYes();
+		TestGame.Run("call UIPopupYesNo.ClickedYes", "wait 3");
+	}
+
+	[Fact]
+	public void WeeklyDungeonStartsTheStageOfTheDaysKnightAndItsClearKeepsTheEntriesLeft()
+	{
+		ToHouse();
+		TestGame.Run("call UI_House.UIOn_Weekly", "wait 1");
+		int job = StageManager.Instance.m_weeklyJobType;
+		Assert.Contains(job, StageManager.Instance.GetTodayWeeklyData().knightCodeList);
+		if (KnightManager.Instance.FindJob((short)job) == null)
+			Hire((short)job);
+		TestGame.Run("call UI_House.UIOn_Weekly", "wait 1", "call UIStage_Weekly.SelectKnightAuto");
+		int entries = (int)GuildManager.Instance.GetData().weeklyCount;
+		TestGame.Run("call UIStage_Weekly.StageStart");
+		ToStageScene();
+		Assert.Equal(GAMEMODE.WEEKLY, StageManager.Instance.m_gameMode);
+		Assert.Equal(job, StageManager.Instance.m_selectStageAsset._mode);
+		Assert.Equal(entries - 1, (int)GuildManager.Instance.GetData().weeklyCount);
+
+		Commands.Wait(3f);
+		TestGame.Active<Cha_Control>().StageClear();
+		for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
+			Commands.Wait(1f);
+		Assert.Equal("Reward", Application.loadedLevelName);
+		Assert.Equal(entries - 1, (int)GuildManager.Instance.GetData().weeklyCount);
+	}
+
+	[Fact]
+	public void DefenceStartsItsStageFromTheHouseWithTheDaysEntries()
+	{
+		ToHouse();
+		int entries = (int)GuildManager.Instance.GetData().defenseCount;
+		Assert.True(entries > 0);
+		TestGame.Run("call UI_House.UIOn_StageDefense", "wait 1", "call UIStage_Defence.StageStart");
+		ToStageScene();
+		Assert.Equal(GAMEMODE.DEFENSE, StageManager.Instance.m_gameMode);
+		Assert.Equal(entries - 1, (int)GuildManager.Instance.GetData().defenseCount);
+	}
+
+	[Fact]
+	public void DailyDungeonStartsTheChosenDungeon()
+	{
+		ToHouse();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
+		UI_Quest quest = TestGame.Open<UI_Quest>("Quest");
+		HiDailyDungeon dungeon = DailyDungeonManager.Instance.m_ltDailyDungeon[0];
+		quest.transform.Find("set_stage").GetChild(0).gameObject.SendMessage("OnClick");
+		TestGame.Run("wait 1", "call UI_Quest.StageStart");
+		ToStageScene();
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Same(dungeon.m_Assset, StageManager.Instance.m_selectStageAsset);
+		Assert.InRange(StageManager.Instance.m_gameMode, GAMEMODE.RESCUE, GAMEMODE.RAID);
+	}
+
+	[Fact]
+	public void WorldMapEntersTheFirstWorldsExploreScreenAndRefusesTheSecond()
+	{
+		ToHouse();
+		UI_World world = TestGame.Open<UI_World>("World");
+		TestGame.Run("call UI_World.NextWorld", "wait 1", "call UI_World.EnterWorld", "wait 1");
+		Assert.Same(world, TestGame.Active<UI_World>());
+		Assert.Equal("World Map2", world.transform.Find("txt_title").GetComponent<UILabel>().text);
+		TestGame.Run("call UI_World.PrevWorld", "wait 1", "call UI_World.EnterWorld", "wait 1");
+		Assert.Null(TestGame.Active<UI_World>());
+		Assert.NotNull(TestGame.Active<UIStage_Explore>());
+	}
+
+	[Fact]
+	public void GameModeScreenOpensExploreAndKeepsTheWeeklyDungeonLockedBelowItsGuildLevel()
+	{
+		ToHouse();
+		TestGame.Run("call UI_House.GotoBattle", "wait 2");
+		UI_GameMode mode = TestGame.Active<UI_GameMode>();
+		Transform explore = mode.transform.Find("set1/bt_explore"), weekly = mode.transform.Find("set2/bt_weekly");
+		explore.GetComponent<ButtonHelper>().index = 1;
+		weekly.GetComponent<ButtonHelper>().index = 3;
+		Assert.True(GuildManager.Instance.GetLevel() < 15);
+		Press(weekly, mode.SetMode);
+		Commands.Wait(1f);
+		Assert.Null(TestGame.Active<UIStage_Weekly>());
+		Press(explore, mode.SetMode);
+		Commands.Wait(1f);
+		Assert.NotNull(TestGame.Active<UIStage_Explore>());
+	}
+
+	[Fact]
+	public void StageStartTakesTheStagesHeartsOnTheServerAndItsClearGivesTheStagesExp()
+	{
+		ToHouse();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
+		GuildManager.Instance.SaveGameData(1);
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart");
+		ToStageScene();
+		AssetStageData stage = StageManager.Instance.m_selectStageAsset;
+		Assert.Equal(30 - stage._needHeart, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
+
+		Commands.Wait(3f);
+		GuildManager.Instance.GetData().SetExp(0);
+		int level = GuildManager.Instance.GetLevel();
+		TestGame.Active<Cha_Control>().StageClear();
+		for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
+			Commands.Wait(1f);
+		Assert.Equal(level, GuildManager.Instance.GetLevel());
+		Assert.Equal(stage._clearExp, GuildManager.Instance.GetExp());
+	}
+}
