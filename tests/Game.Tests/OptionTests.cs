@@ -135,15 +135,16 @@ public class OptionTests
 		ToHouseAsMaster();
 		GameObject root = GameObject.FindWithTag("pack_ui");
 		Assert.True(root.transform.Find("bt_cheat").gameObject.activeSelf);
-		int gold = GuildManager.Instance.GetGold();
 		if (TestGame.Active<Cha_Control_House>().IsStoryOn())
 		{
 			TestGame.Run("call UI_House.UIOn_Cheat", "wait 1");
 			Assert.False(TestGame.Active<Cha_Control_House>().IsStoryOn());
 		}
-		TestGame.Run("call UI_House.UIOn_Cheat", "wait 1", "call UI_cheat.Cheat_Gold", "wait 1");
+		TestGame.Run("call UI_House.UIOn_Cheat", "wait 1");
+		int gold = GuildManager.Instance.GetGold();
+		TestGame.Run("call UI_cheat.Cheat_Gold");
 		Assert.Equal(gold + 500000, GuildManager.Instance.GetGold());
-		TestGame.Run("call UI_cheat.Click_NextPage", "wait 1");
+		TestGame.Run("wait 1", "call UI_cheat.Click_NextPage", "wait 1");
 		UI_cheat cheat = TestGame.Active<UI_cheat>();
 		Assert.True(cheat.transform.Find("Panel/Page2").gameObject.activeSelf);
 		Assert.False(cheat.transform.Find("Panel/Page1").gameObject.activeSelf);

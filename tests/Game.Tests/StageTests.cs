@@ -40,7 +40,8 @@ public class StageTests
 	}
 
 	// From the house, the explore screen's start button, until the first wave of monsters is out. The
-	// house closes its screens when the walking knight leaves a building: the player opens it again.
+	// house closes its screens when a hired knight is shown or the walking knight leaves a building: the
+	// player opens it again.
 	static void ToStage()
 	{
 		TestGame.ToHouse();
@@ -59,7 +60,7 @@ public class StageTests
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.NotEmpty(Monsters());
 		Assert.All(Monsters(), m => Assert.Same(GameObject.FindWithTag("Respawn").transform, m.transform.parent));
-		for (int i = 0; i < 300 && Application.loadedLevelName == "Stage"; i++)
+		for (int i = 0; i < 300 && Application.loadedLevelName != "Reward"; i++)
 			Commands.Wait(1f);
 		Assert.Equal("Reward", Application.loadedLevelName);
 		Assert.True(StageManager.Instance.GetPlayData().IsClear());
@@ -133,11 +134,15 @@ public class StageTests
 		Rival("Rival");
 		TestGame.ToHouse();
 		TeamOfThree();
-		for (int i = 0; i < 5 && TestGame.Active<UIStage_Pvp>() == null; i++)
-			TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
-		UIStage_Pvp pvp = TestGame.Active<UIStage_Pvp>();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Pvp, 9);
 		for (int i = 0; i < 300 && PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"; i++)
+		{
+			if (TestGame.Active<UIStage_Pvp>() == null)
+				TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
 			TestGame.Run("call UIStage_Pvp.OnStartUI", "wait 0.2");
+		}
+		Commands.Wait(1f);
+		UIStage_Pvp pvp = TestGame.Active<UIStage_Pvp>();
 		Assert.Equal("Rival", pvp.transform.Find("set_enemy/txt_name").GetComponent<UILabel>().text);
 		Assert.Equal(3, PvpManager.Instance.GetCountPvp());
 

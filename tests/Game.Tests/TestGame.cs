@@ -62,12 +62,17 @@ public static class TestGame
 	public static void Restart()
 	{
 		Start();
+		EndLoading();
+		GameManager.Instance.LogOutDontMoveScene();
+		Application.LoadLevel("CI");
+	}
+
+	static void EndLoading()
+	{
 		Time.timeScale = 1;
 		var loading = typeof(GameManager).GetField("loadSceneOn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		for (int i = 0; i < 120 && (bool)loading.GetValue(GameManager.Instance); i++)
 			Commands.Wait(0.5f);
-		GameManager.Instance.LogOutDontMoveScene();
-		Application.LoadLevel("CI");
 	}
 
 	// Brings the game, from any state, to the house as a logged-in guest, as a player does: log out,
@@ -107,7 +112,7 @@ public static class TestGame
 			else if (Application.loadedLevelName == "Stage" && (inStage += 0.5f) == 60)
 			{
 				// The player leaves and starts the game again: the tutorial stage's start saved its step.
-				Time.timeScale = 1;
+				EndLoading();
 				Application.LoadLevel("CI");
 				named = skipped = false;
 				inStage = 0;
