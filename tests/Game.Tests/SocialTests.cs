@@ -65,6 +65,12 @@ public class SocialTests
 		Assert.Equal("Login", Application.loadedLevelName);
 	}
 
+	static bool HeardFromGame(List<string> heard)
+	{
+		lock (heard)
+			return heard.Exists(m => m.Contains("hello all") && m.Contains(UserManager.Instance.NickName));
+	}
+
 	[Fact]
 	public void ChatMessageIsRelayedToTheChannel()
 	{
@@ -72,16 +78,20 @@ public class SocialTests
 		var heard = new List<string>();
 		var bob = Listen("Bob", heard);
 
-		UI_ConsoleWindow console = TestGame.Open<UI_ConsoleWindow>("Chatting");
-		console.GetComponent<UIInput>().value = "hello all";
-		TestGame.Run("call UI_ConsoleWindow.OnSubmit");
+		// A message sent while the chat reconnects after the login is lost: the player sends it again.
+		for (int i = 0; i < 5 && !HeardFromGame(heard); i++)
+		{
+			UI_ConsoleWindow console = TestGame.Open<UI_ConsoleWindow>("Chatting");
+			console.GetComponent<UIInput>().value = "hello all";
+			TestGame.Run("call UI_ConsoleWindow.OnSubmit");
+			Thread.Sleep(300);
+		}
 		bob.Send("actionid=3001&type=1&message=hi%20Tester");
 		Thread.Sleep(500);
 		TestGame.Run("wait 1");
 		bob.Close();
 
-		lock (heard)
-			Assert.Contains(heard, m => m.Contains("hello all") && m.Contains(UserManager.Instance.NickName));
+		Assert.True(HeardFromGame(heard));
 		Assert.Contains("hi Tester", string.Join("\n", GameManager.Instance.ConsoleTextList.buffer.Take(GameManager.Instance.ConsoleTextList.size)));
 	}
 

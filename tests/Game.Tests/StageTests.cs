@@ -135,13 +135,8 @@ public class StageTests
 		TestGame.ToHouse();
 		TeamOfThree();
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Pvp, 9);
-		for (int i = 0; i < 300 && PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"; i++)
-		{
-			if (TestGame.Active<UIStage_Pvp>() == null)
-				TestGame.Run("call UI_House.UIOn_StagePvp", "wait 2");
-			TestGame.Run("call UIStage_Pvp.OnStartUI", "wait 0.2");
-		}
-		Commands.Wait(1f);
+		for (int i = 0; i < 300 && (TestGame.Active<UIStage_Pvp>() == null || PvpManager.Instance.enemyKnight.GetFriendData()?.strNickName != "Rival"); i++)
+			TestGame.Run(TestGame.Active<UIStage_Pvp>() == null ? "call UI_House.UIOn_StagePvp" : "call UIStage_Pvp.OnStartUI", "wait 0.5");
 		UIStage_Pvp pvp = TestGame.Active<UIStage_Pvp>();
 		Assert.Equal("Rival", pvp.transform.Find("set_enemy/txt_name").GetComponent<UILabel>().text);
 		Assert.Equal(3, PvpManager.Instance.GetCountPvp());
