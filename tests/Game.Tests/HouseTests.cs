@@ -51,7 +51,8 @@ public class HouseTests
 			GameManager.Instance.CompleteTutorialIndex();
 	}
 
-	static UIPopupBuyCharacter OpenBuy(short job)
+	// The hire screen with a job's row chosen.
+	internal static UIPopupBuyCharacter OpenBuy(short job)
 	{
 		UIPopupBuyCharacter buy = TestGame.Open<UIPopupBuyCharacter>("BuyCha");
 		buy.scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");

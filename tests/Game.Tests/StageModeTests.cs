@@ -41,9 +41,7 @@ public class StageModeTests : System.IDisposable
 	static void Hire(short job)
 	{
 		GuildManager.Instance.ChargeMoney(2, 1000, false, 0);
-		TestGame.Run("call UI_House.UIOn_BuyCha", "wait 1");
-		TestGame.Active<UIPopupBuyCharacter>().scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
-		TestGame.Active<UIPopupBuyCharacter>().ClickedYes();
+		HouseTests.OpenBuy(job).ClickedYes();
 		TestGame.Run("call UIPopupYesNo.ClickedYes", "wait 3");
 	}
 

@@ -22,9 +22,7 @@ public class StageTests
 				short job = 1;
 				while (knights.IsExistJob(job) || AssetManager.Instance.KnightList.FindJob(job)._unLockType != 0)
 					job++;
-				TestGame.Run("call UI_House.UIOn_BuyCha", "wait 1");
-				TestGame.Active<UIPopupBuyCharacter>().scrollView.transform.GetChild(job - 1).gameObject.SendMessage("OnClick");
-				TestGame.Active<UIPopupBuyCharacter>().ClickedYes();
+				HouseTests.OpenBuy(job).ClickedYes();
 				Commands.Wait(3f);
 				free = knights.FindJob(job);
 			}
