@@ -30,6 +30,8 @@ namespace TalvoLio
 			DISPATCH = 31,
 		}
 
+		const int WORK_BUILDING = 3;
+
 		// SetCallbackAction 으로 정해 두면 콜백 없이 부른 다음 Create 가 쓴다.
 		Action m_callbackAction;
 
@@ -98,6 +100,7 @@ namespace TalvoLio
 			}
 			if (_packet.showUI)
 				ShowReward(ltGet);
+			ApplyWork(_packet.reqType, _packet.paramStr, _packet.resultStr1, _packet.resultStr2, _packet.resultStr3);
 		}
 
 		public void Recv_UserReward(eNetReceiveType type, GameAction gameAction)
@@ -119,6 +122,7 @@ namespace TalvoLio
 			bool isSave = (_sendPacket == null) || _sendPacket.isSave;
 			bool showUI = (_sendPacket == null) || _sendPacket.showUI;
 			ApplyResult((ActionResult[])ret["Children_1"], isSave, showUI);
+			ApplyWork((int)ret["reqType"], (string)ret["paramStr"], (string)ret["resultStr1"], (string)ret["resultStr2"], (string)ret["resultStr3"]);
 			if (_successCB != null)
 				_successCB();
 		}
@@ -141,6 +145,19 @@ namespace TalvoLio
 			}
 			if (_showUI)
 				ShowReward(ltGet);
+		}
+
+		// 건물 일(reqType 3): 건물 코드, 기사 코드, 남은 기력, 남은 포인트 (네트워크면 서버가 센 값).
+		void ApplyWork(int _reqType, string _buildCode, string _knightCode, string _energy, string _point)
+		{
+			if (_reqType != WORK_BUILDING)
+				return;
+			KnightPlayer knight = Singleton<KnightManager>.Instance.FindCode(int.Parse(_knightCode));
+			if (knight != null)
+				knight.SetActionEnergy(int.Parse(_energy), 0);
+			HiBuildData build = Singleton<BuildManager>.Instance.FindCode(int.Parse(_buildCode));
+			if (build != null)
+				Singleton<BuildManager>.Instance.SetBuildPoint(build, int.Parse(_point), (int)eDATA_SAVE_TYPE.LOCAL_ONLY);
 		}
 
 		// 차감되는 재화/아이템이 충분한지.

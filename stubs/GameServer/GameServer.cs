@@ -60,7 +60,7 @@ static class GameServer
 		{ 2100, "i" },
 		{ 2101, "i!rc i!tuid i " + OtherUser + " @4003 *2( [ l=1 i=2 s=3 i=5 i=9 i i i i i i i i i i i i i ] ) i i * s i" },
 		{ 2102, "i!rc i:ReqType i:SrcUserId i:DestUserId i!tuid i:DestFriendType " + OtherUser },
-		{ 2103, "i i:ReqType i:FriendUserId i" },
+		{ 2103, "i i:ReqType i:FriendUserId i!coin" },
 		{ 2105, "i:CmdType i:TargetID s:InputParam1 s:InputParam2 s s" },
 		{ 2106, "i * *" },
 		{ 2500, "i:ClientCode i:ServerCode" },
@@ -277,6 +277,300 @@ static class GameServer
 	/// The flags of a friend entry (4010): the friend helped in a quest, a gift sent, a gift to take.
 	const int UseFriend = 10, SendItem = 11, RecvItem = 12;
 
+	/// The client's own tables, filled as the client fills them: a material's sell gold, a guild level's
+	/// reward row, a building's type and energy, and the login rewards.
+	static GameAsset.AssetItemData_Helper _itemTable = new GameAsset.AssetItemData_Helper();
+	static GameAsset.AssetGuildReward_Helper _guildRewardTable = new GameAsset.AssetGuildReward_Helper();
+	static GameAsset.AssetBuildData_Helper _buildTable = new GameAsset.AssetBuildData_Helper();
+	static GameAsset.AssetLoginReward_Helper _loginRewardTable = new GameAsset.AssetLoginReward_Helper();
+
+	/// The reward types (defRewardType) the server keeps, the guild packet's (4002) field of each money,
+	/// and the guild packet's params (25) of the presents: today's taken and its day, for the daily
+	/// present (reward kind 4) and the login present (59), which run over 28 days.
+	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardHeart = 9, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
+	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { 1, 4 }, { 2, 5 }, { 3, 6 }, { 4, 23 } };
+	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28;
+	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
+
+	/// Reward kinds (4100 field 1) that change more than their list: a building worked, a material sold, a
+	/// guild mission taken (its flag), a knight's level, grade and weapon up, and the guild level's reward
+	/// the server sends (4101) on a level up.
+	const int WorkBuilding = 3, SellMaterial = 21, GuildMission = 40, KnightLevelUp = 24, KnightGradeUp = 25, KnightWeaponUp = 43, GuildLevelReward = 19;
+
+	/// A PvP win's points (the client's reward scene counts 5 for a win, none for a defeat).
+	const int PvpWinPoints = 5;
+
+	static long Num(Msg msg, int field)
+	{
+		return msg != null && msg.Get(field) is long value ? value : 0;
+	}
+
+	static string Text(Msg msg, int field)
+	{
+		return msg.Get(field) is byte[] bytes ? Encoding.UTF8.GetString(bytes) : string.Empty;
+	}
+
+	/// Sets element n of a repeated field (a record or a number).
+	static void SetAt(Msg msg, int field, int n, object value)
+	{
+		int at = msg.Fields.Select((f, i) => f.Key == field ? i : -1).Where(i => i >= 0).ElementAt(n);
+		msg.Fields[at] = new KeyValuePair<int, object>(field, value);
+	}
+
+	/// Sets the record of a save's list (field 2) whose key field holds key; null takes it out.
+	static void SetRecord(Msg list, int keyField, long key, byte[] record)
+	{
+		int at = list.Fields.FindIndex(f => f.Key == 2 && Num(Msg.Parse((byte[])f.Value), keyField) == key);
+		if (at >= 0)
+		{
+			list.Fields.RemoveAt(at);
+		}
+		if (record != null)
+		{
+			list.Fields.Insert(at >= 0 ? at : list.Fields.Count, new KeyValuePair<int, object>(2, record));
+		}
+	}
+
+	static Msg Saved(Account self, int saveId)
+	{
+		Msg saved;
+		if (self.Saves.TryGetValue(saveId, out saved) == false)
+		{
+			self.Saves[saveId] = saved = new Msg();
+		}
+		return saved;
+	}
+
+	/// A count charged back one per charge time up to max since time, as the client counts hearts and
+	/// knight energy (GameUtil.UpdateHeartData); the time restarts when below max.
+	static void Recharge(ref long count, ref long time, long max, long chargeTime)
+	{
+		long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		if (count < max && time > 0)
+		{
+			long restored = Math.Max(now - time, 0) / chargeTime;
+			count = Math.Min(count + restored, max);
+			time += restored * chargeTime;
+		}
+		time = count >= max ? 0 : time > 0 ? time : now;
+	}
+
+	/// Adds a reward to the account's saves as the client's RewardManager applies it: money and hearts
+	/// to the guild packet (4002), items (4004) by code, an equipment (4005) under a new id of the
+	/// server's (given back), a knight (4003) as hired. An equipment taken away the client deletes with
+	/// a save of its own.
+	static long Grant(Account self, long type, long code, long count)
+	{
+		Msg guild = Saved(self, 4002);
+		int field;
+		if (MoneyFields.TryGetValue(type, out field))
+		{
+			guild.With(field, Math.Max(Num(guild, field) + count, 0));
+		}
+		else if ((type == RewardHeart || type == RewardHeart + 1) && guild.All(24).Count > type - RewardHeart)
+		{
+			Msg heart = guild.All(24)[(int)(type - RewardHeart)];
+			SetAt(guild, 24, (int)(type - RewardHeart), Msg.Encode(Math.Max(Num(heart, 1) + count, 0), Num(heart, 2)));
+		}
+		else if (type == RewardItem)
+		{
+			long total = Saved(self, 4004).All(2).Where(i => Num(i, 1) == code).Select(i => Num(i, 2)).FirstOrDefault() + count;
+			SetRecord(Saved(self, 4004), 1, code, total > 0 ? Msg.Encode(code, total) : null);
+		}
+		else if (type == RewardEquip && count > 0)
+		{
+			long id = Math.Max(Saved(self, 4005).All(2).Select(e => Num(e, 1)).DefaultIfEmpty(0).Max(), 1L << 32) + 1;
+			SetRecord(Saved(self, 4005), 1, id, Msg.Encode(id, code, 0, 0, 0, 0));
+			return id;
+		}
+		else if (type == RewardKnight && count > 0 && Saved(self, 4003).All(2).Exists(k => Num(k, 2) == code) == false)
+		{
+			AddKnight(self, code);
+		}
+		return 0;
+	}
+
+	/// A knight joins the account's knights as the client makes it (KnightData.InitData): its code as id,
+	/// level 1, full energy, grade 1, no weapon level, twelve properties at 0.
+	static void AddKnight(Account self, long code)
+	{
+		Saved(self, 4003).Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(code, code, string.Empty, 0, 1, 100, 0, 1, 0, string.Join("|", Enumerable.Repeat("0", 12)))));
+	}
+
+	/// Keeps a reward packet (4100) as the game counts it: each reward of its list (8) granted, the gold of
+	/// the materials sold added to it, and what its kind changes beside; the reply (the request's packet
+	/// as saved) gives back the list as granted, each equipment with its id, and for a building worked
+	/// the knight's energy and the building's points (fields 6 and 7, as the offline game sends them).
+	static void Reward(Account self, Msg reward, Context c)
+	{
+		long kind = Num(reward, 1);
+		string param = Text(reward, 4);
+		if (kind == WorkBuilding && Work(self, reward, param) == false)
+		{
+			c.Result = BadRequest;
+			return;
+		}
+		var granted = new List<byte[]>();
+		foreach (Msg r in reward.All(8))
+		{
+			long type = Num(r, 1), code = Num(r, 2), count = Num(r, 3);
+			if (kind == SellMaterial && type == RewardItem && count < 0)
+			{
+				long gold = (_itemTable.FindCode((int)code)?._sellGold ?? 0) * -count;
+				Grant(self, RewardGold, 0, gold);
+				granted.Add(Msg.Encode(RewardGold, 0, gold, 0, string.Empty));
+			}
+			for (long n = 0; n < (type == RewardEquip && count > 1 ? count : 1); n++)
+			{
+				long one = type == RewardEquip && count > 1 ? 1 : count;
+				granted.Add(Msg.Encode(type, code, one, Grant(self, type, code, one) is long id && id != 0 ? id : Num(r, 4), Text(r, 5)));
+			}
+		}
+		Msg guild = Saved(self, 4002);
+		int[] present;
+		if (PresentParams.TryGetValue(kind, out present) && guild.All(25).Count > present[1])
+		{
+			long day = Num(guild.All(25)[present[1]], 0) + 1;
+			SetAt(guild, 25, present[0], 1L);
+			SetAt(guild, 25, present[1], day >= PresentDays ? 0L : day);
+		}
+		else if (kind == GuildMission)
+		{
+			guild.With(22, Num(guild, 22) | 1L << int.Parse(param));
+		}
+		else if (kind == KnightLevelUp || kind == KnightGradeUp || kind == KnightWeaponUp)
+		{
+			Msg knight = Saved(self, 4003).All(2).Find(k => Convert.ToString(Num(k, 2)) == param);
+			int field = kind == KnightLevelUp ? 5 : kind == KnightGradeUp ? 8 : 9;
+			if (knight != null)
+			{
+				SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(field, Num(knight, field) + 1));
+			}
+		}
+		reward.Fields.RemoveAll(f => f.Key == 8);
+		reward.Fields.AddRange(granted.Select(g => new KeyValuePair<int, object>(8, g)));
+		c.Request["Data"] = Convert.ToBase64String(reward.With(1, kind));
+	}
+
+	/// A building worked (4100 of kind 3: the building's code, the knight's in field 5) as the client
+	/// counts it (Cha_Control_House.ValidActionComplete): a work or hunt building takes the knight's energy
+	/// it needs and one point, a rest building gives the energy the knight lacks from its points; the
+	/// knight's energy charges back one a minute up to 100.
+	static bool Work(Account self, Msg reward, string buildCode)
+	{
+		GameAsset.AssetBuildData asset = _buildTable.FindCode(int.Parse(buildCode));
+		Msg knight = Saved(self, 4003).All(2).Find(k => Convert.ToString(Num(k, 2)) == Text(reward, 5));
+		Msg build = Saved(self, 4006).All(2).Find(b => Convert.ToString(Num(b, 1)) == buildCode);
+		if (asset == null || knight == null || build == null)
+		{
+			return false;
+		}
+		long energy = Num(knight, 6), time = Num(knight, 7), point = Num(build, 3);
+		Recharge(ref energy, ref time, 100, 60000);
+		if (asset._buildType == 1 || asset._buildType == 3)
+		{
+			energy -= asset._requireEnergy;
+			point--;
+		}
+		else if (asset._buildType == 6)
+		{
+			long rest = Math.Min(100 - energy, point);
+			energy += rest;
+			point -= rest;
+		}
+		energy = Math.Clamp(energy, 0, 100);
+		point = Math.Max(point, 0);
+		Recharge(ref energy, ref time, 100, 60000);
+		knight.With(6, energy);
+		SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(7, time));
+		SetRecord(Saved(self, 4006), 1, Num(build, 1), build.With(3, point));
+		reward.Fields.RemoveAll(f => f.Key == 6 || f.Key == 7);
+		reward.Fields.Add(new KeyValuePair<int, object>(6, Encoding.UTF8.GetBytes(energy.ToString())));
+		reward.Fields.Add(new KeyValuePair<int, object>(7, Encoding.UTF8.GetBytes(point.ToString())));
+		return true;
+	}
+
+	/// The presents of a new day (GuildManager.OnTodayFirstLogin): today's is not yet taken, nor the login
+	/// present while its days have not all been taken.
+	static void NewDayPresents(Account self)
+	{
+		Msg guild;
+		if (self.Saves.TryGetValue(4002, out guild) && guild.All(25).Count > PresentParams[PresentLogin][0])
+		{
+			SetAt(guild, 25, PresentParams[PresentToday][0], 0L);
+			if (Num(guild.All(25)[PresentParams[PresentLogin][1]], 0) < _loginRewardTable.GetCount())
+			{
+				SetAt(guild, 25, PresentParams[PresentLogin][0], 0L);
+			}
+		}
+	}
+
+	/// A clear's exp added to the saved guild (4002) as the client's GuildManager.AddExp counts it: a level
+	/// up at each level's exp of the client's table, none past level 100.
+	static void AddExp(Account self, long add)
+	{
+		Msg guild = Saved(self, 4002);
+		long level = Num(guild, 2), exp = Num(guild, 3) + add, oldLevel = level;
+		for (; level > 0 && level < 100 && exp >= (_guildRewardTable.FindID((int)level)?._exp ?? 99999999); level++)
+		{
+			exp -= _guildRewardTable.FindID((int)level)._exp;
+		}
+		guild.With(2, level);
+		guild.With(3, level >= 100 ? 0 : exp);
+		LevelReward(self, oldLevel);
+	}
+
+	/// A guild level up the client saved (4002) or a clear gave (5001) since oldLevel: each new level's row of the client's
+	/// table (gold, cash, item) is granted and sent as a server reward (4101), as the game leaves it to
+	/// the server in network play (GuildManager.LevelupReward).
+	static void LevelReward(Account self, long oldLevel)
+	{
+		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(self.Saves[4002], 2); level++)
+		{
+			GameAsset.AssetGuildReward row = _guildRewardTable.FindID((int)level);
+			if (row == null)
+			{
+				continue;
+			}
+			var rewards = new List<long[]>();
+			if (row._rewardGold > 0)
+			{
+				rewards.Add(new long[] { RewardGold, 0, row._rewardGold });
+			}
+			if (row._rewardCash > 0)
+			{
+				rewards.Add(new long[] { RewardCash, 0, row._rewardCash });
+			}
+			if (row._rewardCode != 0)
+			{
+				rewards.Add(new long[] { row._rewardItemType, row._rewardCode, row._rewardCount });
+			}
+			var push = new Packet();
+			push.Int(GuildLevelReward);
+			push.Str(level.ToString());
+			push.Int(rewards.Count);
+			foreach (long[] r in rewards)
+			{
+				push.BeginRecord();
+				push.Int((int)r[0]);
+				push.Long(r[1]);
+				push.Int((int)r[2]);
+				push.Long(Grant(self, r[0], r[1], r[2]));
+				push.Str(string.Empty);
+				push.EndRecord();
+			}
+			push.Str(string.Empty);
+			push.Str(string.Empty);
+			push.Str(string.Empty);
+			Queue<byte[]> queue;
+			if (_pushes.TryGetValue(self.SessionId, out queue) == false)
+			{
+				_pushes[self.SessionId] = queue = new Queue<byte[]>();
+			}
+			queue.Enqueue(push.ToPackage(0, 0, string.Empty, 4101));
+		}
+	}
+
 	public static Dictionary<string, string> ParseFields(string text)
 	{
 		var fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -397,6 +691,7 @@ static class GameServer
 						self.WeeklyCount = WeeklyPerDay;
 						self.DefenceCount = DefencePerDay;
 						self.Saves[2011] = NewDailyAchives();
+						NewDayPresents(self);
 					}
 					Achieve(self, Connected, 1);
 				}
@@ -459,6 +754,9 @@ static class GameServer
 				}
 				if (bread == 3 || bread == 4)
 				{
+					// Each gift taken is a coin (FriendManager.Recv_UpdateFriend), kept and told back as the result coin.
+					long gifts = mine == null ? 0 : mine.All(FriendList).Count(f => Num(f, RecvItem) != 0 && (bread == 4 || Num(f, 1) == to));
+					Grant(self, RewardCoin, 0, gifts);
 					SetFriendFlag(self, bread == 3 ? to : 0, RecvItem, 0);
 				}
 				else if (bread == 5)
@@ -529,6 +827,15 @@ static class GameServer
 				long clearMode = result.Get(3) is long mode ? mode : 0;
 				bool won = result.Get(4) is long clear && clear != 0;
 				Achieve(self, clearMode == PvpMode ? PvpPlay : !won ? 0 : clearMode == 0 ? StageExplore : clearMode >= 4 && clearMode <= 9 ? QuestComplete : 0, 1);
+				if (won && clearMode != DefenceMode)
+				{
+					AddExp(self, Stage(result.Get(2))[1]);
+				}
+				if (clearMode == PvpMode && won)
+				{
+					Msg points = Saved(self, 4002);
+					points.With(12, Num(points, 12) + PvpWinPoints);
+				}
 				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
 				{
 					var update = new Packet();
@@ -584,17 +891,14 @@ static class GameServer
 						Achieve(self, Convert.ToInt32(achive.Get(15)) != DailyAchiveAllClear ? DailyAchiveAllClear : 0, 1);
 					}
 				}
-				// A knight hired with gold or cash joins the account's knights as the client makes it (KnightData.InitData):
-				// its code as id, level 1, full energy, grade 1, no weapon level, twelve properties at 0.
+				// A knight hired with gold or cash joins the account's knights.
 				if (c.Result == 0 && reward.Get(1) is long hire && (hire == RewardHireGold || hire == RewardHireCash))
 				{
-					long code = long.Parse(Encoding.UTF8.GetString((byte[])reward.Get(4)));
-					Msg knights;
-					if (self.Saves.TryGetValue(4003, out knights) == false)
-					{
-						self.Saves[4003] = knights = new Msg();
-					}
-					knights.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(code, code, string.Empty, 0, 1, 100, 0, 1, 0, string.Join("|", Enumerable.Repeat("0", 12)))));
+					AddKnight(self, long.Parse(Encoding.UTF8.GetString((byte[])reward.Get(4))));
+				}
+				if (c.Result == 0)
+				{
+					Reward(self, reward, c);
 				}
 				break;
 		}
@@ -621,6 +925,10 @@ static class GameServer
 			Dictionary<int, int[]> keys;
 			_mergeKeys.TryGetValue(saveId, out keys);
 			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys);
+			if (saveId == 4002 && old != null)
+			{
+				LevelReward(self, Num(old, 2));
+			}
 		}
 		var packet = new Packet();
 		int pos = 0;
@@ -785,6 +1093,10 @@ static class GameServer
 				return hearts.Count > heart ? hearts[heart].Get(name.StartsWith("hearttime") ? 2 : 1) ?? 0 : 0;
 			case "tlogin": return target != null ? new DateTimeOffset(target.GameLogin).ToUnixTimeMilliseconds() : 0;
 			case "users": return _accounts.Count(a => a.SessionId != null).ToString();
+			case "coin":
+				// The coin after gifts taken (2103 of type 3 or 4), none told otherwise.
+				long bread = long.Parse(Field(c.Request, "ReqType"));
+				return (bread == 3 || bread == 4) && self.Saves.TryGetValue(4002, out guild) ? Num(guild, 6) : 0;
 		}
 		throw new InvalidDataException("no value " + token);
 	}

@@ -92,14 +92,21 @@ public class HouseTests
 		TestGame.ToHouse();
 		GuildManager guild = GuildManager.Instance;
 		AssetGuildReward reward;
+		int gold = guild.GetGold(), rewardGold = 0;
 		do
 		{
 			reward = AssetManager.Instance.GuildReward.FindID(guild.GetLevel() + 1);
+			rewardGold += reward._rewardGold;
 			guild.AddExp(guild.GetLevelupNeedExp(guild.GetLevel()) - guild.GetExp());
 		}
 		while (reward._buildCode == 0);
 		int index = AssetManager.Instance.BuildList.FindCode(reward._buildCode)._index;
 		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
+		// The next guild save tells the server the level, which grants each new level's reward.
+		guild.SaveGameData(1);
+		Commands.Wait(1f);
+		Assert.Equal(gold + rewardGold, guild.GetGold());
+		int level = guild.GetLevel();
 
 		// Shown on the way back to the house; then loaded back from the server alone.
 		GameManager.Instance.MoveScene("House");
@@ -113,6 +120,8 @@ public class HouseTests
 		Crypto.SetPrefsString("Data_buildList", string.Empty);
 		TestGame.ToHouse();
 		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
+		Assert.Equal(level, guild.GetLevel());
+		Assert.Equal(gold + rewardGold, guild.GetGold());
 	}
 
 	[Fact]
@@ -144,6 +153,8 @@ public class HouseTests
 		Commands.Wait(2f);
 		Assert.Equal(knightLevel + 1, (short)hired.level);
 		Assert.Equal(gold - BALANCE.CostLevelUp(knightLevel), GuildManager.Instance.GetGold());
+		TestGame.ToHouse();
+		Assert.Equal(knightLevel + 1, (short)knights.FindJob(job).level);
 	}
 
 	[Fact]

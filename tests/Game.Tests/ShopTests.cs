@@ -162,6 +162,13 @@ public class ShopTests
 		TestGame.Open<UI_Present>("Present");
 		Commands.Wait(1f);
 		Assert.Equal((day + 1) % 28, guild.GetParam((int)eLocalParam.RewardDay));
+
+		// The server keeps it: a new start neither pays it again nor forgets the day.
+		int kept = guild.GetGold();
+		TestGame.ToHouse();
+		Assert.Equal(1, guild.GetParam((int)eLocalParam.RewardTodayReceive));
+		Assert.Equal((day + 1) % 28, guild.GetParam((int)eLocalParam.RewardDay));
+		Assert.Equal(kept, guild.GetGold());
 	}
 
 	[Fact]

@@ -164,6 +164,8 @@ public class SocialTests
 		friends.Send_FriendCommand(5, bob.Id);
 		friends.Send_RefreshFriendInfo(1);
 		Assert.True(friends.GetMyFriend(index).useFriend);
+		Home();
+		Assert.Equal(coin + 1, Singleton<GuildManager>.Instance.GetCoin());
 	}
 
 	// A new clan of the player's; a clan the player leads from an earlier run is emptied and disbanded first.

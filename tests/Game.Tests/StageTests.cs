@@ -149,5 +149,15 @@ public class StageTests
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.Equal(GAMEMODE.PVP, StageManager.Instance.m_gameMode);
 		Assert.Equal(new[] { 30001001, 30001002, 30001003 }, PvpManager.Instance.enemyKnight.GetPvpPlayerList().Select(k => (int)k.code).OrderBy(c => c));
+
+		// A win's points are counted and kept by the server.
+		int points = GuildManager.Instance.GetData().GetPvpPoint();
+		TestGame.Active<Cha_Control>().StageClear();
+		for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
+			Commands.Wait(1f);
+		Commands.Wait(3f);
+		Assert.Equal(points + 5, GuildManager.Instance.GetData().GetPvpPoint());
+		TestGame.ToHouse();
+		Assert.Equal(points + 5, GuildManager.Instance.GetData().GetPvpPoint());
 	}
 }
