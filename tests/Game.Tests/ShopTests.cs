@@ -223,6 +223,9 @@ public class ShopTests
 		TestGame.Run("call UI_DailyMission.ButtonClickObject_0 " + done, "wait 1");
 		Assert.NotEqual(0L, guild.GetGuildFlag() & (1L << done));
 		Assert.Equal(gold + (mission._rewardType == defRewardType.Gold ? mission._rewardCount : 0), guild.GetGold());
+		TestGame.ToHouse();
+		Assert.NotEqual(0L, guild.GetGuildFlag() & (1L << done));
+		Assert.Equal(gold + (mission._rewardType == defRewardType.Gold ? mission._rewardCount : 0), guild.GetGold());
 	}
 
 	[Fact]
