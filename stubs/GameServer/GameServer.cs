@@ -287,8 +287,8 @@ static class GameServer
 	/// The reward types (defRewardType) the server keeps, the guild packet's (4002) field of each money,
 	/// and the guild packet's params (25) of the presents: today's taken and its day, for the daily
 	/// present (reward kind 4) and the login present (59), which run over 28 days.
-	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardHeart = 9, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
-	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { 1, 4 }, { 2, 5 }, { 3, 6 }, { 4, 23 } };
+	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
+	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { RewardGold, 4 }, { RewardCash, 5 }, { RewardCoin, 6 }, { RewardRedCube, 23 } };
 	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28;
 	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
 
@@ -331,6 +331,14 @@ static class GameServer
 		}
 	}
 
+	/// The account's saved guild (4002); none saved yet (a new account, whose client saves its defaults
+	/// first) keeps nothing.
+	static Msg Guild(Account self)
+	{
+		Msg guild;
+		return self.Saves.TryGetValue(4002, out guild) ? guild : new Msg();
+	}
+
 	static Msg Saved(Account self, int saveId)
 	{
 		Msg saved;
@@ -361,13 +369,13 @@ static class GameServer
 	/// a save of its own.
 	static long Grant(Account self, long type, long code, long count)
 	{
-		Msg guild = Saved(self, 4002);
+		Msg guild = Guild(self);
 		int field;
 		if (MoneyFields.TryGetValue(type, out field))
 		{
 			guild.With(field, Math.Max(Num(guild, field) + count, 0));
 		}
-		else if ((type == RewardHeart || type == RewardHeart + 1) && guild.All(24).Count > type - RewardHeart)
+		else if ((type == RewardHeart || type == RewardPvpHeart) && guild.All(24).Count > type - RewardHeart)
 		{
 			Msg heart = guild.All(24)[(int)(type - RewardHeart)];
 			SetAt(guild, 24, (int)(type - RewardHeart), Msg.Encode(Math.Max(Num(heart, 1) + count, 0), Num(heart, 2)));
@@ -423,12 +431,13 @@ static class GameServer
 			for (long n = 0; n < (type == RewardEquip && count > 1 ? count : 1); n++)
 			{
 				long one = type == RewardEquip && count > 1 ? 1 : count;
-				granted.Add(Msg.Encode(type, code, one, Grant(self, type, code, one) is long id && id != 0 ? id : Num(r, 4), Text(r, 5)));
+				long id = Grant(self, type, code, one);
+				granted.Add(Msg.Encode(type, code, one, id != 0 ? id : Num(r, 4), Text(r, 5)));
 			}
 		}
-		Msg guild = Saved(self, 4002);
+		Msg guild = Guild(self);
 		int[] present;
-		if (PresentParams.TryGetValue(kind, out present) && guild.All(25).Count > present[1])
+		if (PresentParams.TryGetValue(kind, out present) && guild.All(25).Count > present.Max())
 		{
 			long day = Num(guild.All(25)[present[1]], 0) + 1;
 			SetAt(guild, 25, present[0], 1L);
@@ -509,7 +518,7 @@ static class GameServer
 	/// up at each level's exp of the client's table, none past level 100.
 	static void AddExp(Account self, long add)
 	{
-		Msg guild = Saved(self, 4002);
+		Msg guild = Guild(self);
 		long level = Num(guild, 2), exp = Num(guild, 3) + add, oldLevel = level;
 		for (; level > 0 && level < 100 && exp >= (_guildRewardTable.FindID((int)level)?._exp ?? 99999999); level++)
 		{
@@ -520,12 +529,12 @@ static class GameServer
 		LevelReward(self, oldLevel);
 	}
 
-	/// A guild level up the client saved (4002) or a clear gave (5001) since oldLevel: each new level's row of the client's
-	/// table (gold, cash, item) is granted and sent as a server reward (4101), as the game leaves it to
-	/// the server in network play (GuildManager.LevelupReward).
+	/// A guild level up the client saved (4002) or a clear gave (5001) since oldLevel: each new level's
+	/// row of the client's table (gold, cash, item) is granted and sent as a server reward (4101), as the
+	/// game leaves it to the server in network play (GuildManager.LevelupReward).
 	static void LevelReward(Account self, long oldLevel)
 	{
-		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(self.Saves[4002], 2); level++)
+		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(Guild(self), 2); level++)
 		{
 			GameAsset.AssetGuildReward row = _guildRewardTable.FindID((int)level);
 			if (row == null)
@@ -833,7 +842,7 @@ static class GameServer
 				}
 				if (clearMode == PvpMode && won)
 				{
-					Msg points = Saved(self, 4002);
+					Msg points = Guild(self);
 					points.With(12, Num(points, 12) + PvpWinPoints);
 				}
 				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
