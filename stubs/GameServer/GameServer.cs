@@ -836,15 +836,6 @@ static class GameServer
 				long clearMode = result.Get(3) is long mode ? mode : 0;
 				bool won = result.Get(4) is long clear && clear != 0;
 				Achieve(self, clearMode == PvpMode ? PvpPlay : !won ? 0 : clearMode == 0 ? StageExplore : clearMode >= 4 && clearMode <= 9 ? QuestComplete : 0, 1);
-				if (won && clearMode != DefenceMode)
-				{
-					AddExp(self, Stage(result.Get(2))[1]);
-				}
-				if (clearMode == PvpMode && won)
-				{
-					Msg points = Guild(self);
-					points.With(12, Num(points, 12) + PvpWinPoints);
-				}
 				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
 				{
 					var update = new Packet();
@@ -854,6 +845,16 @@ static class GameServer
 					update.Str(string.Empty);
 					update.Int(0);
 					_pushes[self.SessionId] = new Queue<byte[]>(new[] { update.ToPackage(0, 0, string.Empty, 4102) });
+				}
+				// A win's exp (the reply's addexp) and a PvP win's points are kept; the reply gives the points back.
+				if (won && clearMode != DefenceMode)
+				{
+					AddExp(self, Stage(result.Get(2))[1]);
+				}
+				if (clearMode == PvpMode && won)
+				{
+					Msg points = Guild(self);
+					points.With(12, Num(points, 12) + PvpWinPoints);
 				}
 				break;
 			case 3002:
