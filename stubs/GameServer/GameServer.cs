@@ -450,10 +450,11 @@ static class GameServer
 		else if (kind == KnightLevelUp || kind == KnightGradeUp || kind == KnightWeaponUp)
 		{
 			Msg knight = Saved(self, 4003).All(2).Find(k => Convert.ToString(Num(k, 2)) == param);
+			// The client's caps (KnightPlayer): a level by its grade, checked before it asks; grade 12, weapon 49.
 			int field = kind == KnightLevelUp ? 5 : kind == KnightGradeUp ? 8 : 9;
 			if (knight != null)
 			{
-				SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(field, Num(knight, field) + 1));
+				SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(field, Math.Min(Num(knight, field) + 1, kind == KnightLevelUp ? short.MaxValue : kind == KnightGradeUp ? 12 : 49)));
 			}
 		}
 		reward.Fields.RemoveAll(f => f.Key == 8);
