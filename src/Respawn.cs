@@ -247,6 +247,11 @@ public class Respawn : MonoBehaviour
 
 		short[] attribute = new short[] { mon._attribute_melee, mon._attribute_gun, mon._attribute_range, mon._attribute_magic };
 		int hp = mon._hp * (stageLevel + 1);
+		// The tutorial's boss stands through the ultimates' hint, until Cha_Control.BossKillDirect.
+		if (gameMode == GAMEMODE.TUTORIAL && enemyKind >= 10)
+		{
+			hp = int.MaxValue;
+		}
 		int atk = mon._atk + stageLevel * 2;
 
 		enemy.GetComponent<Enemy_Control>().SetStat(this, (short)stageLevel, hp, atk, mon._def, enemyKind, attribute, index, newShadow,

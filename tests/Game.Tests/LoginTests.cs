@@ -161,6 +161,15 @@ public class LoginTests
 		Commands.Wait(6f);
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.Equal((int)GAMEMODE.TUTORIAL, StageManager.Instance.m_gameMode);
+		// The boss stands until the player has used the ultimates the hint points at; then the stage ends in the house.
+		Commands.Wait(15f);
+		Assert.Equal("Stage", Application.loadedLevelName);
+		for (int i = 0; i < 120 && Application.loadedLevelName != "House"; i++)
+		{
+			TestGame.TapUltimateHint();
+			Commands.Wait(0.5f);
+		}
+		Assert.Equal("House", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -75,15 +75,23 @@ public static class TestGame
 			Commands.Wait(0.5f);
 	}
 
+	// The tutorial's hint points at a knight's ultimate: the player taps that knight's portrait.
+	public static void TapUltimateHint()
+	{
+		UI_ingame stage = Active<UI_ingame>();
+		Transform portrait = stage != null && stage.mark_finger != null && stage.mark_finger.gameObject.activeInHierarchy ? stage.mark_finger.parent.parent : null;
+		if (portrait != null && portrait.GetComponent<UIButton>() != null)
+			portrait.gameObject.SendMessage("OnClick");
+	}
+
 	// Brings the game, from any state, to the house as a logged-in guest, as a player does: log out,
 	// logo, login screen (push question, guest button, nickname), then for a new guest the story and the
-	// tutorial stage, whose end moves to the house; should it not end within a minute, the game is
-	// started again, which leads a player past the tutorial's first step to the house.
+	// tutorial stage, where the player uses the ultimates its hint points at, and whose end moves to the house.
 	public static void ToHouse()
 	{
 		Restart();
 		bool named = false, skipped = false;
-		for (float t = 0, inStage = 0; t < 600 && Application.loadedLevelName != "House"; t += 0.5f)
+		for (float t = 0; t < 600 && Application.loadedLevelName != "House"; t += 0.5f)
 		{
 			Commands.Wait(0.5f);
 			UI_LogIn login = Active<UI_LogIn>();
@@ -109,14 +117,8 @@ public static class TestGame
 				Active<UI_Intro>().Skip();
 				skipped = true;
 			}
-			else if (Application.loadedLevelName == "Stage" && (inStage += 0.5f) == 60)
-			{
-				// The player leaves and starts the game again: the tutorial stage's start saved its step.
-				EndLoading();
-				Application.LoadLevel("CI");
-				named = skipped = false;
-				inStage = 0;
-			}
+			else if (Application.loadedLevelName == "Stage")
+				TapUltimateHint();
 		}
 		Commands.Wait(2f);
 		// A story shown on entering the house closes the screens opened meanwhile: the player waits for its end.
