@@ -160,12 +160,24 @@ public class Respawn : MonoBehaviour
 						yield return new WaitForSeconds(0.5f);
 					}
 				}
+				// Defence: each round of waves ends with a boss, scored when it falls (UI_ingame.BossAppear).
+				if (gameMode == GAMEMODE.DEFENSE)
+				{
+					SpawnBoss();
+					while (GetAliveCount() > 0)
+					{
+						yield return new WaitForSeconds(0.5f);
+					}
+				}
 			}
 			while (IsClearByTime() && !finish && ltMap.Count > 0);
 		}
 
 		regenFinish = true;
-		SpawnBoss();
+		if (gameMode != GAMEMODE.DEFENSE)
+		{
+			SpawnBoss();
+		}
 		CheckClear();
 	}
 

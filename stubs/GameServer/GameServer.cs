@@ -42,7 +42,7 @@ static class GameServer
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i i i i s l i i=23 i!arena" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i s l i i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
@@ -529,6 +529,11 @@ static class GameServer
 				long clearMode = result.Get(3) is long mode ? mode : 0;
 				bool won = result.Get(4) is long clear && clear != 0;
 				Achieve(self, clearMode == PvpMode ? PvpPlay : !won ? 0 : clearMode == 0 ? StageExplore : clearMode >= 4 && clearMode <= 9 ? QuestComplete : 0, 1);
+				if (clearMode == DefenceMode)
+				{
+					self.DefenceScore = result.Get(7) is long score ? (int)score : 0;
+					self.DefenceBest = Math.Max(self.DefenceBest, self.DefenceScore);
+				}
 				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
 				{
 					var update = new Packet();
@@ -772,6 +777,8 @@ static class GameServer
 			case "arena": return self != null ? self.ArenaIndex : 0;
 			case "weekly": return self != null ? self.WeeklyCount : 0;
 			case "defence": return self != null ? self.DefenceCount : 0;
+			case "defencescore": return self != null ? self.DefenceScore : 0;
+			case "defencebest": return self != null ? self.DefenceBest : 0;
 			case "weeklyknights": return WeeklyKnights;
 			case "addexp":
 				// The stage's clear exp, which the reward scene adds for a clear of any mode but defence.

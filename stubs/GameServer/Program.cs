@@ -16,6 +16,8 @@ class Account
 	public int Id;
 	public string AccountId, Password = string.Empty, DeviceId, NickName = string.Empty, LoginToken, GameToken, SessionId;
 	public int AccountType, WeeklyCount, DefenceCount;
+	// The last defence score and the best one.
+	public int DefenceScore, DefenceBest;
 	public int ArenaIndex = 1;
 	public DateTime LastLogin, GameLogin;
 	public Dictionary<int, Msg> Saves = new Dictionary<int, Msg>();

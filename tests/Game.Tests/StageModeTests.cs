@@ -80,6 +80,14 @@ public class StageModeTests : System.IDisposable
 		ToStageScene();
 		Assert.Equal(GAMEMODE.DEFENSE, StageManager.Instance.m_gameMode);
 		Assert.Equal(entries - 1, (int)GuildManager.Instance.GetData().defenseCount);
+
+		// Each round of waves ends with a boss whose fall is scored; the best score is kept for the next login.
+		for (int i = 0; i < 300 && Application.loadedLevelName != "Reward"; i++)
+			Commands.Wait(1f);
+		int score = StageManager.Instance.GetPlayData().GetScore();
+		Assert.True(score > 0);
+		TestGame.ToHouse();
+		Assert.True((int)GuildManager.Instance.GetData().defenseBestScore >= score);
 	}
 
 	[Fact]
