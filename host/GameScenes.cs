@@ -21,6 +21,7 @@ public static class GameScenes
 		PlayerLoop.Tags[typeof(Cha_Control)] = "Player";
 		PlayerLoop.Tags[typeof(HouseManager)] = "houseObjPoint";
 		PlayerLoop.Tags[typeof(HouseBase)] = "houseBase";
+		PlayerLoop.Tags[typeof(MapManager)] = "data_map";
 		PlayerLoop.Tags[typeof(Sound_manager)] = "sound";
 		PlayerLoop.Tags[typeof(EffectManager)] = "ef";
 		PlayerLoop.Tags[typeof(Respawn)] = "Respawn";
@@ -38,6 +39,8 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_House.shortCut_main_c"] = "shortCut_main/shortCut_main_c";
 		PlayerLoop.Fields["UI_House.shortCut_main_r"] = "shortCut_main/shortCut_main_r";
 		PlayerLoop.Fields["UI_House.shortCut_main_l"] = "shortCut_main/shortCut_main_l";
+		// The knights' row, which the guild quest finds by its name.
+		PlayerLoop.Fields["UI_House.set_knightList"] = "menu_character";
 		// The knight's detail screen.
 		PlayerLoop.FieldScripts["UI_House.set_character_info"] = new[] { typeof(InvenKnightEquip) };
 		PlayerLoop.Prefabs["UI/set_buyCha"] = new[] { typeof(UIPopupBuyCharacter) };
@@ -60,6 +63,9 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_present"] = new[] { typeof(UI_Present) };
 		PlayerLoop.Prefabs["UI/set_present2"] = new[] { typeof(UI_Present2) };
 		PlayerLoop.Prefabs["UI/set_notice"] = new[] { typeof(UI_Notice) };
+		PlayerLoop.Prefabs["UI/set_guildQuest"] = new[] { typeof(UI_GuildQuest) };
+		PlayerLoop.Prefabs["UI/set_delivery"] = new[] { typeof(UI_DeliveryGuildItem) };
+		PlayerLoop.Prefabs["UI/set_myMap"] = new[] { typeof(MapList) };
 		// The shop's six goods slots.
 		PlayerLoop.Fields["UI_Shop.set_goods"] = "set_goods";
 		for (int i = 0; i < 6; i++)
@@ -101,7 +107,7 @@ public static class GameScenes
 		// The music player of the house and the stage.
 		PlayerLoop.Names[typeof(GetVolmue)] = "BGM";
 		PlayerLoop.Scenes["dummy"] = new[] { typeof(UIPanel), typeof(UI_Dummy), typeof(UISprite) };
-		PlayerLoop.Scenes["House"] = new[] { typeof(UIPanel), typeof(Camera_Main_House), typeof(Sound_manager), typeof(EffectManager), typeof(HouseBase), typeof(HouseManager), typeof(UI_House), typeof(Cha_Control_House), typeof(Pet_Control), typeof(RenderKnightImage), typeof(GetVolmue) };
+		PlayerLoop.Scenes["House"] = new[] { typeof(UIPanel), typeof(Camera_Main_House), typeof(Sound_manager), typeof(EffectManager), typeof(HouseBase), typeof(HouseManager), typeof(UI_House), typeof(Cha_Control_House), typeof(Pet_Control), typeof(RenderKnightImage), typeof(GetVolmue), typeof(MapManager) };
 		// The hit colliders the knights' bullets look for: a monster's child colliders (the boss's
 		// included) are child hinges, an obstacle's first child is wood.
 		PlayerLoop.Layers["ChildColliders.colliders"] = 8;

@@ -88,7 +88,7 @@ public class UI_DeliveryGuildItem : MonoBehaviour
         for (int itr=0; itr<MAX_QUEST_KIND; ++itr)
         {
             int iTemp = itr;
-            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((short)iTemp);
+            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((short)(iTemp + 1));
             Transform tapBtnTransform = transform.Find("bt_tap_buildIcon" + (itr + 1));
             tapBtnTransform.GetComponent<ButtonHelper>().index = itr;
             tapBtnTransform.Find("bt_sprite/Sprite").GetComponent<UISprite>().spriteName = "build" + assetBuildData.ID.ToString();
@@ -161,7 +161,7 @@ public class UI_DeliveryGuildItem : MonoBehaviour
         {
             // The building tied to the selected life type; its _index is the key that BuildManager
             // uses for level and experience.
-            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((System.Int16)select_lifeType);
+            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((System.Int16)(select_lifeType + 1));
             if (assetBuildData != null)
             {
                 int BuildIndex = assetBuildData._index;
@@ -197,7 +197,7 @@ public class UI_DeliveryGuildItem : MonoBehaviour
 
         if (select_lifeType != -1)
         {
-            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((System.Int16)select_lifeType);
+            GameAsset.AssetBuildData assetBuildData = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.BuildList.FindKnightAction((System.Int16)(select_lifeType + 1));
             if (assetBuildData != null)
             {
                 //select  build

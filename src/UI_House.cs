@@ -112,6 +112,9 @@ public class UI_House : MonoBehaviour {
 
 	Transform set_inven_equip;
 	Transform set_guild;
+	Transform set_guildQuest;
+	Transform set_delivery;
+	Transform set_myMap;
 	Transform set_option;
 	Transform set_shop;
 	Transform set_mailbox;
@@ -2719,6 +2722,42 @@ public class UI_House : MonoBehaviour {
         }
 
         UI_Control.Instance.StartUI(eGUISetID.GuildlReward);
+    }
+
+    public void UIOn_GuildQuest()
+    {
+        if (null == set_guildQuest)
+        {
+            set_guildQuest = GameManager.Instance.ResourcesLoadGUI(uiRoot, "UI/set_guildQuest");
+
+            UI_Control.Instance.RegistUI(eGUISetID.GuildQuest, eTwinUI_Type.Scale, eGUILayer.Main1, set_guildQuest, set_guildQuest, "OnStartQuestUI", "OnCloseQuestUI");
+        }
+
+        UI_Control.Instance.StartUI(eGUISetID.GuildQuest);
+    }
+
+    public void UIOn_DeliveryQuest()
+    {
+        if (null == set_delivery)
+        {
+            set_delivery = GameManager.Instance.ResourcesLoadGUI(uiRoot, "UI/set_delivery");
+
+            UI_Control.Instance.RegistUI(eGUISetID.DeliveryQuest, eTwinUI_Type.Scale, eGUILayer.Main1, set_delivery, set_delivery, "OnStartUI", "OnCloseUI");
+        }
+
+        UI_Control.Instance.StartUI(eGUISetID.DeliveryQuest);
+    }
+
+    public void UIOn_MyMap()
+    {
+        if (null == set_myMap)
+        {
+            set_myMap = GameManager.Instance.ResourcesLoadGUI(uiRoot, "UI/set_myMap");
+
+            UI_Control.Instance.RegistUI(eGUISetID.MyMap, eTwinUI_Type.Scale, eGUILayer.Main1, set_myMap, set_myMap, "OnStartMapUI", "OnCloseMapUI");
+        }
+
+        UI_Control.Instance.StartUI(eGUISetID.MyMap);
     }
 
     public void UIOn_Cheat()

@@ -443,6 +443,7 @@ namespace TalvoLio
                 return false;
 
             int sumGold = 0;
+            int sumExp = GetDeliveryExp(lifeType);
 
             for (int i = 0; i < itemInven.itemList.Count; ++i)
             {
@@ -461,6 +462,12 @@ namespace TalvoLio
 
             if (sumGold <= 0)
                 return false;
+
+            // The delivered points go to the life type's building (its knight action is one past the
+            // life type) and the coins to the guild.
+            AssetBuildData buildAsset = Singleton<AssetManager>.Instance.BuildList.FindKnightAction((short)(lifeType + 1));
+            Singleton<BuildManager>.Instance.SetBuildExp(buildAsset._index, Singleton<BuildManager>.Instance.GetBuildExp(buildAsset._index) + sumExp, 0);
+            Singleton<GuildManager>.Instance.ChargeMoney((int)MONEY_TYPE.GOLD, sumGold, true, 0);
 
             SaveData();
             return true;

@@ -155,6 +155,7 @@ namespace TalvoLio
 			Singleton<DailyDungeonManager>.Instance.LoadDungeon();
 			Singleton<LifeItemManager>.Instance.LoadData();
 			Singleton<PvpManager>.Instance.LoadData();
+			Singleton<DeliveryManager>.Instance.LoadData();
 
 			Singleton<GuildManager>.Instance.TodayFirstLoginCheck();
 			bLoadUserData = true;

@@ -290,4 +290,54 @@ public class HouseTests
 		Commands.Wait(1f);
 		Assert.NotNull(TestGame.Active<UI_TeamSet>());
 	}
+
+	[Fact]
+	public void GuildQuestTakesAChosenKnightAndRaisesTheGuildLevel()
+	{
+		TestGame.ToHouse();
+		StageTests.TeamOfThree();
+		KnightPlayer knight = KnightManager.Instance.ltKnightPlayer[0];
+		// A knight of the level and weapon grade the guild's first quest asks.
+		knight.SetLevel((short)knight.GetMaxLevel(), true, false);
+		knight.SetWeaponLevel(1, 0);
+		int level = GuildManager.Instance.GetLevel();
+		UI_GuildQuest quest = TestGame.Open<UI_GuildQuest>("GuildQuest");
+		Transform row = quest.obj_scrollViewQuest.transform.GetChild(0);
+		row.Find("bt_select").gameObject.SendMessage("OnClick");
+		Assert.True(row.Find("bt_selected").gameObject.activeSelf);
+		TestGame.Run("call UI_GuildQuest.BtnClick_Levelup");
+		Assert.Equal(level + 1, GuildManager.Instance.GetLevel());
+	}
+
+	[Fact]
+	public void DeliverySendsALifeTypesItemsAndItsPointsUpgradeTheBuilding()
+	{
+		TestGame.ToHouse();
+		BuildManager builds = BuildManager.Instance;
+		int build = AssetManager.Instance.BuildList.FindKnightAction(1)._index;
+		int level = builds.GetBuildLevel(build), gold = GuildManager.Instance.GetGold();
+		DeliveryManager.Instance.NewItem(10001501, 1, true);
+		TestGame.Open<UI_DeliveryGuildItem>("DeliveryQuest");
+		TestGame.Run("call UI_DeliveryGuildItem.OnBtnClick_BuildDelivery", "wait 4");
+		Assert.Equal(0, DeliveryManager.Instance.GetDeliveryItemCount(0));
+		Assert.True(GuildManager.Instance.GetGold() >= gold + 5000);
+		TestGame.Run("call UI_House.UIOn_DeliveryQuest", "wait 1", "call UI_DeliveryGuildItem.OnBtnClick_BuildLevelUp");
+		Assert.Equal(level + 1, builds.GetBuildLevel(build));
+	}
+
+	[Fact]
+	public void MapListEquipsAMapAndUpgradesIt()
+	{
+		TestGame.ToHouse();
+		MapList maps = TestGame.Open<MapList>("MyMap");
+		int first = System.Linq.Enumerable.Max(PlayerPrefsX.GetIntArray("mapItem"));
+		// The first map of the inventory, then the first slot: equipped there; the slot again: its details, and upgrade.
+		Transform slot = maps.scrollViewScroll.transform.GetChild(0);
+		maps.scrollViewVertical.transform.GetChild(0).gameObject.SendMessage("OnClick");
+		slot.gameObject.SendMessage("OnClick");
+		Assert.Equal(first, PlayerPrefsX.GetIntArray("map")[0]);
+		slot.gameObject.SendMessage("OnClick");
+		TestGame.Run("call MapList.Upgrade");
+		Assert.Equal(first + 10000, PlayerPrefsX.GetIntArray("map")[0]);
+	}
 }
