@@ -32,8 +32,8 @@ public class UI_DeliveryGuildItem : MonoBehaviour
     private HouseManager script_houseManager;
     
 	/// <summary>
-	/// Index of the chosen tab, which is also the life type passed to the build and delivery
-	/// lookups. It starts at 0, so the first tab is shown as selected.
+	/// Index of the chosen tab, which is also the life type passed to the delivery lookups; the
+	/// building's knight action is one past it. It starts at 0, so the first tab is shown as selected.
 	/// </summary>
 	private int    select_lifeType;
 
