@@ -1,5 +1,5 @@
-// The typed commands of the start: what the screen shows, the handler a button would call, typing,
-// dragging and letting time pass.
+// The typed commands of the start: what the screen shows, the handler a button would call, pressing,
+// typing, dragging and letting time pass.
 using System;
 using System.IO;
 using System.Linq;
@@ -37,8 +37,12 @@ public class Commands
 					Call(words[1], words.Skip(2).ToArray());
 					Wait(Frame);
 					break;
+				case "click":
+					Click(Find(words[1]), words.Length > 2 ? words[2] : null);
+					Wait(Frame);
+					break;
 				case "drag":
-					Drag(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+					Drag(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f), float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
 					break;
 				case "type":
 					Type(words[1], string.Join(" ", words.Skip(2)));
@@ -53,7 +57,8 @@ public class Commands
 		{
 			output.WriteLine("error: " + (e.InnerException ?? e));
 		}
-		return true;
+		// The game quit as the app would (Application.Quit).
+		return !Application.quitRequested;
 	}
 
 	public static void Wait(float seconds)
@@ -103,10 +108,42 @@ public class Commands
 			script.StartCoroutine(routine);
 	}
 
-	// A finger put down in the middle of the screen, moved by (dx, dy) over a third of a second, and lifted.
-	static void Drag(float dx, float dy)
+	// An active object by its path; a part that names no child but is a number picks the child at that place.
+	static GameObject Find(string path)
 	{
-		var start = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f);
+		string[] parts = path.Split('/');
+		foreach (GameObject g in PlayerLoop.Objects())
+		{
+			Transform t = g.transform.parent == null && g.name == parts[0] ? g.transform : null;
+			for (int i = 1; t != null && i < parts.Length; i++)
+			{
+				Transform[] children = Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray();
+				int n;
+				t = children.FirstOrDefault(c => c.name == parts[i] && c.gameObject.activeInHierarchy) ?? children.FirstOrDefault(c => c.name == parts[i])
+					?? (int.TryParse(parts[i], out n) && n < children.Length ? children[n] : null);
+			}
+			if (t != null && t.gameObject.activeInHierarchy)
+				return t.gameObject;
+		}
+		throw new Exception("no object " + path);
+	}
+
+	// Presses an object as NGUI does: a button or toggle gets the click, a slider or progress bar the value;
+	// an object with no widget is tapped where it stands on the screen.
+	static void Click(GameObject g, string value)
+	{
+		UIProgressBar bar = g.GetComponents<UIProgressBar>().FirstOrDefault();
+		if (bar != null)
+			bar.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+		else if (g.GetComponents<UIButton>().Length > 0 || g.GetComponents<UIToggle>().Length > 0)
+			g.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		else
+			Drag(Camera.main.WorldToScreenPoint(g.transform.position), 0f, 0f);
+	}
+
+	// A finger put down at a point of the screen, moved by (dx, dy) over a third of a second, and lifted.
+	static void Drag(Vector3 start, float dx, float dy)
+	{
 		for (int i = 0; i <= 10; i++)
 		{
 			Input.SetMouse(start + new Vector3(dx, dy, 0f) * (i / 10f), true);
@@ -118,9 +155,6 @@ public class Commands
 
 	void Type(string path, string text)
 	{
-		GameObject g = GameObject.Find(path);
-		if (g == null)
-			throw new Exception("no object " + path);
-		g.GetComponent<UIInput>().value = text;
+		Find(path).GetComponent<UIInput>().value = text;
 	}
 }

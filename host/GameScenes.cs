@@ -1,5 +1,7 @@
 // The scene table: the scenes are not written, so this names, per scene, the root scripts that
 // Unity would have created from it, and the tags the game finds them by.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class GameScenes
@@ -9,8 +11,29 @@ public static class GameScenes
 	{
 	}
 
+	// What the screens' prefabs set on their widgets and the game's code does not: "Script/path" of a widget
+	// under the script's object -> the widget, the script's handler that its click or change runs and its
+	// ButtonHelper index (-1: none).
+	static readonly Dictionary<string, (Type widget, string handler, int index)> Widgets = new Dictionary<string, (Type, string, int)>();
+
+	static void Wire(MonoBehaviour script)
+	{
+		string prefix = script.GetType().Name + "/";
+		foreach (var w in Widgets)
+			if (w.Key.StartsWith(prefix))
+			{
+				Transform t = script.transform.Find(w.Key.Substring(prefix.Length));
+				Component widget = t.gameObject.GetComponent(w.Value.widget);
+				var call = (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), script, w.Value.handler);
+				EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : ((UIProgressBar)widget).onChange, call);
+				if (w.Value.index >= 0)
+					t.GetComponent<ButtonHelper>().index = w.Value.index;
+			}
+	}
+
 	public static void Register()
 	{
+		PlayerLoop.Filled = Wire;
 		// Every screen's NGUI root is tagged "pack_ui"; its first child holds the UI camera.
 		PlayerLoop.Tags[typeof(UIPanel)] = "pack_ui";
 		PlayerLoop.Tags[typeof(UI_LogIn)] = "ui";
@@ -55,6 +78,15 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_Quest"] = new[] { typeof(UI_Quest) };
 		PlayerLoop.Prefabs["UI/set_daily_mission"] = new[] { typeof(UI_DailyMission) };
 		PlayerLoop.Prefabs["UI/set_ranking"] = new[] { typeof(UI_Ranking) };
+		// The tabs of the ranking, friend, clan and shop screens.
+		for (int i = 0; i < 2; i++)
+			Widgets["UI_Ranking/tabs/child" + i] = (typeof(UIButton), "SetTabIndex", i);
+		for (int i = 0; i < 4; i++)
+			Widgets["UI_FriendMain/tabs/child" + i] = (typeof(UIButton), "OnClick_Tap", i + 1);
+		for (int i = 0; i < 5; i++)
+			Widgets["UI_Clan/tabs/child" + i] = (typeof(UIButton), "SetTabButton", i);
+		for (int i = 0; i < 5; i++)
+			Widgets["UI_Shop/tabs/child" + i] = (typeof(UIButton), "SelectTab", i);
 		PlayerLoop.Prefabs["UI/set_dispatch"] = new[] { typeof(UI_Dispatch) };
 		PlayerLoop.Prefabs["UI/set_guild"] = new[] { typeof(UI_GuildLevelReward) };
 		PlayerLoop.Prefabs["UI/set_present"] = new[] { typeof(UI_Present) };
@@ -64,6 +96,8 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_Shop.set_goods"] = "set_goods";
 		for (int i = 0; i < 6; i++)
 			PlayerLoop.Prefabs["UI/set_shop/set_goods/goods" + i] = new[] { typeof(ButtonHelper), typeof(UIButton) };
+		for (int i = 0; i < 6; i++)
+			Widgets["UI_Shop/set_goods/goods" + i] = (typeof(UIButton), "BuyGoods", -1);
 		// The prefabs their rows and icons are copied from.
 		foreach (string field in new[] { "InvenGuildItem.bt_item", "UI_Present.bt_item", "UI_Present2.bt_item", "UI_Shop_Material.bt_item", "UI_Shop_Material.bt_item_small", "UI_Roulette.p_roulette", "UI_Quest.bt_portrait", "UI_Quest.bt_item", "UI_Quest.bt_stage", "UI_Dispatch.icon_portrait", "UI_Dispatch.icon_map", "UI_GuildLevelReward.bt_skill" })
 			PlayerLoop.Fields[field] = null;
@@ -76,6 +110,21 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_world"] = new[] { typeof(UI_World) };
 		PlayerLoop.Prefabs["UI/set_arena"] = new[] { typeof(UI_Arena) };
 		PlayerLoop.Prefabs["UI/set_option"] = new[] { typeof(UI_Option) };
+		// The options' sliders, toggles and language buttons (by the game's language numbers).
+		Widgets["UI_Option/bgm/Slider"] = (typeof(UISlider), "SetVolumeBGM", -1);
+		Widgets["UI_Option/sfx/Slider"] = (typeof(UISlider), "SetVolumeSFX", -1);
+		Widgets["UI_Option/voice/Slider"] = (typeof(UISlider), "SetVolumeVoice", -1);
+		Widgets["UI_Option/control/Slider"] = (typeof(UISlider), "ControlSensitivity", -1);
+		Widgets["UI_Option/set_stage/damage/Toggle"] = (typeof(UIToggle), "DamageOn", -1);
+		Widgets["UI_Option/set_stage/crossHair/Toggle"] = (typeof(UIToggle), "CrossHairToggle", -1);
+		Widgets["UI_Option/set_house/pushAlarm/Toggle"] = (typeof(UIToggle), "PushToggle", -1);
+		string[] languages = { "korean", "english", "japanese", "tagalog", "chinese1", "chinese2" };
+		for (int i = 0; i < languages.Length; i++)
+			Widgets["UI_Option/set_popup_language/" + languages[i]] = (typeof(UIButton), "SelectLanguage", i + 1);
+		// The game mode buttons, by the mode each enters.
+		string[] modes = { "set1/bt_pvp", "set1/bt_explore", "set2/bt_quest", "set2/bt_weekly", "set2/bt_defense", "set2/bt_arena" };
+		for (int i = 0; i < modes.Length; i++)
+			Widgets["UI_GameMode/" + modes[i]] = (typeof(UIButton), "SetMode", i);
 		PlayerLoop.Prefabs["UI/set_cheat"] = new[] { typeof(UI_cheat) };
 		PlayerLoop.Prefabs["UI/set_master"] = new[] { typeof(UI_Master) };
 		PlayerLoop.Prefabs["UI/set_screenShot"] = new[] { typeof(UI_ScreenShot) };
@@ -87,6 +136,8 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_flagListClan.bt_item"] = null;
 		PlayerLoop.Prefabs["UI/set_mailbox"] = new[] { typeof(UI_MailBox) };
 		PlayerLoop.Prefabs["UI/set_friend_ui"] = new[] { typeof(UI_FriendMain) };
+		// An input box (bg_input) shows what is typed in its child label text_input, which the friend search reads.
+		PlayerLoop.Fields["UIInput.label"] = "text_input";
 		PlayerLoop.Prefabs["UI/set_friendQuest"] = new[] { typeof(UI_FriendQuest) };
 		PlayerLoop.Prefabs["UI/set_clan"] = new[] { typeof(UI_Clan) };
 		PlayerLoop.Prefabs["UI/set_clanWar"] = new[] { typeof(UI_ClanWar) };

@@ -27,6 +27,9 @@ namespace UnityEngine
 		public static readonly Dictionary<string, int> Layers = new Dictionary<string, int>();
 		// Animator state (or "parameter=value") -> the clip it plays, with the clip's events.
 		public static readonly Dictionary<string, AnimationClip> Clips = new Dictionary<string, AnimationClip>();
+		// Run on each script of a scene or a prefab once its fields are filled: the host sets there what the
+		// prefab's widgets would hold (a button's index and handler).
+		public static Action<MonoBehaviour> Filled;
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly List<Component> s_components = new List<Component>();
@@ -658,6 +661,7 @@ namespace UnityEngine
 					c.isTrigger = true;
 					c.isPlaceholder = true;
 				}
+				PlayerLoop.Filled?.Invoke(m);
 			}
 			finally
 			{
