@@ -12,8 +12,8 @@ public static class GameScenes
 	}
 
 	// What the screens' prefabs set on their widgets and the game's code does not: "Script/path" of a widget
-	// under the script's object -> the widget, the script's handler that its click or change runs and its
-	// ButtonHelper index (-1: none).
+	// under the script's object -> the widget, the script's handler that its click or change runs (null: none)
+	// and its ButtonHelper index (-1: none).
 	static readonly Dictionary<string, (Type widget, string handler, int index)> Widgets = new Dictionary<string, (Type, string, int)>();
 
 	static void Wire(MonoBehaviour script)
@@ -24,8 +24,9 @@ public static class GameScenes
 			{
 				Transform t = script.transform.Find(w.Key.Substring(prefix.Length));
 				Component widget = t.gameObject.GetComponent(w.Value.widget);
-				var call = (EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), script, w.Value.handler);
-				EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : ((UIProgressBar)widget).onChange, call);
+				if (w.Value.handler != null)
+					EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : ((UIProgressBar)widget).onChange,
+						(EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), script, w.Value.handler));
 				if (w.Value.index >= 0)
 					t.GetComponent<ButtonHelper>().index = w.Value.index;
 			}
@@ -138,6 +139,9 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_friend_ui"] = new[] { typeof(UI_FriendMain) };
 		// An input box (bg_input) shows what is typed in its child label text_input, which the friend search reads.
 		PlayerLoop.Fields["UIInput.label"] = "text_input";
+		// The friend screen's count (first) and nickname search (second) boxes, which its tabs show.
+		Widgets["UI_FriendMain/set_countFriends/child0"] = (typeof(UIWidget), null, -1);
+		Widgets["UI_FriendMain/set_countFriends/set_searchFriends/bg_input"] = (typeof(UIInput), null, -1);
 		PlayerLoop.Prefabs["UI/set_friendQuest"] = new[] { typeof(UI_FriendQuest) };
 		PlayerLoop.Prefabs["UI/set_clan"] = new[] { typeof(UI_Clan) };
 		PlayerLoop.Prefabs["UI/set_clanWar"] = new[] { typeof(UI_ClanWar) };
