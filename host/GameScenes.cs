@@ -170,5 +170,8 @@ public static class GameScenes
 		PlayerLoop.Clips["magicCastOn=true"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "UltimateImpact", time = 0.5f }, new AnimationEvent { functionName = "ResetAction", time = 0.9f } } };
 		PlayerLoop.Scenes["Stage"] = new[] { typeof(UIPanel), typeof(Camera_Main), typeof(Sound_manager), typeof(EffectManager), typeof(BulletManager), typeof(Respawn), typeof(UI_ingame), typeof(Cha_Magic), typeof(Cha_Control), typeof(Pet_Control), typeof(GetVolmue) };
 		PlayerLoop.Scenes["Reward"] = new[] { typeof(UIPanel), typeof(Sound_manager), typeof(UI_Reward) };
+		// The reward's gift box (or flag, or loot) is tapped: its prefab holds the collider the tap's ray finds.
+		foreach (string gift in new[] { "get_giftbox", "get_pvpflag", "get_monloot" })
+			PlayerLoop.Prefabs[gift] = new[] { typeof(BoxCollider) };
 	}
 }

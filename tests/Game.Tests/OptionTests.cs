@@ -11,38 +11,12 @@ public class OptionTests
 		return TestGame.Active<UI_Option>();
 	}
 
-	// Drags a slider of the screen, whose change the prefab hands to the screen's handler.
-	static void Slide(UI_Option option, string slider, EventDelegate.Callback handler, float value)
-	{
-		UISlider s = option.transform.Find(slider).GetComponent<UISlider>();
-		EventDelegate.Set(s.onChange, handler);
-		s.value = value;
-		Commands.Wait(0.1f);
-	}
-
-	// Presses a button, whose click the prefab hands to the screen's handler.
-	static void Press(Transform button, EventDelegate.Callback handler)
-	{
-		EventDelegate.Set(button.GetComponent<UIButton>().onClick, handler);
-		button.gameObject.SendMessage("OnClick");
-		Commands.Wait(1f);
-	}
-
-	// Flips a toggle, whose change the prefab hands to the screen's handler.
-	static void Flip(Transform toggle, EventDelegate.Callback handler)
-	{
-		EventDelegate.Set(toggle.GetComponent<UIToggle>().onChange, handler);
-		toggle.gameObject.SendMessage("OnClick");
-		Commands.Wait(1f);
-	}
-
 	[Fact]
 	public void VolumesSetInOptionsAreSavedAndReadBack()
 	{
 		TestGame.ToHouse();
 		UI_Option option = OpenOptions();
-		Slide(option, "bgm/Slider", option.SetVolumeBGM, 0.8f);
-		Slide(option, "sfx/Slider", option.SetVolumeSFX, 0.3f);
+		TestGame.Run("click UIPanel/set_option(Clone)/bgm/Slider 0.8", "click UIPanel/set_option(Clone)/sfx/Slider 0.3");
 		Assert.Equal(0.8f, GameObject.Find("BGM").GetComponent<AudioSource>().volume);
 
 		TestGame.Run("call GameManager.MoveScene House", "wait 5");
@@ -59,12 +33,10 @@ public class OptionTests
 		TestGame.ToHouse();
 		UI_Option option = OpenOptions();
 		TestGame.Run("call UI_Option.ShowLanguageUI");
-		Transform japanese = option.transform.Find("set_popup_language/japanese");
-		japanese.GetComponent<ButtonHelper>().index = 3;
 		string before = Localization.language;
 		try
 		{
-			Press(japanese, option.SelectLanguage);
+			TestGame.Run("click UIPanel/set_option(Clone)/set_popup_language/japanese", "wait 1");
 			Assert.Equal("Japanese", Localization.language);
 			Assert.Equal("icon_jp", option.transform.Find("language/icon_language").GetComponent<UISprite>().spriteName);
 			Assert.False(option.transform.Find("set_popup_language").gameObject.activeSelf);
@@ -95,10 +67,10 @@ public class OptionTests
 		Transform toggle = option.transform.Find("set_house/pushAlarm/Toggle");
 		Assert.True(toggle.GetComponent<UIToggle>().value);
 		UTNotifications.Manager.Instance.ScheduleNotification(600, "t", "x", 1, null, null);
-		Flip(toggle, option.PushToggle);
+		TestGame.Run("click UIPanel/set_option(Clone)/set_house/pushAlarm/Toggle", "wait 1");
 		Assert.Equal(0, PlayerPrefs.GetInt("pushOn"));
 		Assert.Empty(UTNotifications.Manager.Instance.Scheduled);
-		Flip(toggle, option.PushToggle);
+		TestGame.Run("click UIPanel/set_option(Clone)/set_house/pushAlarm/Toggle", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("pushOn"));
 	}
 

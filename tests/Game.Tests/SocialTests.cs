@@ -38,9 +38,8 @@ public class SocialTests
 		var bob = new OtherPlayer("social-friend-" + Guid.NewGuid(), "Bob" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
 
-		UI_FriendMain friends = TestGame.Open<UI_FriendMain>("Friend");
-		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(3);
-		friends.SetFriendMode(2);
+		TestGame.Open<UI_FriendMain>("Friend");
+		TestGame.Run("click UIPanel/set_friend_ui(Clone)/tabs/child1", "wait 1");
 		BetterList<BaseFriendData> received = Singleton<FriendManager>.Instance.friendData.m_ltReceive;
 		Assert.NotEqual(-1, Find(received, bob.Nick));
 		TestGame.Run("call UI_FriendMain.ButtonClickObject_0 " + Find(received, bob.Nick), "wait 1");
@@ -49,6 +48,17 @@ public class SocialTests
 		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(1);
 		Assert.NotEqual(-1, Find(Singleton<FriendManager>.Instance.GetMyFriendList(), bob.Nick));
 		Assert.Contains(UserManager.Instance.NickName, Encoding.UTF8.GetString(bob.Post("ActionId=2010&FriendType=1")));
+	}
+
+	[Fact]
+	public void FriendIsFoundByTheNicknameTyped()
+	{
+		Home();
+		var bob = new OtherPlayer("social-search-" + Guid.NewGuid(), "Sought" + Environment.TickCount % 100000);
+		TestGame.Open<UI_FriendMain>("Friend");
+		TestGame.Run("click UIPanel/set_friend_ui(Clone)/tabs/child3", "type UIPanel/set_friend_ui(Clone)/set_countFriends/set_searchFriends/bg_input " + bob.Nick,
+			"call UI_FriendMain.OnBtn_FindNickname", "wait 1");
+		Assert.NotEqual(-1, Find(Singleton<FriendManager>.Instance.friendData.m_ltSearch, bob.Nick));
 	}
 
 	[Fact]
@@ -208,7 +218,7 @@ public class SocialTests
 		ClanManager.Instance.Send_RequestClanRequestData();
 		Assert.Contains(ClanManager.Instance.m_requestList, r => r.NickName == bob.Nick);
 
-		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
+		TestGame.Run("click UIPanel/set_clan(Clone)/tabs/child3", "wait 1", "call UI_Clan.ButtonClickObject_0 " + ClanManager.Instance.m_requestList.FindIndex(r => r.NickName == bob.Nick), "wait 1");
 		ClanManager.Instance.Send_RequestClanMemberData();
 		Assert.Equal(2, ClanManager.Instance.m_clanData.UserCount);
 		Assert.Contains(ClanManager.Instance.m_memberList, m => m.NickName == bob.Nick);

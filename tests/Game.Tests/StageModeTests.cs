@@ -29,14 +29,6 @@ public class StageModeTests : System.IDisposable
 			Commands.Wait(1f);
 	}
 
-	// Presses a button of the screen: the NGUI button under it is the current one while its handler runs.
-	static void Press(Transform button, System.Action handler)
-	{
-		UIButton.current = button.GetComponent<UIButton>();
-		handler();
-		UIButton.current = null;
-	}
-
 	// Hires a knight of a job with cash, as the hire screen does for a job not yet unlocked.
 	static void Hire(short job)
 	{
@@ -115,16 +107,10 @@ public class StageModeTests : System.IDisposable
 	{
 		ToHouse();
 		TestGame.Run("call UI_House.GotoBattle", "wait 2");
-		UI_GameMode mode = TestGame.Active<UI_GameMode>();
-		Transform explore = mode.transform.Find("set1/bt_explore"), weekly = mode.transform.Find("set2/bt_weekly");
-		explore.GetComponent<ButtonHelper>().index = 1;
-		weekly.GetComponent<ButtonHelper>().index = 3;
 		Assert.True(GuildManager.Instance.GetLevel() < 15);
-		Press(weekly, mode.SetMode);
-		Commands.Wait(1f);
+		TestGame.Run("click UI_House/set_selectGameMode/set2/bt_weekly", "wait 1");
 		Assert.Null(TestGame.Active<UIStage_Weekly>());
-		Press(explore, mode.SetMode);
-		Commands.Wait(1f);
+		TestGame.Run("click UI_House/set_selectGameMode/set1/bt_explore", "wait 1");
 		Assert.NotNull(TestGame.Active<UIStage_Explore>());
 	}
 

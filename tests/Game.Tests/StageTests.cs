@@ -105,7 +105,7 @@ public class StageTests
 		for (int i = 0; i < AssetManager.Instance.GameReward.GetCount(); i++)
 			if (AssetManager.Instance.GameReward[i]._rewardCode == stage._rewardCode && AssetManager.Instance.GameReward[i]._rewardType == defRewardType.Gold)
 				rewardGold = AssetManager.Instance.GameReward[i]._rewardValue;
-		Assert.DoesNotContain("error", TestGame.Run("call UI_Reward.OpenGiftBox", "wait 1"));
+		Assert.DoesNotContain("error", TestGame.Run("click get_giftbox(Clone)", "wait 1"));
 		Assert.Equal(gold + rewardGold, GuildManager.Instance.GetGold());
 	}
 
