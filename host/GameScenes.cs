@@ -40,6 +40,8 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_House.shortCut_main_l"] = "shortCut_main/shortCut_main_l";
 		// The knight's detail screen.
 		PlayerLoop.FieldScripts["UI_House.set_character_info"] = new[] { typeof(InvenKnightEquip) };
+		// Its equipment slots stand in a group of their own (with the multi-select guide), which SetActiveCostume shows and hides.
+		PlayerLoop.Fields["InvenKnightEquip.set_costume"] = "set_equipSlots/set_costume";
 		PlayerLoop.Prefabs["UI/set_buyCha"] = new[] { typeof(UIPopupBuyCharacter) };
 		// The equipment screen's item grid (under its first child) and page buttons (second child).
 		PlayerLoop.Prefabs["UI/set_invenEquip/scroll/grid"] = new[] { typeof(UIWidget) };
@@ -106,6 +108,8 @@ public static class GameScenes
 		// included) are child hinges, an obstacle's first child is wood.
 		PlayerLoop.Layers["ChildColliders.colliders"] = 8;
 		PlayerLoop.Layers["Hurdle_Move"] = 14;
+		// The knights' bodies are on the player body layer, where the house picks them and the stage hits them.
+		PlayerLoop.Layers["CharacterBody"] = 19;
 		// The knight's stage clips and their events: drawing the weapon links it to the hand, the attack
 		// shoots from the right hand each cycle and takes a thrown weapon back, the extra attack throws its
 		// skill, the ultimate's magic cast strikes and then ends the cast's darkness.
@@ -113,6 +117,22 @@ public static class GameScenes
 		PlayerLoop.Clips["shootMode=1"] = new AnimationClip { wrapMode = WrapMode.Loop, events = new[] { new AnimationEvent { functionName = "Shoot", time = 0.3f }, new AnimationEvent { functionName = "AttackThrow", time = 0.7f } } };
 		PlayerLoop.Clips["ex1"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "ShootExtra", time = 0.2f } } };
 		PlayerLoop.Clips["magicCastOn=true"] = new AnimationClip { events = new[] { new AnimationEvent { functionName = "UltimateImpact", time = 0.5f }, new AnimationEvent { functionName = "ResetAction", time = 0.9f } } };
+		// The bullet scripts of the knights' skill effects, which take SetBullet: the knight's extra attack
+		// throws its shield, the others' extra attacks and ultimates are areas that hit what enters them;
+		// the abilities' effects go by their names (the fire pillar's emitter is what its caster starts).
+		foreach (string job in new[] { "Knight", "Berserker", "LanceKnight", "Wizard", "Gunner", "Samurai", "Sorceress", "Archer", "Pirates", "Ninja", "Rogue", "Bard" })
+		{
+			for (int level = 1; level <= 5; level++)
+				PlayerLoop.Prefabs["Bullet/bullet_" + job + "_burst" + level] = new[] { job == "Knight" ? typeof(Boomerang) : typeof(Skill_stat) };
+			PlayerLoop.Prefabs["SkillCharge/charge_attack_" + job] = new[] { typeof(Skill_stat) };
+		}
+		PlayerLoop.Prefabs["Bullet/ex_stream"] = new[] { typeof(Skill_stat) };
+		PlayerLoop.Prefabs["Bullet/ex_firePillar"] = new[] { typeof(BulletEmitter) };
+		PlayerLoop.Prefabs["Bullet/ex_iceCrystal"] = new[] { typeof(Bullet_ally_ice) };
+		PlayerLoop.Prefabs["Bullet/ex_eagle"] = new[] { typeof(Bullet_ally_eagle) };
+		// The log left behind on an evasion, and its emitter second.
+		PlayerLoop.Prefabs["Bullet/ex_log/ef_log"] = new[] { typeof(ParticleSystem) };
+		PlayerLoop.Prefabs["Bullet/ex_log/bullet"] = new[] { typeof(Skill_stat) };
 		PlayerLoop.Scenes["Stage"] = new[] { typeof(UIPanel), typeof(Camera_Main), typeof(Sound_manager), typeof(EffectManager), typeof(BulletManager), typeof(Respawn), typeof(UI_ingame), typeof(Cha_Magic), typeof(Cha_Control), typeof(Pet_Control), typeof(GetVolmue) };
 		PlayerLoop.Scenes["Reward"] = new[] { typeof(UIPanel), typeof(Sound_manager), typeof(UI_Reward) };
 	}

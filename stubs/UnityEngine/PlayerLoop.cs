@@ -23,7 +23,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
 		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
-		// Script type name -> the layer of the hit collider its prefab holds as first child; "Type.field" -> the layer of the field's objects.
+		// Script type name -> the layer of the hit collider its prefab holds as first child; "Type.field" -> the layer of the field's objects;
+		// a Resources folder -> the layer of its prefabs.
 		public static readonly Dictionary<string, int> Layers = new Dictionary<string, int>();
 		// Animator state (or "parameter=value") -> the clip it plays, with the clip's events.
 		public static readonly Dictionary<string, AnimationClip> Clips = new Dictionary<string, AnimationClip>();

@@ -65,6 +65,9 @@ namespace UnityEngine
 				o = Placeholders.Asset(type, path);
 			if (o == null) return null;
 			o.name = Path.GetFileName(path);
+			int layer;
+			if (o is GameObject && PlayerLoop.Layers.TryGetValue(Path.GetDirectoryName(path), out layer))
+				((GameObject)o).layer = layer;
 			if (o is GameObject)
 				foreach (var prefab in PlayerLoop.Prefabs.OrderBy(p => -p.Key.Length))
 					if (prefab.Key == path || prefab.Key.StartsWith(path + "/"))
