@@ -93,8 +93,8 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_clan"] = new[] { typeof(UI_Clan) };
 		PlayerLoop.Prefabs["UI/set_clanWar"] = new[] { typeof(UI_ClanWar) };
 		PlayerLoop.Prefabs["UI/set_chatting/window"] = new[] { typeof(UI_ConsoleWindow) };
-		// The sign-in service's object is made at the start and kept.
-		PlayerLoop.Scenes["CI"] = new[] { typeof(UI_CI), typeof(GameCenterManager) };
+		// The sign-in service's and the store's objects are made at the start and kept.
+		PlayerLoop.Scenes["CI"] = new[] { typeof(UI_CI), typeof(GameCenterManager), typeof(OneStoreIapManager) };
 		PlayerLoop.Scenes["LogIn"] = new[] { typeof(UIPanel), typeof(UI_LogIn) };
 		PlayerLoop.Scenes["Login"] = PlayerLoop.Scenes["LogIn"];
 		PlayerLoop.Scenes["Intro"] = new[] { typeof(UIPanel), typeof(UI_Intro) };

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: the Android bridge as on a device without the game's plug-ins
-// (calls do nothing; an object result is a blank object, any other result its default), Social
+// (calls do nothing; an object result is a blank object, any other result its default; the store
+// plug-in answers a payment request as cancelled, not paid, through the game's PurchaseComplete), Social
 // with no sign-in service (sign-in and reports always fail), UnityEngine.Events and UnityEngine.UI.
 using System;
 
@@ -10,7 +11,12 @@ namespace UnityEngine
 		public readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		static T Result<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T); }
-		public void Call(string methodName, params object[] args) { }
+		public void Call(string methodName, params object[] args)
+		{
+			// The store plug-in sends the payment's result to the object named after it; a cancelled payment has no receipt.
+			if (className == "com.skplanet.iap.unity.IapManager" && methodName == "PaymentRequest")
+				GameObject.Find("OneStoreIapManager")?.SendMessage("PurchaseComplete", "{\"appid\":\"" + args[0] + "\",\"result\":\"cancelled\"}");
+		}
 		public T Call<T>(string methodName, params object[] args) { return Result<T>(); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(); }
 		public T GetStatic<T>(string fieldName) { return Result<T>(); }

@@ -170,7 +170,8 @@ public class ShopTests
 		TestGame.ToHouse();
 		int cash = Singleton<GuildManager>.Instance.GetCash();
 		Crypto.SetPrefsString("payload", "pending");
-		PrinoNia.NetUser.ReqBillingOneStoreVerify("gem_1", "tx", "sign", 1, string.Empty);
+		Assert.NotNull(TestGame.Active<OneStoreIapManager>());
+		OneStoreIapManager.CallPaymentRequest("0910050213", "gem_30");
 		Commands.Wait(1f);
 
 		Assert.Equal(cash, Singleton<GuildManager>.Instance.GetCash());
