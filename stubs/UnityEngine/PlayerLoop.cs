@@ -57,6 +57,9 @@ namespace UnityEngine
 
 		public static void Tick(float dt)
 		{
+			// A frame takes real time, as on a device: the sockets' replies come in between frames
+			// rather than after the loop has run far ahead of them.
+			System.Threading.Thread.Sleep(1);
 			s_inTick = true;
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;

@@ -92,7 +92,7 @@ public class SocialTests
 		bob.Close();
 
 		Assert.True(HeardFromGame(heard));
-		Assert.Contains("hi Tester", string.Join("\n", GameManager.Instance.ConsoleTextList.buffer.Take(GameManager.Instance.ConsoleTextList.size)));
+		Assert.Single(GameManager.Instance.ConsoleTextList.buffer.Take(GameManager.Instance.ConsoleTextList.size), line => line.Contains("hi Tester"));
 	}
 
 	[Fact]
