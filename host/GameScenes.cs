@@ -34,6 +34,8 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_Reward.num_collectedGold"] = "box_collectedGold/num_collectedGold";
 		// The characters' collider prefab: its first child is the magnet that draws coins.
 		PlayerLoop.FieldScripts["Cha_Control.childCollider_og/magnetic"] = new[] { typeof(SphereCollider) };
+		// The screens' follow markers (the team's name cards) are left without a camera: they follow the main camera.
+		PlayerLoop.Fields["UIFollowTarget.gameCamera"] = "";
 		// The house's main shortcuts stand in one group, which MainMenuOn shows and hides.
 		PlayerLoop.Fields["UI_House.shortCut_main_c"] = "shortCut_main/shortCut_main_c";
 		PlayerLoop.Fields["UI_House.shortCut_main_r"] = "shortCut_main/shortCut_main_r";

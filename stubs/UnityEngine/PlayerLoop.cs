@@ -19,7 +19,7 @@ namespace UnityEngine
 		// Resources path of a prefab (or "path/child" for a child of it) -> the scripts it holds.
 		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
 		// "Type.field" of a script -> the path of the field's object under the script's object,
-		// where the scene did not hold it as a direct child; null for a prefab the script copies.
+		// where the scene did not hold it as a direct child; null for a prefab the script copies; "" for one the scene left empty.
 		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
 		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
@@ -640,7 +640,7 @@ namespace UnityEngine
 							f.SetValue(m, Array.CreateInstance(ft.GetElementType(), 0));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 							f.SetValue(m, Activator.CreateInstance(ft));
-						else if (typeof(Object).IsAssignableFrom(ft) && (Object)old == null)
+						else if (typeof(Object).IsAssignableFrom(ft) && (Object)old == null && !(PlayerLoop.Fields.TryGetValue(t.Name + "." + f.Name, out string path) && path == ""))
 						{
 							Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
 							if (v == null && ft == typeof(GameObject))
