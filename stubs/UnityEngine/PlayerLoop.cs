@@ -19,11 +19,12 @@ namespace UnityEngine
 		// Resources path of a prefab (or "path/child" for a child of it) -> the scripts it holds.
 		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
 		// "Type.field" of a script -> the path of the field's object under the script's object,
-		// where the scene did not hold it as a direct child; null for a prefab the script copies.
+		// where the scene did not hold it as a direct child; null for a prefab the script copies; "" for one the scene left empty.
 		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
 		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
-		// Script type name -> the layer of the hit collider its prefab holds as first child; "Type.field" -> the layer of the field's objects.
+		// Script type name -> the layer of the hit collider its prefab holds as first child; "Type.field" -> the layer of the field's objects;
+		// a Resources folder -> the layer of its prefabs.
 		public static readonly Dictionary<string, int> Layers = new Dictionary<string, int>();
 		// Animator state (or "parameter=value") -> the clip it plays, with the clip's events.
 		public static readonly Dictionary<string, AnimationClip> Clips = new Dictionary<string, AnimationClip>();
@@ -59,6 +60,9 @@ namespace UnityEngine
 
 		public static void Tick(float dt)
 		{
+			// A frame takes real time, as on a device: the sockets' replies come in between frames
+			// rather than after the loop has run far ahead of them.
+			System.Threading.Thread.Sleep(1);
 			s_inTick = true;
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
@@ -639,7 +643,7 @@ namespace UnityEngine
 							f.SetValue(m, Array.CreateInstance(ft.GetElementType(), 0));
 						else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 							f.SetValue(m, Activator.CreateInstance(ft));
-						else if (typeof(Object).IsAssignableFrom(ft) && (Object)old == null)
+						else if (typeof(Object).IsAssignableFrom(ft) && (Object)old == null && !(PlayerLoop.Fields.TryGetValue(t.Name + "." + f.Name, out string path) && path == ""))
 						{
 							Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
 							if (v == null && ft == typeof(GameObject))
