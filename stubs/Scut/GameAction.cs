@@ -1,7 +1,7 @@
 /*
  * Stands in for the Scut client's GameAction: one request of the game. Send finds the action class
  * "Action" + id, writes its parameters through NetWriter and hands it to Net; the reply body is
- * decoded by the action's DecodePackage and the callback runs on the caller's thread.
+ * decoded by the action's DecodePackage and the callback runs on the frame after the send.
  */
 using System;
 using ZyGames.Framework.Common.Log;

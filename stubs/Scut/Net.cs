@@ -1,7 +1,7 @@
 /*
  * Stands in for the Scut client's Net: posts each request to the server URL (NetWriter.SetUrl, else
- * the static ServerUrl, which the environment variable GAME_SERVER sets) and waits for the reply,
- * so callbacks run on the caller's thread. A stream reply is one or more packets in the layout
+ * the static ServerUrl, which the environment variable GAME_SERVER sets) and waits for the reply;
+ * its callbacks run on the next frame, as a reply from the network arrives after the frame that sent. A stream reply is one or more packets in the layout
  * DefaultHeadFormater reads; the first answers the request, the rest are pushes. A JSON reply is
  * read by HttpHeadFormater. Failed sends are kept for SendActionDataList.
  */
@@ -60,6 +60,29 @@ public class Net
 	int _retryLoginCount;
 	bool _validSocket;
 	byte[] _heartbeat;
+	Queue<Action> _replies = new Queue<Action>();
+
+	Net()
+	{
+		UnityEngine.PlayerLoop.Frame += Deliver;
+	}
+
+	/// Hands on the replies received before this frame, in the order they were sent; a callback that
+	/// throws is logged, as a script's Update would be.
+	void Deliver()
+	{
+		for (int n = _replies.Count; n > 0; n--)
+		{
+			try
+			{
+				_replies.Dequeue()();
+			}
+			catch (Exception ex)
+			{
+				UnityEngine.Debug.LogException(ex);
+			}
+		}
+	}
 
 	public void Send(int actionId, ActionParam actionParam, bool hasLoading, Action<eNetReceiveType, GameAction> callback, Action success = null, Action fail = null)
 	{
@@ -82,6 +105,11 @@ public class Net
 		bool json = NetWriter.ContentType == ResponseContentType.Json;
 		byte[] reply;
 		string error = Post(action.BuildPackage(actionParam, hasLoading), out reply);
+		_replies.Enqueue(() => Receive(action, actionParam, json, error, reply));
+	}
+
+	void Receive(GameAction action, ActionParam actionParam, bool json, string error, byte[] reply)
+	{
 		if (error != null)
 		{
 			_actionList.Add(new KeyValuePair<GameAction, ActionParam>(action, actionParam));

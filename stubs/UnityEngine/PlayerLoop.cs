@@ -51,6 +51,9 @@ namespace UnityEngine
 			public float time, repeat;
 		}
 
+		// Runs once a frame before the scripts' Update: the network client hands on the replies it received.
+		public static event Action Frame;
+
 		// Every GameObject of the scene (active or not), roots and children.
 		public static List<GameObject> Objects() { return new List<GameObject>(s_objects); }
 
@@ -73,6 +76,7 @@ namespace UnityEngine
 			}
 			Time.deltaTime = scaled;
 			RunStarts();
+			Frame?.Invoke();
 			Each("Update");
 			Resume();
 			RunInvokes();
