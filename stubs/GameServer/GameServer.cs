@@ -38,11 +38,11 @@ static class GameServer
 	static Dictionary<int, string> _layouts = new Dictionary<int, string>
 	{
 		{ 1, "" },
-		{ 1151, "i!rc i!type s!acc i!uid s!sid i!server d!login s!nick i s!chat" },
+		{ 1151, "i!rc i!type s!acc i!uid s!sid i!server d!login s!nick i!gm s!chat" },
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i i i i s l i i=23 i!arena" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i!defscore i!defscore i i!clan s!clanname l!clanjoin i i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
@@ -52,8 +52,8 @@ static class GameServer
 		{ 2009, "@4009 i i:ReqType i!mails *2( [ l=1 i=2 i=3 s=4 l=5 i=6 i=7 i=8 l=9 ] )" },
 		{ 2010, "@4010 i i:FriendType *3( [ " + Friend + " b=10 b=11 b=12 ] ) *4( [ " + Friend + " ] ) *5( [ " + Friend + " ] ) *" },
 		{ 2011, "@2011 i:ReqType i:ReqAchiveId *2/14:ReqType( [ i=1 i=2 l=3 l=4 i=5 i=6 i=7 s=8 s=9 i=10 i=11 i=12 i=13 i=14 i=15 i=16 i=17 i=18 i=19 i=20 i=21 ] )" },
-		{ 2012, "i!myrank *!rank( [ i!idx i!tuid @4002 i=12 i=2 s!tnick i i i i i s ] )" },
-		{ 2013, "i *" },
+		{ 2012, "i!myrank *!rank( [ i!idx i!tuid @4002 i=12 i=2 s!tnick i!bestjob i!bestlevel i i!knights i!attack s!tclan ] )" },
+		{ 2013, "i!mydefrank *!defrank( [ i!idx i!tuid i!tdefence @4002 i=2 s!tnick i!bestjob i!bestlevel i i!knights i!attack s!tclan ] )" },
 		{ 2017, "*" },
 		{ 2019, "*" },
 		{ 2099, "i:ReqType d!last d!login b!first" },
@@ -138,6 +138,17 @@ static class GameServer
 	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
 	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
 	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 32;
+
+	/// The operators' GM level (GM.GMLv.Master), the error of a GM command from anyone else, and the
+	/// server message (2504) type the client shows as a chat line.
+	const int GmMaster = 2, NoPermission = 20007, ServerMessageChat = 2;
+
+	/// The GM level of an account: Master for those the setting GAME_OPERATORS names (account ids, comma-separated).
+	static int Operator(Account account)
+	{
+		string[] operators = (Environment.GetEnvironmentVariable("GAME_OPERATORS") ?? string.Empty).Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
+		return account != null && operators.Contains(account.AccountId) ? GmMaster : 0;
+	}
 
 	/// The reward packet's (4100) knight hire, with gold and with cash.
 	const int RewardHireGold = 29, RewardHireCash = 30;
@@ -331,8 +342,8 @@ static class GameServer
 	}
 
 	/// What the account saved is loaded on connect (2002-2008), before the connect notices; 2008 always,
-	/// for the weekly dungeon's knights.
-	static int[] _loads = { 2002, 2003, 2004, 2005, 2006, 2007, 2008 };
+	/// for the weekly dungeon's knights, and the mail (2009) always, which tells the mailbox its count.
+	static int[] _loads = { 2002, 2003, 2004, 2005, 2006, 2007, 2008, 2009 };
 
 	static byte[] Load(int actionId, Account self)
 	{
@@ -352,6 +363,21 @@ static class GameServer
 		}
 		_pushes.Remove(sid);
 		return reply.Concat(queue.SelectMany(p => p)).ToArray();
+	}
+
+	/// Queues a packet for the account's session: it goes with the reply to that session's next request.
+	static void Push(Account account, byte[] packet)
+	{
+		Queue<byte[]> queue;
+		if (account.SessionId == null)
+		{
+			return;
+		}
+		if (_pushes.TryGetValue(account.SessionId, out queue) == false)
+		{
+			_pushes[account.SessionId] = queue = new Queue<byte[]>();
+		}
+		queue.Enqueue(packet);
 	}
 
 	static byte[] Answer(int actionId, int msgId, Context c)
@@ -415,7 +441,7 @@ static class GameServer
 			case 2500:
 				if (IntField(c, "ClientCode") == ConnectTask)
 				{
-					var connect = new Queue<byte[]>(_loads.Where(load => self.Saves.ContainsKey(load + 2000) || load == 2008).Select(load => Load(load, self)));
+					var connect = new Queue<byte[]>(_loads.Where(load => self.Saves.ContainsKey(load + 2000) || load >= 2008).Select(load => Load(load, self)));
 					connect.Enqueue(Notify(NotifyConnectComplete));
 					connect.Enqueue(Notify(NotifyConnectComplete2));
 					_pushes[self.SessionId] = connect;
@@ -528,6 +554,10 @@ static class GameServer
 				Msg result = Msg.Parse(Convert.FromBase64String(Field(c.Request, "Data")));
 				long clearMode = result.Get(3) is long mode ? mode : 0;
 				bool won = result.Get(4) is long clear && clear != 0;
+				if (clearMode == DefenceMode)
+				{
+					self.DefenceScore = Math.Max(self.DefenceScore, result.Get(7) is long score ? (int)score : 0);
+				}
 				Achieve(self, clearMode == PvpMode ? PvpPlay : !won ? 0 : clearMode == 0 ? StageExplore : clearMode >= 4 && clearMode <= 9 ? QuestComplete : 0, 1);
 				if (clearMode == ArenaMode && won && self.ArenaIndex <= ArenaPlaces)
 				{
@@ -543,6 +573,10 @@ static class GameServer
 			case 3002:
 				return new Packet().ToPackage(NotExistCoupon, msgId, "coupon", actionId);
 			case GmCommand:
+				if (Operator(self) == 0)
+				{
+					return new Packet().ToPackage(NoPermission, msgId, "not an operator", actionId);
+				}
 				c.Other = true;
 				c.Target = _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
 				c.Result = c.Target == null && IntField(c, "Type") != GmUserCount ? FindNotGameUser : 0;
@@ -556,6 +590,16 @@ static class GameServer
 					}
 					long id = mails.All(2).Select(m => m.Get(1) is long n ? n : 0).DefaultIfEmpty(0).Max() + 1;
 					mails.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(id, MailSendGM, MailTypeGM, countAndText.Length > 1 ? countAndText[1] : string.Empty, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), IntField(c, "Value1"), IntField(c, "Value2"), int.Parse(countAndText[0]), 0)));
+					// The target's session is told its mail (2009) and the message (2504, a chat line from the operator).
+					Push(c.Target, Load(2009, c.Target));
+					var message = new Packet();
+					message.Int(ServerMessageChat);
+					message.Str(countAndText.Length > 1 ? countAndText[1] : string.Empty);
+					for (int i = 0; i < 5; i++)
+					{
+						message.Str(string.Empty);
+					}
+					Push(c.Target, message.ToPackage(0, 0, string.Empty, 2504));
 				}
 				break;
 			case 2105:
@@ -657,7 +701,7 @@ static class GameServer
 			}
 			else if (token[0] == '*')
 			{
-				List<Account> ranking = token == "*!rank(" ? Ranking() : null;
+				List<Account> ranking = token == "*!rank(" ? Ranking() : token == "*!defrank(" ? DefenceRanking() : null;
 				List<Msg> items = ranking != null ? ranking.Select(a => msg).ToList() : Items(token, msg, c);
 				packet.Int(items.Count);
 				if (token.Length == 1)
@@ -714,6 +758,32 @@ static class GameServer
 		return _accounts.FindAll(a => a.NickName.Length > 0).OrderByDescending(a => a.Saves.TryGetValue(4002, out Msg guild) && guild.Get(12) is long point ? point : 0).ToList();
 	}
 
+	/// Accounts with a nickname and a defence score, the best score first.
+	static List<Account> DefenceRanking()
+	{
+		return _accounts.FindAll(a => a.NickName.Length > 0 && a.DefenceScore > 0).OrderByDescending(a => a.DefenceScore).ToList();
+	}
+
+	/// The client's knight table: code 300010NN is job NN, and each job's attack power. A ranking row
+	/// gives an account's best knight (the highest level, the first of them), the count of its knights
+	/// and their attack at their level as KnightPlayer.GetKnightAttack counts it, weapons aside. VIP
+	/// points come only with purchases, which are never confirmed here: the rows give none.
+	static readonly int[] KnightAttackPow = { 48, 67, 44, 45, 58, 39, 58, 50, 50, 42, 67, 47 };
+
+	static object KnightValue(Account account, string name)
+	{
+		List<Msg> knights = account != null && account.Saves.TryGetValue(4003, out Msg saved) ? saved.All(2) : new List<Msg>();
+		Msg best = knights.OrderByDescending(k => Convert.ToInt64(k.Get(5) ?? 0L)).FirstOrDefault();
+		int Job(Msg k) => (int)(Convert.ToInt64(k.Get(2) ?? 0L) % 1000);
+		switch (name)
+		{
+			case "bestjob": return best != null ? Job(best) : 0;
+			case "bestlevel": return best != null ? best.Get(5) : 0;
+			case "knights": return knights.Count;
+		}
+		return knights.Where(k => Job(k) >= 1 && Job(k) <= KnightAttackPow.Length).Sum(k => KnightAttackPow[Job(k) - 1] * Convert.ToInt64(k.Get(5) ?? 0L) / 10);
+	}
+
 	static void Skip(string[] tokens, ref int pos)
 	{
 		for (int depth = 0; pos < tokens.Length; pos++)
@@ -765,6 +835,15 @@ static class GameServer
 			case "myrank": return Ranking().IndexOf(self) + 1;
 			case "tuid": return target != null ? target.Id : 0;
 			case "tnick": return target != null ? target.NickName : string.Empty;
+			case "bestjob": case "bestlevel": case "knights": case "attack": return KnightValue(target, name);
+			case "tclan": return Clans.Of(target)?.Name ?? string.Empty;
+			case "tdefence": return target != null ? target.DefenceScore : 0;
+			case "mydefrank": return DefenceRanking().IndexOf(self) + 1;
+			case "defscore": return self != null ? self.DefenceScore : 0;
+			case "clan": return Clans.Of(self)?.Id ?? 0;
+			case "clanname": return Clans.Of(self)?.Name ?? string.Empty;
+			case "clanjoin": return Clans.Of(self)?.RegistTick ?? 0;
+			case "gm": return Operator(self);
 			case "startheart":
 				// A PvP start (mode 10) spends PvP hearts, any other stage hearts.
 				Msg start;

@@ -17,6 +17,7 @@ class Account
 	public string AccountId, Password = string.Empty, DeviceId, NickName = string.Empty, LoginToken, GameToken, SessionId;
 	public int AccountType, WeeklyCount, DefenceCount;
 	public int ArenaIndex = 1;
+	public int DefenceScore;
 	public DateTime LastLogin, GameLogin;
 	public Dictionary<int, Msg> Saves = new Dictionary<int, Msg>();
 }
@@ -110,8 +111,11 @@ public static class Program
 		var server = new HttpServer(IPAddress.Loopback, port);
 		server.OnGet += (sender, e) =>
 		{
-			byte[] reply = Encoding.UTF8.GetBytes(VersionFile);
-			e.Response.StatusCode = e.Request.Url.AbsolutePath == "/Version.html" ? 200 : 404;
+			// The notice (Notice.txt) is the file the setting GAME_NOTICE names, where there is one.
+			string notice = Environment.GetEnvironmentVariable("GAME_NOTICE");
+			bool noticed = e.Request.Url.AbsolutePath == "/Notice.txt" && File.Exists(notice);
+			byte[] reply = noticed ? File.ReadAllBytes(notice) : Encoding.UTF8.GetBytes(VersionFile);
+			e.Response.StatusCode = e.Request.Url.AbsolutePath == "/Version.html" || noticed ? 200 : 404;
 			e.Response.ContentLength64 = reply.Length;
 			e.Response.OutputStream.Write(reply, 0, reply.Length);
 			e.Response.Close();

@@ -124,9 +124,7 @@ public class OptionTests
 	// A staff account, as the server marks it at login.
 	static void ToHouseAsMaster()
 	{
-		TestGame.ToHouse();
-		UserManager.Instance.SetGMLevel((int)GM.GMLv.Master);
-		TestGame.Run("call GameManager.MoveScene House", "wait 5");
+		TestGame.ToHouseAsOperator();
 	}
 
 	[Fact]

@@ -8,12 +8,13 @@ public class OtherPlayer
 {
 	static readonly HttpClient http = new HttpClient();
 	public int Id;
-	public string Sid = "", Nick;
+	public string Sid = "", Nick, AccountId;
 
 	public OtherPlayer(string device, string nick = null)
 	{
 		var auth = JsonDocument.Parse(Encoding.UTF8.GetString(Post("ActionId=1101&handler=1&LoginType=0&DeviceID=" + device))).RootElement.GetProperty("Data");
 		Id = auth.GetProperty("EvvafenId").GetInt32();
+		AccountId = auth.GetProperty("AccountId").GetString();
 		var login = new BinaryReader(new MemoryStream(Post("ActionId=1151&EvvafenId=" + Id + "&GameToken=" + auth.GetProperty("GameToken").GetString())));
 		Skip(login);
 		login.ReadInt32();

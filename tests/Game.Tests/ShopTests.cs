@@ -92,6 +92,11 @@ public class ShopTests
 		Assert.Equal(nick, screen.transform.Find("myRank/txt_nick").GetComponent<UILabel>().text);
 		var ranks = Field<System.Collections.Generic.List<Packet_RankData>>(screen, "rankData");
 		Assert.Contains(ranks, r => r.Nickname == nick);
+		// The player's row tells its knights from its saves: their count, and the job and level of its best one.
+		Packet_RankData mine = ranks.Find(r => r.Nickname == nick);
+		BetterList<KnightPlayer> knights = Singleton<KnightManager>.Instance.ltKnightPlayer;
+		Assert.Equal(knights.size, mine.KnightCount);
+		Assert.Contains(Enumerable.Range(0, knights.size), i => knights[i].GetJobIndex() == mine.BestJobType && knights[i].level.ToString() == mine.BestKnightLevel.ToString());
 		Assert.Contains(PlayerLoop.Objects(), g => g.activeInHierarchy && g.name == "txt_nick" && g.transform.parent != screen.transform.Find("myRank") && g.GetComponent<UILabel>().text == ranks[0].Nickname);
 	}
 
@@ -319,8 +324,14 @@ public class ShopTests
 	public void DefenceRankingShowsTheOwnScore()
 	{
 		TestGame.ToHouse();
+		// Another player's defence game gives its score to the ranking.
+		var rival = new OtherPlayer("defence-" + System.Guid.NewGuid(), "Defender" + System.Environment.TickCount % 100000);
+		var clear = new System.IO.MemoryStream();
+		ProtoBuf.Serializer.Serialize(clear, new PacketModel.CStageClearPacket { modeType = 13, score = 777 });
+		rival.Post("ActionId=5001&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(clear.ToArray())));
 		PlayerPrefs.SetInt("rankingFactor", 1);
 		UI_Ranking screen = TestGame.Open<UI_Ranking>("Ranking");
+		Assert.Contains(Field<System.Collections.Generic.List<Packet_RankData>>(screen, "rankData"), r => r.Nickname == rival.Nick && r.PvpPoint == 777);
 		Transform mine = screen.transform.Find("myRank");
 		Assert.Equal(((int)Singleton<GuildManager>.Instance.GetData().defenseScore).ToString(), mine.Find("num_WinPoint").GetComponent<UILabel>().text);
 		Assert.False(mine.Find("num_WinPoint/icon_league").gameObject.activeSelf);
@@ -330,10 +341,13 @@ public class ShopTests
 	[Fact]
 	public void NoticeIsDismissedUntilANewOne()
 	{
+		string file = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(file, "{\"Index\":\"" + (System.Environment.TickCount % 100000 + 1) + "\",\"Title\":\"Maintenance\",\"Context\":\"Back at noon\"}");
+		System.Environment.SetEnvironmentVariable("GAME_NOTICE", file);
 		TestGame.ToHouse();
-		PlayerPrefs.SetInt("noticeNo", -1);
 		Assert.True(GameManager.Instance.GetNotice());
 		TestGame.Open<UI_Notice>("Notice");
+		Assert.Contains("\"Back at noon\"", TestGame.Run("screen"));
 		TestGame.Run("call UI_Notice.Delete", "wait 1");
 
 		Assert.False(GameManager.Instance.GetNotice());

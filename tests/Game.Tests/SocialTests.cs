@@ -40,6 +40,7 @@ public class SocialTests
 
 		UI_FriendMain friends = TestGame.Open<UI_FriendMain>("Friend");
 		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(3);
+		Commands.Wait(0.1f);
 		friends.SetFriendMode(2);
 		BetterList<BaseFriendData> received = Singleton<FriendManager>.Instance.friendData.m_ltReceive;
 		Assert.NotEqual(-1, Find(received, bob.Nick));
@@ -47,6 +48,7 @@ public class SocialTests
 
 		Assert.Equal(-1, Find(received, bob.Nick));
 		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(1);
+		Commands.Wait(0.1f);
 		Assert.NotEqual(-1, Find(Singleton<FriendManager>.Instance.GetMyFriendList(), bob.Nick));
 		Assert.Contains(UserManager.Instance.NickName, Encoding.UTF8.GetString(bob.Post("ActionId=2010&FriendType=1")));
 	}
@@ -99,10 +101,16 @@ public class SocialTests
 	public void MailIsReceivedAndItsRewardTaken()
 	{
 		Home();
-		UserManager.Instance.SetGMLevel((int)GM.GMLv.Master);
+		var office = new OtherPlayer("social-mail-" + Guid.NewGuid(), "Office" + Environment.TickCount % 100000);
+		string send = "ActionId=10000&Type=4&Target=" + UserManager.Instance.NickName + "&Value1=" + defRewardType.Gold + "&Value2=0&Value3=500%23gift";
+		Assert.Contains("not an operator", Encoding.UTF8.GetString(office.Post(send)));
+		Environment.SetEnvironmentVariable("GAME_OPERATORS", office.AccountId);
+		office.Post(send);
 		int gold = Singleton<GuildManager>.Instance.GetGold();
-		Assert.True(UserManager.Instance.GMC_SendMailItem(UserManager.Instance.NickName, defRewardType.Gold, 0, 500, "gift"));
 
+		// The game hears of the mail and the operator's message with the reply to its next request, its ping.
+		Commands.Wait(31f);
+		Assert.Contains("gift", string.Join("\n", GameManager.Instance.ConsoleTextList.buffer.Take(GameManager.Instance.ConsoleTextList.size)));
 		TestGame.Open<UI_MailBox>("Mail");
 		List<MailItemData> mails = MailManager.Instance.mailInven.mailList;
 		int count = mails.Count, index = mails.FindIndex(m => m.strBody == "gift");
@@ -112,6 +120,7 @@ public class SocialTests
 		Assert.Equal(gold + 500, Singleton<GuildManager>.Instance.GetGold());
 		Assert.Equal(count - 1, MailManager.Instance.GetMailCount());
 		MailManager.Instance.SendRequestMail(0, 0, 0);
+		Commands.Wait(0.1f);
 		Assert.Equal(count - 1, MailManager.Instance.GetMailCount());
 		Assert.DoesNotContain(mails, m => m.strBody == "gift");
 	}
@@ -119,8 +128,7 @@ public class SocialTests
 	[Fact]
 	public void TakingAllMailLeavesTheConfirmOnlyMail()
 	{
-		Home();
-		UserManager.Instance.SetGMLevel((int)GM.GMLv.Master);
+		TestGame.ToHouseAsOperator();
 		string nick = UserManager.Instance.NickName;
 		Assert.False(UserManager.Instance.GMC_SendMailItem(nick, defRewardType.Gold, 0, 10, ""));
 		UserManager.Instance.GMC_SendMailItem(nick, 99, 0, 1, "read me");
@@ -146,23 +154,29 @@ public class SocialTests
 		bob.Post("ActionId=2102&ReqType=1&SrcUserId=" + bob.Id + "&DestUserId=" + UserManager.Instance.UserId + "&DestFriendType=0");
 		FriendManager friends = Singleton<FriendManager>.Instance;
 		friends.Send_RequestFriend(3, bob.Id, 3);
+		Commands.Wait(0.1f);
 		bob.Post("ActionId=2103&ReqType=1&FriendUserId=" + UserManager.Instance.UserId);
 		friends.Send_RefreshFriendInfo(1);
+		Commands.Wait(0.1f);
 		int index = Find(friends.GetMyFriendList(), bob.Nick);
 		Assert.True(friends.GetMyFriend(index).recvItem);
 		int coin = Singleton<GuildManager>.Instance.GetCoin();
 
 		Assert.True(friends.RecvBreadTo(index));
+		Commands.Wait(0.1f);
 		Assert.Equal(coin + 1, Singleton<GuildManager>.Instance.GetCoin());
 		Assert.False(friends.RecvBreadTo(index));
 		Assert.True(friends.SendBreadTo(index));
+		Commands.Wait(0.1f);
 		Assert.False(friends.SendBreadTo(index));
 		friends.Send_RefreshFriendInfo(1);
+		Commands.Wait(0.1f);
 		Assert.False(friends.GetMyFriend(index).recvItem);
 		Assert.True(friends.GetMyFriend(index).sendItem);
 		Assert.False(friends.GetMyFriend(index).useFriend);
 		friends.Send_FriendCommand(5, bob.Id);
 		friends.Send_RefreshFriendInfo(1);
+		Commands.Wait(0.1f);
 		Assert.True(friends.GetMyFriend(index).useFriend);
 	}
 
@@ -175,10 +189,13 @@ public class SocialTests
 		if (ClanManager.Instance.GetID() != 0)
 		{
 			ClanManager.Instance.Send_RequestClanMemberData();
+			Commands.Wait(0.1f);
 			foreach (ClanMemberData member in ClanManager.Instance.m_memberList.ToList())
 				if (member.UserID != UserManager.Instance.UserId)
 					ClanManager.Instance.Send_ClanCommand(12, member.UserID);
+			Commands.Wait(0.1f);
 			ClanManager.Instance.Send_ClanCommand(1000, ClanManager.Instance.GetID());
+			Commands.Wait(0.1f);
 		}
 		clan.transform.Find("pop_Create/inputBox").GetComponent<UIInput>().value = name;
 		TestGame.Run("call UI_Clan.CreatClan", "wait 1");
@@ -196,6 +213,10 @@ public class SocialTests
 		Assert.NotEqual(0, ClanManager.Instance.GetID());
 		Assert.True(ClanManager.Instance.IsMaster());
 		Assert.Equal(gold - 1000000, Singleton<GuildManager>.Instance.GetGold());
+
+		// The login load gives the clan back after a new start, before its screen is opened.
+		TestGame.ToHouse();
+		Assert.Equal(name, ClanManager.Instance.GetName());
 	}
 
 	[Fact]
@@ -206,10 +227,12 @@ public class SocialTests
 		var bob = new OtherPlayer("social-clan-" + Guid.NewGuid(), "Clanner" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
 		ClanManager.Instance.Send_RequestClanRequestData();
+		Commands.Wait(0.1f);
 		Assert.Contains(ClanManager.Instance.m_requestList, r => r.NickName == bob.Nick);
 
 		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
 		ClanManager.Instance.Send_RequestClanMemberData();
+		Commands.Wait(0.1f);
 		Assert.Equal(2, ClanManager.Instance.m_clanData.UserCount);
 		Assert.Contains(ClanManager.Instance.m_memberList, m => m.NickName == bob.Nick);
 		TestGame.Run("call UI_Clan.ExitClanConfirm", "wait 1");
@@ -217,6 +240,7 @@ public class SocialTests
 
 		bob.Post("ActionId=2105&CmdType=3&TargetID=" + ClanManager.Instance.GetID());
 		ClanManager.Instance.Send_RequestClanData();
+		Commands.Wait(0.1f);
 		TestGame.Run("call UI_Clan.ExitClanConfirm", "wait 1");
 		Assert.Equal(0, ClanManager.Instance.GetID());
 	}
@@ -229,6 +253,7 @@ public class SocialTests
 		var bob = new OtherPlayer("social-war-" + Guid.NewGuid(), "Warrior" + Environment.TickCount % 100000);
 		bob.Post("ActionId=2105&CmdType=1&TargetID=" + ClanManager.Instance.GetID());
 		ClanManager.Instance.Send_ClanCommand(10, bob.Id);
+		Commands.Wait(0.1f);
 
 		TestGame.Open<UI_ClanWar>("ClanWar");
 		TestGame.Run("call UI_ClanWar.ButtonClickObject_0 1", "wait 1");

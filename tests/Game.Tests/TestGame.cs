@@ -67,6 +67,15 @@ public static class TestGame
 		Application.LoadLevel("CI");
 	}
 
+	// Brings the game to the house as an operator: the setting names the player's account, and the
+	// game is started again for its login to give the operator's GM level.
+	public static void ToHouseAsOperator()
+	{
+		ToHouse();
+		System.Environment.SetEnvironmentVariable("GAME_OPERATORS", PlayerPrefs.GetString("s_AccountId"));
+		ToHouse();
+	}
+
 	static void EndLoading()
 	{
 		Time.timeScale = 1;
