@@ -324,8 +324,8 @@ public class ShopTests
 	public void DefenceRankingShowsTheOwnScore()
 	{
 		TestGame.ToHouse();
-		// Another player's defence game gives its score to the ranking.
-		var rival = new OtherPlayer("defence-" + System.Guid.NewGuid(), "Defender" + System.Environment.TickCount % 100000);
+		// Another player's defence game gives its score to the ranking (the PvP tests' rival, no new name in the arena).
+		var rival = new OtherPlayer("rival-Rival", "Rival");
 		var clear = new System.IO.MemoryStream();
 		ProtoBuf.Serializer.Serialize(clear, new PacketModel.CStageClearPacket { modeType = 13, score = 777 });
 		rival.Post("ActionId=5001&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(clear.ToArray())));

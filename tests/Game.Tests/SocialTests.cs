@@ -44,7 +44,7 @@ public class SocialTests
 		friends.SetFriendMode(2);
 		BetterList<BaseFriendData> received = Singleton<FriendManager>.Instance.friendData.m_ltReceive;
 		Assert.NotEqual(-1, Find(received, bob.Nick));
-		TestGame.Run("call UI_FriendMain.ButtonClickObject_0 " + Find(received, bob.Nick), "wait 1");
+		Assert.DoesNotContain("error", TestGame.Run("call UI_FriendMain.ButtonClickObject_0 " + Find(received, bob.Nick), "wait 1"));
 
 		Assert.Equal(-1, Find(received, bob.Nick));
 		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(1);
@@ -101,7 +101,7 @@ public class SocialTests
 	public void MailIsReceivedAndItsRewardTaken()
 	{
 		Home();
-		var office = new OtherPlayer("social-mail-" + Guid.NewGuid(), "Office" + Environment.TickCount % 100000);
+		var office = new OtherPlayer("social-mail-" + Guid.NewGuid());
 		string send = "ActionId=10000&Type=4&Target=" + UserManager.Instance.NickName + "&Value1=" + defRewardType.Gold + "&Value2=0&Value3=500%23gift";
 		Assert.Contains("not an operator", Encoding.UTF8.GetString(office.Post(send)));
 		Environment.SetEnvironmentVariable("GAME_OPERATORS", office.AccountId);
