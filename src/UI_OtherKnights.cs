@@ -300,6 +300,9 @@ public class UI_OtherKnights : MonoBehaviour
 			return false;
 		
 		otherPlayer.Clear();
+		TalvoLio.EnemyKnightList enemyKnight = EvvafenStd.Singleton<TalvoLio.PvpManager>.Instance.enemyKnight;
+		enemyKnight.Clear();
+		enemyKnight.SetMax(childList1.Length);
 		
 		TalvoLio.BaseFriendData friendUser = new TalvoLio.BaseFriendData();
 		friendUser.userId = userId;
@@ -317,6 +320,7 @@ public class UI_OtherKnights : MonoBehaviour
 		friendUser.recvItem = false;
 		friendUser.ClanName = _strClanName;
 		friendUser.vipPoint = vipPoint;
+		enemyKnight.SetFriendData(friendUser);
 
 		for(int i = 0 ; i < childList1.Length ; i++)
 		{
@@ -358,8 +362,10 @@ public class UI_OtherKnights : MonoBehaviour
 			friendKnight.costumeCode1 = costumeCode1;
 			friendKnight.costumeCode2 = costumeCode2;
 			friendKnight.costumeCode3 = costumeCode3;
+			enemyKnight.NewKnight(friendKnight);
 		}
 		
-		return false;
+		RefreshEnemyUI();
+		return true;
 	}
 }

@@ -76,9 +76,17 @@ namespace TalvoLio
 			}
 
 			ExcuteRewards(_packet);
+			ApplyRequest(_packet.reqType);
 			if (successCB != null)
 				successCB();
 			return true;
+		}
+
+		// 요청 종류에 따른 일: 상점 새로고침(26)은 재료 상점의 상품을 새로 뽑는다.
+		void ApplyRequest(int _reqType)
+		{
+			if (_reqType == EGameRewardType.EGRT_SHOP_REFRESH)
+				MaterialShopMng.Instance.RenewalShop(true);
 		}
 
 		// 패킷의 보상을 바로 지급한다. 콜백은 부르는 쪽이 처리한다.
@@ -119,6 +127,8 @@ namespace TalvoLio
 			bool isSave = (_sendPacket == null) || _sendPacket.isSave;
 			bool showUI = (_sendPacket == null) || _sendPacket.showUI;
 			ApplyResult((ActionResult[])ret["Children_1"], isSave, showUI);
+			if (_sendPacket != null)
+				ApplyRequest(_sendPacket.reqType);
 			if (_successCB != null)
 				_successCB();
 		}

@@ -53,6 +53,13 @@ public class ShopTests
 		Assert.Equal(count + goods.m_Assset._rewardCount, GuildItemManager.Instance.GetItemCodeCount(goods.m_Assset._rewardCode));
 		Assert.True(shop.m_ltGoodsData[index].m_Data.m_Buying);
 		Assert.True(row.Find("txt_soldOut").gameObject.activeSelf);
+
+		// The refresh spends 10 gems and rolls new goods.
+		Give(defRewardType.Cash, 10);
+		int cash = guild.GetCash();
+		TestGame.Run("call UI_Shop_Material.RefreshItemConfirm", "wait 2");
+		Assert.Equal(cash - 10, guild.GetCash());
+		Assert.DoesNotContain(shop.m_ltGoodsData, g => g.m_Data.m_Buying);
 	}
 
 	[Fact]
@@ -93,6 +100,10 @@ public class ShopTests
 		var ranks = Field<System.Collections.Generic.List<Packet_RankData>>(screen, "rankData");
 		Assert.Contains(ranks, r => r.Nickname == nick);
 		Assert.Contains(PlayerLoop.Objects(), g => g.activeInHierarchy && g.name == "txt_nick" && g.transform.parent != screen.transform.Find("myRank") && g.GetComponent<UILabel>().text == ranks[0].Nickname);
+
+		// A row shows that player's knights.
+		TestGame.Run("call UI_Ranking.ButtonClickObject_0 " + ranks.FindIndex(r => r.Nickname == nick), "wait 2");
+		Assert.Equal(nick, TestGame.Active<UI_OtherKnights>().transform.Find("set_info_enemy/txt_guildName").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
