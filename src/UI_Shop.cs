@@ -5,13 +5,15 @@ using TalvoLio;
 using GameAsset;
 
 /// <summary>
-/// The shop screen: lists this store's billing goods of the selected tab (their _type), a page at
-/// a time, and asks the store for a purchase.
+/// The shop screen: lists this store's billing goods of the selected tab (their _type; the gems
+/// tab its gem goods), a page at a time, and asks the store for a purchase. The game's tables hold
+/// no goods sold for gold, so the gold tab stays empty.
 /// </summary>
 public class UI_Shop : MonoBehaviour
 {
 	const int PAGE_SLOT = 6;
 	const string PLATFORM = "onestore_android";
+	const int TAB_CASH = 4;
 
 	public Transform set_goods;
 
@@ -57,7 +59,7 @@ public class UI_Shop : MonoBehaviour
 		{
 			foreach (AssetBillingItem goods in buyList)
 			{
-				if (goods._type == curTab)
+				if (curTab == TAB_CASH ? goods._type == 0 && goods._eventType == 0 : goods._type == curTab)
 				{
 					ltGoods.Add(goods);
 				}

@@ -366,5 +366,10 @@ public class ShopTests
 		UIButton.current = null;
 		Commands.Wait(2f);
 		Assert.Equal(cash, Singleton<GuildManager>.Instance.GetCash());
+
+		// The "not enough gems" popup opens the gems tab with the gem goods.
+		GameManager.Instance.ShortCash();
+		TestGame.Run("call UIPopupYesNo.ClickedYes", "wait 1");
+		Assert.Contains(Field<System.Collections.Generic.List<AssetBillingItem>>(shop, "ltGoods"), g => g._name == "gem_30");
 	}
 }
