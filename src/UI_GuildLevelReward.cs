@@ -298,12 +298,12 @@ public class UI_GuildLevelReward : MonoBehaviour
 	
 	private void RefreshLevelUI()
 	{
+        curLevel = Mathf.Clamp(curLevel, 1, 99);
 		if(curLevel < 100)
 			set_nextLV.Find("txt_title").GetComponent<UILabel>().text = Localization.Get("Next Level Reward") + " ( Lv." + (curLevel + 1) + " )";
 		else
 			set_nextLV.Find("txt_title").GetComponent<UILabel>().text = Localization.Get("Max");
 
-        curLevel = Mathf.Clamp(curLevel, 2, 99);
 		GameAsset.AssetGuildReward _asset = EvvafenStd.Singleton<GameAsset.AssetManager>.Instance.GuildReward[curLevel];
 		if(_asset == null)
 			return;

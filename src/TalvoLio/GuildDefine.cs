@@ -25,12 +25,13 @@ namespace TalvoLio
 	{
 		QUEST_CLEAR_COUNT = 8,
 		DISPATCH_CLEAR_COUNT = 9,
-		FRIEND_GAME_CLEAR_COUNT = 10,
 		PVP_ATTACK_WIN = 13,
 		PVP_ATTACK_LOSE = 14,
 		PVP_DEFENCE_WIN = PVP_ATTACK_WIN,
 		PVP_DEFENCE_LOSE = PVP_ATTACK_LOSE,
 		FRIEND_GAME_PASHUR_COUNT = 16,
+		// 10 은 친구 퀘스트 남은 횟수(Cha_Control_House, UI_FriendQuest): 17칸이 다 차서 친구 게임 수와 같이 센다.
+		FRIEND_GAME_CLEAR_COUNT = FRIEND_GAME_PASHUR_COUNT,
 	}
 
 	[System.Flags]

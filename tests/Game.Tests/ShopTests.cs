@@ -306,6 +306,11 @@ public class ShopTests
 		int shown = int.Parse(next.text.Split("Lv.")[1].TrimEnd(' ', ')'));
 		screen.Level_Next();
 		Assert.EndsWith("( Lv." + (shown + 1) + " )", next.text);
+		// The lowest page shows the reward of the level in its title.
+		for (int i = 0; i < 100; i++)
+			screen.Level_Prev();
+		shown = int.Parse(next.text.Split("Lv.")[1].TrimEnd(' ', ')'));
+		Assert.Equal(AssetManager.Instance.GuildReward.FindID(shown)._rewardGold.ToString(), next.transform.parent.GetChild(0).GetChild(1).Find("txt_count").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
