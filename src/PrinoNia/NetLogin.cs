@@ -537,6 +537,7 @@ namespace PrinoNia
                 string msg = Localization.Get("AccountLinkSuccess");
                 GameManager.Instance.CommonPopup(GameManager.eCommonPopupType.CONFIRM, msg, null);
                 UserManager.Instance.m_AccountLink = 0;
+                RequestGameLoginAuth();
             }
         }
 

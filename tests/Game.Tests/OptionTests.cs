@@ -114,6 +114,8 @@ public class OptionTests
 		Assert.Contains("\"emptyID", TestGame.Run("call UI_Option.AccountLink_Evvafen_Confirm", "wait 3", "screen"));
 		Assert.Contains("\"AccountLinkSuccess\"", TestGame.Run("call UIPopupYesNo.ClickedYes", "wait 3", "screen"));
 		Assert.Equal((int)LoginMethod.EVVAFEN, UserManager.Instance.AccountType);
+		// Logged in to the game server again: requests go with the linked account's session.
+		Assert.Equal(PlayerPrefs.GetInt("s_EvvafenId"), NetWriter.UserID);
 
 		OpenOptions();
 		TestGame.Run("call UI_Option.ShowAccountUI");
