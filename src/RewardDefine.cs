@@ -112,5 +112,5 @@ public enum eRewardLogType
 
 public enum eCreateRewardType
 {
-    UnLockFlag = 33,
+    UnLockFlag = 37,    // 33 은 NetItem.ePacketType.PURCHASE_SCROLL
 }

@@ -29,10 +29,10 @@ namespace PacketModel
 		MAIL,
 	}
 
-	// CUserRewardPacket.reqType
+	// CUserRewardPacket.reqType (32 은 배달 새로고침이 쓴다)
 	public enum eCUserReq
 	{
-		UPDATE_MAIL = 32,
+		UPDATE_MAIL = 38,
 	}
 
 	public class NetAPI

@@ -58,7 +58,7 @@ namespace PrinoNia
 		public enum ePacketType
 		{
 			PURCHASE_SCROLL = 33,
-			PURCHASE_HEARTS = 35,
+			PURCHASE_HEARTS = 36,	// 35 는 eREWARDTYPE.CLAN_CREATE
 		}
 	}
 }

@@ -137,7 +137,7 @@ static class GameServer
 
 	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
 	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
-	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 32;
+	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
 
 	/// The reward packet's (4100) knight hire, with gold and with cash.
 	const int RewardHireGold = 29, RewardHireCash = 30;
