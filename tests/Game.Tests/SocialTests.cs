@@ -164,6 +164,10 @@ public class SocialTests
 		friends.Send_FriendCommand(5, bob.Id);
 		friends.Send_RefreshFriendInfo(1);
 		Assert.True(friends.GetMyFriend(index).useFriend);
+		// A friend game's clear is counted apart from the friend quest allowance (param 10) the house reads.
+		int allowance = Singleton<GuildManager>.Instance.GetParam(10);
+		Singleton<GuildManager>.Instance.AddFriendGameClearCount(1, true);
+		Assert.Equal(allowance, Singleton<GuildManager>.Instance.GetParam(10));
 	}
 
 	// A new clan of the player's; a clan the player leads from an earlier run is emptied and disbanded first.
