@@ -53,6 +53,13 @@ public class ShopTests
 		Assert.Equal(count + goods.m_Assset._rewardCount, GuildItemManager.Instance.GetItemCodeCount(goods.m_Assset._rewardCode));
 		Assert.True(shop.m_ltGoodsData[index].m_Data.m_Buying);
 		Assert.True(row.Find("txt_soldOut").gameObject.activeSelf);
+
+		// The refresh spends 10 gems and rolls new goods.
+		Give(defRewardType.Cash, 10);
+		int cash = guild.GetCash();
+		TestGame.Run("call UI_Shop_Material.RefreshItemConfirm", "wait 2");
+		Assert.Equal(cash - 10, guild.GetCash());
+		Assert.DoesNotContain(shop.m_ltGoodsData, g => g.m_Data.m_Buying);
 	}
 
 	[Fact]
@@ -98,6 +105,10 @@ public class ShopTests
 		Assert.Equal(knights.size, mine.KnightCount);
 		Assert.Contains(Enumerable.Range(0, knights.size), i => knights[i].GetJobIndex() == mine.BestJobType && knights[i].level.ToString() == mine.BestKnightLevel.ToString());
 		Assert.Contains(PlayerLoop.Objects(), g => g.activeInHierarchy && g.name == "txt_nick" && g.transform.parent != screen.transform.Find("myRank") && g.GetComponent<UILabel>().text == ranks[0].Nickname);
+
+		// A row shows that player's knights.
+		TestGame.Run("call UI_Ranking.ButtonClickObject_0 " + ranks.FindIndex(r => r.Nickname == nick), "wait 2");
+		Assert.Equal(nick, TestGame.Active<UI_OtherKnights>().transform.Find("set_info_enemy/txt_guildName").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
@@ -311,6 +322,11 @@ public class ShopTests
 		int shown = int.Parse(next.text.Split("Lv.")[1].TrimEnd(' ', ')'));
 		screen.Level_Next();
 		Assert.EndsWith("( Lv." + (shown + 1) + " )", next.text);
+		// The lowest page shows the reward of the level in its title.
+		for (int i = 0; i < 100; i++)
+			screen.Level_Prev();
+		shown = int.Parse(next.text.Split("Lv.")[1].TrimEnd(' ', ')'));
+		Assert.Equal(AssetManager.Instance.GuildReward.FindID(shown)._rewardGold.ToString(), next.transform.parent.GetChild(0).GetChild(1).Find("txt_count").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
@@ -380,5 +396,10 @@ public class ShopTests
 		UIButton.current = null;
 		Commands.Wait(2f);
 		Assert.Equal(cash, Singleton<GuildManager>.Instance.GetCash());
+
+		// The "not enough gems" popup opens the gems tab with the gem goods.
+		GameManager.Instance.ShortCash();
+		TestGame.Run("call UIPopupYesNo.ClickedYes", "wait 1");
+		Assert.Contains(Field<System.Collections.Generic.List<AssetBillingItem>>(shop, "ltGoods"), g => g._name == "gem_30");
 	}
 }

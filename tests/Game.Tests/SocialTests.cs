@@ -187,6 +187,10 @@ public class SocialTests
 		friends.Send_RefreshFriendInfo(1);
 		Commands.Wait(0.1f);
 		Assert.True(friends.GetMyFriend(index).useFriend);
+		// A friend game's clear is counted apart from the friend quest allowance (param 10) the house reads.
+		int allowance = Singleton<GuildManager>.Instance.GetParam(10);
+		Singleton<GuildManager>.Instance.AddFriendGameClearCount(1, true);
+		Assert.Equal(allowance, Singleton<GuildManager>.Instance.GetParam(10));
 		Home();
 		Assert.Equal(coin + 1, Singleton<GuildManager>.Instance.GetCoin());
 	}
