@@ -340,6 +340,17 @@ public class HouseTests
 	public void MapListEquipsAMapAndUpgradesIt()
 	{
 		TestGame.ToHouse();
+		// The maps are kept in the device's settings from the nickname's InitSave: where an earlier
+		// logout cleared them, the device gets the table's maps again, as InitSave gives them.
+		if (PlayerPrefsX.GetIntArray("mapItem").Length == 0)
+		{
+			var codes = new System.Collections.Generic.List<int>();
+			for (short i = 0; i < AssetManager.Instance.MapList.GetCount(); i++)
+				codes.Add(AssetManager.Instance.MapList[i]._code);
+			PlayerPrefsX.SetIntArray("mapItem", codes.ToArray());
+			PlayerPrefsX.SetIntArray("map", new int[3]);
+			TestGame.ToHouse();
+		}
 		MapList maps = TestGame.Open<MapList>("MyMap");
 		int first = System.Linq.Enumerable.Max(PlayerPrefsX.GetIntArray("mapItem"));
 		// The first map of the inventory, then the first slot: equipped there; the slot again: its details, and upgrade.
