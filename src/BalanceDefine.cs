@@ -3,10 +3,10 @@ using TalvoLio;
 
 public static class BALANCE
 {
-    // 리그 1 ~ MAX.LEAGUE, 100점마다 한 단계 (승리 +5)
+    // 리그 1 ~ MAX.LEAGUE, 200점마다 한 단계 (승리 +5)
     public static int GetPvpLeague(int _pvpPoint)
     {
-        return Math.Min(Math.Max(_pvpPoint, 0) / 100 + 1, MAX.LEAGUE);
+        return Math.Min(Math.Max(_pvpPoint, 0) / 200 + 1, MAX.LEAGUE);
     }
 
     // VIP 3레벨마다 던전 1회 추가 (5 ~ MAX.DAILY_QUEST)
