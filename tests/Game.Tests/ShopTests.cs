@@ -362,7 +362,9 @@ public class ShopTests
 		Transform mine = screen.transform.Find("myRank");
 		Assert.Equal(((int)Singleton<GuildManager>.Instance.GetData().defenseScore).ToString(), mine.Find("num_WinPoint").GetComponent<UILabel>().text);
 		Assert.False(mine.Find("num_WinPoint/icon_league").gameObject.activeSelf);
-		Assert.Equal("-", mine.Find("num_rank").GetComponent<UILabel>().text);
+		// A player with no defence score yet has no place; one who played defence in an earlier test has its place.
+		int score = (int)Singleton<GuildManager>.Instance.GetData().defenseScore;
+		Assert.Equal(score > 0 ? Singleton<DefenceRankManager>.Instance.GetRank().ToString() : "-", mine.Find("num_rank").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
