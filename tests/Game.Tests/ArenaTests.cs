@@ -12,8 +12,11 @@ public class ArenaTests
 	public void ArenaShowsItsPlacesAndAWinMovesThePlayerOn()
 	{
 		TestGame.Start();
-		StageTests.Rival("ArenaA");
-		StageTests.Rival("ArenaB");
+		// The arena lists the ten players of most PvP points: the rivals win a PvP game to stand among them.
+		var win = new System.IO.MemoryStream();
+		ProtoBuf.Serializer.Serialize(win, new CStageClearPacket { modeType = 10, isClear = true });
+		foreach (string nick in new[] { "ArenaA", "ArenaB" })
+			StageTests.Rival(nick).Post("ActionId=5001&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(win.ToArray())));
 		TestGame.ToHouse();
 		StageTests.TeamOfThree();
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);

@@ -121,7 +121,7 @@ public class StageTests
 	}
 
 	// Another named player with a team of three, signed up on another device, for the PvP search and the arena to find.
-	internal static void Rival(string nick)
+	internal static OtherPlayer Rival(string nick)
 	{
 		var rival = new OtherPlayer("rival-" + nick, nick);
 		var team = new CKnightPacket { _saveType = 100 };
@@ -129,6 +129,7 @@ public class StageTests
 			team.knightList.Add(new CKnightData { knightID = i, Code = 30001000 + i, Level = 1 });
 		byte[] data = ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(team);
 		rival.Post("ActionId=4003&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(data)));
+		return rival;
 	}
 
 	[Fact]
