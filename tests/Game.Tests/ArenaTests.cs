@@ -8,15 +8,23 @@ public class ArenaTests
 {
 	const int ArenaPlaces = 10;
 
+	static string Data<T>(T packet)
+	{
+		return System.Uri.EscapeDataString(System.Convert.ToBase64String(ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(packet)));
+	}
+
 	[Fact]
 	public void ArenaShowsItsPlacesAndAWinMovesThePlayerOn()
 	{
 		TestGame.Start();
-		// The arena lists the ten players of most PvP points: the rivals win a PvP game to stand among them.
-		var win = new System.IO.MemoryStream();
-		ProtoBuf.Serializer.Serialize(win, new CStageClearPacket { modeType = 10, isClear = true });
+		// The arena lists the ten players of most PvP points: the rivals save their guild and win a PvP game
+		// to stand among them.
 		foreach (string nick in new[] { "ArenaA", "ArenaB" })
-			StageTests.Rival(nick).Post("ActionId=5001&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(win.ToArray())));
+		{
+			OtherPlayer other = StageTests.Rival(nick);
+			other.Post("ActionId=4002&Data=" + Data(new CGuildPacket { _saveType = 100, _level = 1 }));
+			other.Post("ActionId=5001&Data=" + Data(new CStageClearPacket { modeType = 10, isClear = true }));
+		}
 		TestGame.ToHouse();
 		StageTests.TeamOfThree();
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
