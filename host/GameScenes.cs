@@ -102,6 +102,9 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_notice"] = new[] { typeof(UI_Notice) };
 		PlayerLoop.Prefabs["UI/set_guildQuest"] = new[] { typeof(UI_GuildQuest) };
 		PlayerLoop.Prefabs["UI/set_delivery"] = new[] { typeof(UI_DeliveryGuildItem) };
+		// The delivery plays the house's cart run and cinematic.
+		PlayerLoop.Fields["UI_DeliveryGuildItem.cart"] = "/Cha_Control_House/cart";
+		PlayerLoop.Fields["UI_DeliveryGuildItem.cinematic"] = "/Cha_Control_House/cinematic";
 		PlayerLoop.Prefabs["UI/set_myMap"] = new[] { typeof(MapList) };
 		// The shop's six goods slots.
 		PlayerLoop.Fields["UI_Shop.set_goods"] = "set_goods";

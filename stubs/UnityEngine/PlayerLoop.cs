@@ -19,7 +19,8 @@ namespace UnityEngine
 		// Resources path of a prefab (or "path/child" for a child of it) -> the scripts it holds.
 		public static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>();
 		// "Type.field" of a script -> the path of the field's object under the script's object,
-		// where the scene did not hold it as a direct child; null for a prefab the script copies; "" for one the scene left empty.
+		// where the scene did not hold it as a direct child ("/Root/path": an object of the scene's other roots); null for a
+		// prefab the script copies; "" for one the scene left empty.
 		public static readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 		// "Type.field" (or "Type.field/child") of a script -> the scripts the field's object (or its child) holds.
 		public static readonly Dictionary<string, Type[]> FieldScripts = new Dictionary<string, Type[]>();
@@ -572,7 +573,8 @@ namespace UnityEngine
 		static Transform Place(MonoBehaviour m, FieldInfo f)
 		{
 			string key = f.DeclaringType.Name + "." + f.Name, path;
-			Transform t = !PlayerLoop.Fields.TryGetValue(key, out path) ? Child(m.transform, f.Name) : path == null ? ((GameObject)Asset(typeof(GameObject), f.Name)).transform : m.transform.Find(path);
+			Transform t = !PlayerLoop.Fields.TryGetValue(key, out path) ? Child(m.transform, f.Name) : path == null ? ((GameObject)Asset(typeof(GameObject), f.Name)).transform
+				: path.StartsWith("/") ? SceneObject(path) : m.transform.Find(path);
 			Type[] scripts;
 			if (PlayerLoop.FieldScripts.TryGetValue(key, out scripts))
 				foreach (Type script in scripts)
@@ -582,6 +584,13 @@ namespace UnityEngine
 					foreach (Type script in child.Value)
 						t.Find(child.Key.Substring(key.Length + 1)).gameObject.AddComponent(script);
 			return t;
+		}
+
+		// "/Root/path": under the scene's root object of that name, active or not.
+		static Transform SceneObject(string path)
+		{
+			string[] parts = path.Split('/', 3);
+			return PlayerLoop.Objects().Find(g => g.transform.m_parent == null && g.name == parts[1]).transform.Find(parts[2]);
 		}
 
 		internal static Object Asset(Type type, string name)
@@ -652,8 +661,11 @@ namespace UnityEngine
 							Object v = s_filling.Find(x => ft.IsInstanceOfType(x));
 							if (v == null && ft == typeof(GameObject))
 								v = Place(m, f).gameObject;
-							else if (v == null && typeof(Component).IsAssignableFrom(ft))
-								v = ft == typeof(Transform) ? Place(m, f) : ft.IsAbstract ? null : Place(m, f).gameObject.AddComponent(ft);
+							else if (v == null && typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
+							{
+								Transform p = Place(m, f);
+								v = ft == typeof(Transform) ? p : p.gameObject.m_components.Find(ft.IsInstanceOfType) ?? p.gameObject.AddComponent(ft);
+							}
 							else if (v == null)
 								v = Asset(ft, f.Name);
 							if (v != null)

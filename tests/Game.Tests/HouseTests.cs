@@ -332,6 +332,8 @@ public class HouseTests
 		TestGame.Run("call UI_DeliveryGuildItem.OnBtnClick_BuildDelivery", "wait 4");
 		Assert.Equal(0, DeliveryManager.Instance.GetDeliveryItemCount(0));
 		Assert.True(GuildManager.Instance.GetGold() >= gold + 5000);
+		// The house's cart run and cinematic end, and the top bar is back.
+		Assert.True(TestGame.Active<UI_House>().topBar.gameObject.activeInHierarchy);
 		TestGame.Run("call UI_House.UIOn_DeliveryQuest", "wait 1", "call UI_DeliveryGuildItem.OnBtnClick_BuildLevelUp");
 		Assert.Equal(level + 1, builds.GetBuildLevel(build));
 	}
