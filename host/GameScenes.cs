@@ -61,6 +61,8 @@ public static class GameScenes
 		PlayerLoop.FieldScripts["Cha_Control.childCollider_og/magnetic"] = new[] { typeof(SphereCollider) };
 		// The screens' follow markers (the team's name cards) are left without a camera: they follow the main camera.
 		PlayerLoop.Fields["UIFollowTarget.gameCamera"] = "";
+		// Their target is set by the game where they follow one; the buildings' icons stand at the place it gives them.
+		PlayerLoop.Fields["UIFollowTarget.target"] = "";
 		// The house's main shortcuts stand in one group, which MainMenuOn shows and hides.
 		PlayerLoop.Fields["UI_House.shortCut_main_c"] = "shortCut_main/shortCut_main_c";
 		PlayerLoop.Fields["UI_House.shortCut_main_r"] = "shortCut_main/shortCut_main_r";

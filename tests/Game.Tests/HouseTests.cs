@@ -87,6 +87,28 @@ public class HouseTests
 	}
 
 	[Fact]
+	public void BuildingWorkIconShowsOverItsBuildingAndIsTapped()
+	{
+		TestGame.ToHouse();
+		GuildManager guild = GuildManager.Instance;
+		while (!BuildManager.Instance.m_ltBuildData.Exists(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1))
+			guild.AddExp(guild.GetLevelupNeedExp(guild.GetLevel()) - guild.GetExp());
+		guild.SaveGameData(1);
+		Commands.Wait(1f);
+		TestGame.Run("call GameManager.MoveScene House", "wait 5");
+		Transform icons = TestGame.Active<UI_House>().set_buildIcon.transform;
+		for (int i = 0; i < 60 && !icons.gameObject.activeInHierarchy; i++)
+			Commands.Wait(0.5f);
+		int id = BuildManager.Instance.m_ltBuildData.Find(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1).m_Assset.ID, place = 0;
+		while (icons.GetChild(place).GetChild(0).GetComponent<ButtonHelper>().index != id)
+			place++;
+		Assert.True(icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy);
+		TestGame.Run("click " + Commands.Path(icons) + "/" + place + "/child0", "wait 1");
+		var buildID = typeof(Cha_Control_House).GetField("buildID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		Assert.Equal(id, buildID.GetValue(TestGame.Active<Cha_Control_House>()));
+	}
+
+	[Fact]
 	public void GuildLevelUpBuildsTheBuildingAndTheServerKeepsIt()
 	{
 		TestGame.ToHouse();
