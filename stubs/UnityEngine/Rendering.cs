@@ -29,7 +29,8 @@ namespace UnityEngine
 		}
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
-		public byte[] EncodeToPNG() { return (byte[])m_data.Clone(); }
+		// Blank pixels: nothing is drawn.
+		public byte[] EncodeToPNG() { return BigGustave.PngBuilder.Create(m_width, m_height, true).Save(); }
 		public bool LoadImage(byte[] data) { m_data = data; return true; }
 	}
 

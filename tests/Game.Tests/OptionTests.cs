@@ -1,3 +1,4 @@
+using System.Linq;
 using EvvafenStd;
 using TalvoLio;
 using UnityEngine;
@@ -179,7 +180,7 @@ public class OptionTests
 		{
 			System.IO.Directory.SetCurrentDirectory(cwd);
 		}
-		Assert.True(System.IO.File.Exists(file));
+		Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, System.IO.File.ReadAllBytes(file).Take(8));
 		UI_ScreenShot screen = TestGame.Active<UI_ScreenShot>();
 		Assert.True(screen.img_shot.gameObject.activeSelf);
 	}
