@@ -155,6 +155,9 @@ public class Commands
 
 	void Type(string path, string text)
 	{
-		Find(path).GetComponent<UIInput>().value = text;
+		UIInput input = Find(path).GetComponent<UIInput>();
+		input.value = text;
+		// The keyboard's return ends the typing.
+		input.Submit();
 	}
 }

@@ -12,7 +12,7 @@ public static class GameScenes
 	}
 
 	// What the screens' prefabs set on their widgets and the game's code does not: "Script/path" of a widget
-	// under the script's object -> the widget, the script's handler that its click or change runs (null: none)
+	// under the script's object -> the widget, the script's handler that its click, change or submit runs (null: none)
 	// and its ButtonHelper index (-1: none).
 	static readonly Dictionary<string, (Type widget, string handler, int index)> Widgets = new Dictionary<string, (Type, string, int)>();
 
@@ -25,7 +25,7 @@ public static class GameScenes
 				Transform t = script.transform.Find(w.Key.Substring(prefix.Length));
 				Component widget = t.gameObject.GetComponent(w.Value.widget);
 				if (w.Value.handler != null)
-					EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : ((UIProgressBar)widget).onChange,
+					EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : widget is UIInput i ? i.onSubmit : ((UIProgressBar)widget).onChange,
 						(EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), script, w.Value.handler));
 				if (w.Value.index >= 0)
 					t.GetComponent<ButtonHelper>().index = w.Value.index;
@@ -134,6 +134,9 @@ public static class GameScenes
 		Widgets["UI_Option/set_stage/damage/Toggle"] = (typeof(UIToggle), "DamageOn", -1);
 		Widgets["UI_Option/set_stage/crossHair/Toggle"] = (typeof(UIToggle), "CrossHairToggle", -1);
 		Widgets["UI_Option/set_house/pushAlarm/Toggle"] = (typeof(UIToggle), "PushToggle", -1);
+		// The account link's id and password boxes.
+		Widgets["UI_Option/set_signUp/set_input_id/bg_input"] = (typeof(UIInput), null, -1);
+		Widgets["UI_Option/set_signUp/set_input_pw/bg_input"] = (typeof(UIInput), null, -1);
 		string[] languages = { "korean", "english", "japanese", "tagalog", "chinese1", "chinese2" };
 		for (int i = 0; i < languages.Length; i++)
 			Widgets["UI_Option/set_popup_language/" + languages[i]] = (typeof(UIButton), "SelectLanguage", i + 1);
@@ -143,6 +146,13 @@ public static class GameScenes
 			Widgets["UI_GameMode/" + modes[i]] = (typeof(UIButton), "SetMode", i);
 		PlayerLoop.Prefabs["UI/set_cheat"] = new[] { typeof(UI_cheat) };
 		PlayerLoop.Prefabs["UI/set_master"] = new[] { typeof(UI_Master) };
+		// The operator screen's reward type buttons (by the reward type each picks) and its count and code inputs.
+		string[] rewardTypes = { "bt_gold", "bt_equip", "bt_material", "bt_scroll" };
+		int[] rewardTypeIndexes = { 1, 12, 20, 26 };
+		for (int i = 0; i < rewardTypes.Length; i++)
+			Widgets["UI_Master/set_itemType/grid/" + rewardTypes[i]] = (typeof(UIButton), null, rewardTypeIndexes[i]);
+		Widgets["UI_Master/input_itemCount"] = (typeof(UIInput), "OnSubmit_ItemCount", -1);
+		Widgets["UI_Master/input_itemCode"] = (typeof(UIInput), "OnSubmit_ItemCode", -1);
 		PlayerLoop.Prefabs["UI/set_screenShot"] = new[] { typeof(UI_ScreenShot) };
 		PlayerLoop.Prefabs["UI/set_quit"] = new[] { typeof(UI_Quit) };
 		PlayerLoop.Prefabs["UI/set_flag"] = new[] { typeof(UI_flagList) };
@@ -159,6 +169,8 @@ public static class GameScenes
 		Widgets["UI_FriendMain/set_countFriends/set_searchFriends/bg_input"] = (typeof(UIInput), null, -1);
 		PlayerLoop.Prefabs["UI/set_friendQuest"] = new[] { typeof(UI_FriendQuest) };
 		PlayerLoop.Prefabs["UI/set_clan"] = new[] { typeof(UI_Clan) };
+		// The clan search box.
+		Widgets["UI_Clan/set_sub/set_searchFriends/bg_input"] = (typeof(UIInput), null, -1);
 		PlayerLoop.Prefabs["UI/set_clanWar"] = new[] { typeof(UI_ClanWar) };
 		PlayerLoop.Prefabs["UI/set_chatting/window"] = new[] { typeof(UI_ConsoleWindow) };
 		// The sign-in service's and the store's objects are made at the start and kept.

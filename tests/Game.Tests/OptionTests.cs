@@ -145,6 +145,12 @@ public class OptionTests
 		TestGame.Run("call UI_Master.Search", "wait 2");
 		Assert.Contains("ID : " + UserManager.Instance.UserId, master.userInfo.text);
 		Assert.Contains(" : " + nick + "\n", master.userInfo.text);
+
+		// A material's code and count typed in go into the mail the screen supplies.
+		string screen = Commands.Path(master.transform), body = "typed" + System.Environment.TickCount;
+		TestGame.Run("call UI_Master.OpenRewardType", "click " + screen + "/set_itemType/grid/bt_material", "type " + screen + "/input_itemCode 10005501",
+			"type " + screen + "/input_itemCount 3", "type " + screen + "/input_msg " + body, "call UI_Master.Supply", "wait 1", "call UIPopupYesNo.ClickedYes", "wait 3");
+		Assert.Contains(MailManager.Instance.mailInven.mailList, m => m.strBody == body && m.rewardType == defRewardType.Item && m.ItemCode == 10005501 && m.ItemCount == 3);
 	}
 
 	[Fact]
