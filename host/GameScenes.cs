@@ -13,7 +13,7 @@ public static class GameScenes
 
 	// What the screens' prefabs set on their widgets and the game's code does not: "Script/path" of a widget
 	// under the script's object -> the widget, the script's handler that its click, change or submit runs (null: none)
-	// and its ButtonHelper index (-1: none).
+	// and its ButtonHelper index (-1: none). No widget: the button of that name that a copy of a prefab holds, if it holds one.
 	static readonly Dictionary<string, (Type widget, string handler, int index)> Widgets = new Dictionary<string, (Type, string, int)>();
 
 	static void Wire(MonoBehaviour script)
@@ -22,8 +22,14 @@ public static class GameScenes
 		foreach (var w in Widgets)
 			if (w.Key.StartsWith(prefix))
 			{
-				Transform t = script.transform.Find(w.Key.Substring(prefix.Length));
-				Component widget = t.gameObject.GetComponent(w.Value.widget);
+				string path = w.Key.Substring(prefix.Length);
+				Transform t = w.Value.widget != null ? script.transform.Find(path) : null;
+				for (int i = 0; t == null && i < script.transform.childCount; i++)
+					if (script.transform.GetChild(i).name == path)
+						t = script.transform.GetChild(i);
+				if (t == null)
+					continue;
+				Component widget = t.gameObject.GetComponent(w.Value.widget ?? typeof(UIButton));
 				if (w.Value.handler != null)
 					EventDelegate.Add(widget is UIButton b ? b.onClick : widget is UIToggle g ? g.onChange : widget is UIInput i ? i.onSubmit : ((UIProgressBar)widget).onChange,
 						(EventDelegate.Callback)Delegate.CreateDelegate(typeof(EventDelegate.Callback), script, w.Value.handler));
@@ -84,6 +90,12 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_shop"] = new[] { typeof(UI_Shop) };
 		PlayerLoop.Prefabs["UI/set_shop_material"] = new[] { typeof(UI_Shop_Material) };
 		PlayerLoop.Prefabs["UI/set_roulette"] = new[] { typeof(UI_Roulette) };
+		Widgets["UI_Roulette/bt_rotate"] = (typeof(UIButton), "RotationRoulette", -1);
+		// The material shop's tabs, and its refresh and sell buttons in its goods (first child) and sale (second child) sets.
+		for (int i = 0; i < 2; i++)
+			Widgets["UI_Shop_Material/tabs/tab" + (i + 1)] = (typeof(UIButton), "SetTab_Button", i);
+		Widgets["UI_Shop_Material/itemList0/set_refresh/bt_refresh"] = (typeof(UIButton), "RefreshItem", -1);
+		Widgets["UI_Shop_Material/itemList1/bt_sell"] = (typeof(UIButton), "SellEtcItem", -1);
 		PlayerLoop.Prefabs["UI/set_inventory_box/box"] = new[] { typeof(InvenGuildItem) };
 		PlayerLoop.Prefabs["UI/set_Quest"] = new[] { typeof(UI_Quest) };
 		PlayerLoop.Prefabs["UI/set_daily_mission"] = new[] { typeof(UI_DailyMission) };
@@ -134,6 +146,7 @@ public static class GameScenes
 		Widgets["UI_Option/set_stage/damage/Toggle"] = (typeof(UIToggle), "DamageOn", -1);
 		Widgets["UI_Option/set_stage/crossHair/Toggle"] = (typeof(UIToggle), "CrossHairToggle", -1);
 		Widgets["UI_Option/set_house/pushAlarm/Toggle"] = (typeof(UIToggle), "PushToggle", -1);
+		Widgets["UI_Option/set_house/bt_coupon"] = (typeof(UIButton), "ShowCouponUI", -1);
 		// The account link's id and password boxes.
 		Widgets["UI_Option/set_signUp/set_input_id/bg_input"] = (typeof(UIInput), null, -1);
 		Widgets["UI_Option/set_signUp/set_input_pw/bg_input"] = (typeof(UIInput), null, -1);
@@ -162,6 +175,11 @@ public static class GameScenes
 		PlayerLoop.Fields["UI_flagListClan.bt_item"] = null;
 		PlayerLoop.Prefabs["UI/set_mailbox"] = new[] { typeof(UI_MailBox) };
 		PlayerLoop.Prefabs["UI/set_friend_ui"] = new[] { typeof(UI_FriendMain) };
+		// A friend's row sends and receives bread through the screen's ButtonClickObject_2 and _3.
+		Widgets["UI_FriendMain/populator/itemPrefab/bt_sendBread"] = (typeof(UIButton), null, 2);
+		Widgets["UI_FriendMain/populator/itemPrefab/bt_getBread"] = (typeof(UIButton), null, 3);
+		Widgets["InfiniteItemBehavior/bt_sendBread"] = (null, "ButtonClick", -1);
+		Widgets["InfiniteItemBehavior/bt_getBread"] = (null, "ButtonClick", -1);
 		// An input box (bg_input) shows what is typed in its child label text_input, which the friend search reads.
 		PlayerLoop.Fields["UIInput.label"] = "text_input";
 		// The friend screen's count (first) and nickname search (second) boxes, which its tabs show.
@@ -177,12 +195,22 @@ public static class GameScenes
 		PlayerLoop.Scenes["CI"] = new[] { typeof(UI_CI), typeof(GameCenterManager), typeof(OneStoreIapManager) };
 		PlayerLoop.Scenes["LogIn"] = new[] { typeof(UIPanel), typeof(UI_LogIn) };
 		PlayerLoop.Scenes["Login"] = PlayerLoop.Scenes["LogIn"];
+		Widgets["UI_LogIn/loginbox/set_start/bt_google"] = (typeof(UIButton), "SocialSignIn", -1);
 		PlayerLoop.Scenes["Intro"] = new[] { typeof(UIPanel), typeof(UI_Intro) };
 		// The loading scene's day or night mark.
 		PlayerLoop.Names[typeof(UISprite)] = "time";
 		// The music player of the house and the stage.
 		PlayerLoop.Names[typeof(GetVolmue)] = "BGM";
 		PlayerLoop.Scenes["dummy"] = new[] { typeof(UIPanel), typeof(UI_Dummy), typeof(UISprite) };
+		// The house's shortcuts: the first group of the centre ones (which the game lays out), the guild, the left and side
+		// ones and the operator's.
+		string[] shortcuts = { "shortCut_main_c/area0/bt_friend", "shortCut_main_c/area0/bt_mission", "shortCut_main_c/area0/bt_ranking", "shortCut_main_c/area0/bt_clan", "shortCut_main_c/bt_guild", "shortCut_main_l/bt_shop_event", "shortCut_main_l/bt_mail", "shortCut_main_l/bt_notice", "bt_master" };
+		string[] screens = { "Friend", "DailyMission", "Ranking", "Clan", "Guild", "Shop_Event", "Mail", "Notice", "Master" };
+		for (int i = 0; i < shortcuts.Length; i++)
+			Widgets["UI_House/shortCut_main/" + shortcuts[i]] = (typeof(UIButton), "UIOn_" + screens[i], -1);
+		Widgets["UI_House/shortCut_side/bt_community"] = (typeof(UIButton), "GotoURL_Cafe", -1);
+		Widgets["UI_House/shortCut_side/bt_playgame"] = (typeof(UIButton), "OpenURLGooglePlay", -1);
+		Widgets["UI_House/shortCut_side/bt_notice"] = (typeof(UIButton), "UIOn_Notice", -1);
 		PlayerLoop.Scenes["House"] = new[] { typeof(UIPanel), typeof(Camera_Main_House), typeof(Sound_manager), typeof(EffectManager), typeof(HouseBase), typeof(HouseManager), typeof(UI_House), typeof(Cha_Control_House), typeof(Pet_Control), typeof(RenderKnightImage), typeof(GetVolmue), typeof(MapManager) };
 		// The hit colliders the knights' bullets look for: a monster's child colliders (the boss's
 		// included) are child hinges, an obstacle's first child is wood.

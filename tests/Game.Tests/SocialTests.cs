@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text;
 using EvvafenStd;
 using TalvoLio;
@@ -171,12 +172,13 @@ public class SocialTests
 		Assert.True(friends.GetMyFriend(index).recvItem);
 		int coin = Singleton<GuildManager>.Instance.GetCoin();
 
-		Assert.True(friends.RecvBreadTo(index));
-		Commands.Wait(0.1f);
+		// The friend's row takes and sends the gift with its buttons.
+		TestGame.Open<UI_FriendMain>("Friend");
+		Transform row = PlayerLoop.Objects().SelectMany(g => g.GetComponents<InfiniteItemBehavior>()).First(r => r.gameObject.activeInHierarchy && r.GetItemDataIndex() == index).transform;
+		TestGame.Run("click " + Commands.Path(row) + "/bt_getBread", "wait 0.1");
 		Assert.Equal(coin + 1, Singleton<GuildManager>.Instance.GetCoin());
 		Assert.False(friends.RecvBreadTo(index));
-		Assert.True(friends.SendBreadTo(index));
-		Commands.Wait(0.1f);
+		TestGame.Run("click " + Commands.Path(row) + "/bt_sendBread", "wait 0.1");
 		Assert.False(friends.SendBreadTo(index));
 		friends.Send_RefreshFriendInfo(1);
 		Commands.Wait(0.1f);
