@@ -91,10 +91,12 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_shop_material"] = new[] { typeof(UI_Shop_Material) };
 		PlayerLoop.Prefabs["UI/set_roulette"] = new[] { typeof(UI_Roulette) };
 		Widgets["UI_Roulette/bt_rotate"] = (typeof(UIButton), "RotationRoulette", -1);
-		// The material shop's tabs, and its refresh and sell buttons in its goods (first child) and sale (second child) sets.
+		// The material shop's tabs, and its refresh and sell buttons in its goods (first child) and sale (second child, its
+		// items' grid first) sets.
 		for (int i = 0; i < 2; i++)
 			Widgets["UI_Shop_Material/tabs/tab" + (i + 1)] = (typeof(UIButton), "SetTab_Button", i);
 		Widgets["UI_Shop_Material/itemList0/set_refresh/bt_refresh"] = (typeof(UIButton), "RefreshItem", -1);
+		Widgets["UI_Shop_Material/itemList1/set_items"] = (typeof(UIWidget), null, -1);
 		Widgets["UI_Shop_Material/itemList1/bt_sell"] = (typeof(UIButton), "SellEtcItem", -1);
 		PlayerLoop.Prefabs["UI/set_inventory_box/box"] = new[] { typeof(InvenGuildItem) };
 		PlayerLoop.Prefabs["UI/set_Quest"] = new[] { typeof(UI_Quest) };
