@@ -166,10 +166,11 @@ public class UI_DeliveryGuildItem : MonoBehaviour
             {
                 int BuildIndex = assetBuildData._index;
 
-                // On success, the house scene gets the new level as read back from BuildManager,
-                // and then the screen redraws.
+                // On success, the buildings are saved (and sent to the server), the house scene gets
+                // the new level as read back from BuildManager, and then the screen redraws.
                 if (EvvafenStd.Singleton<TalvoLio.BuildManager>.Instance.SetBuildLevelup(BuildIndex) == true)
                 {
+                    EvvafenStd.Singleton<TalvoLio.BuildManager>.Instance.SaveBuildData(0);
                     int level = EvvafenStd.Singleton<TalvoLio.BuildManager>.Instance.GetBuildLevel(BuildIndex);
                     script_houseManager.SetBuildLevelupObj(BuildIndex, level, true);
 

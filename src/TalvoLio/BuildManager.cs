@@ -146,7 +146,9 @@ namespace TalvoLio
 			}
 
 			// Clearing after the local load makes the server array the only source besides the
-			// asset defaults below.
+			// asset defaults below, but for the exp, which the server's list does not hold: each
+			// building keeps the exp saved on the device.
+			List<HiBuildData> localList = new List<HiBuildData>(m_ltBuildData);
 			if(_isClear == true)
 			{
 				// 리스트를 클리어
@@ -192,6 +194,13 @@ namespace TalvoLio
 				}
 			}
 			
+			foreach(HiBuildData local in localList)
+			{
+				HiBuildData buildData = FindCode(local.m_Data.m_code);
+				if(buildData != null)
+					buildData.m_Data.m_exp = local.m_Data.m_exp;
+			}
+
 			// Marked loaded even if the local load failed or was skipped.
 			m_LoadData = true;
 

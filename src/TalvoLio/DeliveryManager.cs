@@ -467,7 +467,7 @@ namespace TalvoLio
             // life type) and the coins to the guild.
             AssetBuildData buildAsset = Singleton<AssetManager>.Instance.BuildList.FindKnightAction((short)(lifeType + 1));
             Singleton<BuildManager>.Instance.SetBuildExp(buildAsset._index, Singleton<BuildManager>.Instance.GetBuildExp(buildAsset._index) + sumExp, 0);
-            Singleton<GuildManager>.Instance.ChargeMoney((int)MONEY_TYPE.GOLD, sumGold, true, 0);
+            Singleton<GuildManager>.Instance.ChargeMoney((int)MONEY_TYPE.GOLD, sumGold, true, 1);
 
             SaveData();
             return true;
