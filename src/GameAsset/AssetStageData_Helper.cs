@@ -14,12 +14,12 @@ namespace GameAsset
         }
 
         // 코드 : 110 + 맵타입(2) + 챕터(2) + 스테이지(2), 보상코드는 스테이지 00
-        void RegistStage(short _index, int _mapType, short _mode, short _chapter, short _stage, short _level, int _map, int _boss, int _job, int _needHeart)
+        void RegistStage(short _index, int _mapType, short _mode, short _chapter, short _stage, short _level, int _map, int _boss, int _job, int _needHeart, int _condType = 0, int _job2 = 0, int _job3 = 0)
         {
             int code = 110000000 + _mapType * 10000 + _chapter * 100 + _stage;
             int map1 = new HiMapCode(_map % 25, 1, _map % 25 + 1)._code;
             int map2 = new HiMapCode((_map + 1) % 25, 1, (_map + 1) % 25 + 1)._code;
-            RegistData(code, code, _index, _mapType, _mode, _chapter, _stage, 0, _level, map1, map2, 0, _boss, _level * 10, _level * 100, code - _stage, 1, 0, 0, 0, _job, 0, 0, _needHeart);
+            RegistData(code, code, _index, _mapType, _mode, _chapter, _stage, 0, _level, map1, map2, 0, _boss, _level * 10, _level * 100, code - _stage, 1, _condType, 0, 0, _job, _job2, _job3, _needHeart);
         }
 
         public override void RegistryDefaultData()
@@ -32,10 +32,14 @@ namespace GameAsset
                 for (short stage = 1; stage <= 4; stage++)
                     RegistStage((short)((chapter - 1) * 4 + stage - 1), defMapType.Explorer2, 0, chapter, stage, (short)(chapter + 40), chapter + 12, 200001100 + (chapter - 1) % 16, 0, 5);
 
-            // 일일 던전 : 모드마다 하나
+            // 일일 던전 : 모드마다 하나. 특수 임무(모드 15~18)는 속성 하나의 세 직업 기사가 싸운다 (조건 1)
             short[] dailyMode = { 10, 11, 12, 13, 15, 16, 17, 18, 21, 22, 23 };
+            int[][] missionJobs = { new[] { 1, 3, 6 }, new[] { 2, 10, 11 }, new[] { 5, 8, 9 }, new[] { 4, 7, 12 } };
             for (short i = 0; i < dailyMode.Length; i++)
-                RegistStage(i, defMapType.Daily, dailyMode[i], 1, (short)(i + 1), 1, i, defMonCode.Boss0 + i, 0, MAX.DAILY_STAGE_HEART);
+            {
+                int[] jobs = dailyMode[i] >= 15 && dailyMode[i] <= 18 ? missionJobs[dailyMode[i] - 15] : new int[3];
+                RegistStage(i, defMapType.Daily, dailyMode[i], 1, (short)(i + 1), 1, i, defMonCode.Boss0 + i, jobs[0], MAX.DAILY_STAGE_HEART, jobs[0] > 0 ? 1 : 0, jobs[1], jobs[2]);
+            }
 
             // 디펜스, 아레나, 주간 던전 (모드 = 직업)
             RegistStage(0, defMapType.Weekly, GAMEMODE.DEFENSE, 1, 1, 10, 5, defMonCode.Boss5, 0, 0);
