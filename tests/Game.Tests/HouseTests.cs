@@ -334,6 +334,14 @@ public class HouseTests
 		Assert.True(GuildManager.Instance.GetGold() >= gold + 5000);
 		TestGame.Run("call UI_House.UIOn_DeliveryQuest", "wait 1", "call UI_DeliveryGuildItem.OnBtnClick_BuildLevelUp");
 		Assert.Equal(level + 1, builds.GetBuildLevel(build));
+
+		// The gold, the level and the exp left stand at the next login.
+		int exp = builds.GetBuildExp(build);
+		gold = GuildManager.Instance.GetGold();
+		TestGame.ToHouse();
+		Assert.Equal(gold, GuildManager.Instance.GetGold());
+		Assert.Equal(level + 1, builds.GetBuildLevel(build));
+		Assert.Equal(exp, builds.GetBuildExp(build));
 	}
 
 	[Fact]

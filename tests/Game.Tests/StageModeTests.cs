@@ -1,3 +1,4 @@
+using System.Linq;
 using GameAsset;
 using TalvoLio;
 using UnityEngine;
@@ -89,12 +90,19 @@ public class StageModeTests : System.IDisposable
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 30);
 		UI_Quest quest = TestGame.Open<UI_Quest>("Quest");
 		HiDailyDungeon dungeon = DailyDungeonManager.Instance.m_ltDailyDungeon[0];
+		// The first dungeon offered is the special mission of the first knight's jobs (mode 15): the
+		// player's knights of these jobs fight it.
+		dungeon.m_Data.m_Code = AssetManager.Instance.StageList.FindStage(defMapType.Daily, 1, 5)._code;
+		dungeon.UpdateLocalData();
 		quest.transform.Find("set_stage").GetChild(0).gameObject.SendMessage("OnClick");
 		TestGame.Run("wait 1", "call UI_Quest.StageStart");
 		ToStageScene();
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.Same(dungeon.m_Assset, StageManager.Instance.m_selectStageAsset);
-		Assert.InRange(StageManager.Instance.m_gameMode, GAMEMODE.RESCUE, GAMEMODE.RAID);
+		Assert.Equal(GAMEMODE.DUNGEON, StageManager.Instance.m_gameMode);
+		int[] jobs = { dungeon.m_Assset._jobType1, dungeon.m_Assset._jobType2, dungeon.m_Assset._jobType3 };
+		Assert.Equal(jobs.Count(job => KnightManager.Instance.FindJob((short)job) != null), TestGame.Active<UI_ingame>().portraits_ally.transform.childCount);
+		Assert.Contains(1, jobs);
 	}
 
 	[Fact]
