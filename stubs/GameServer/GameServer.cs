@@ -42,7 +42,7 @@ static class GameServer
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i i=23 i!arena" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i!gacha i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
@@ -295,12 +295,12 @@ static class GameServer
 	static GameAsset.AssetBuildData_Helper _buildTable = new GameAsset.AssetBuildData_Helper();
 	static GameAsset.AssetLoginReward_Helper _loginRewardTable = new GameAsset.AssetLoginReward_Helper();
 
-	/// The reward types (defRewardType) the server keeps, the guild packet's (4002) field of each money,
+	/// The reward types (defRewardType) the server keeps (hope points apart from the guild packet, which leaves them out), the guild packet's (4002) field of each money,
 	/// and the guild packet's params (25) of the presents: today's taken and its day, for the daily
 	/// present (reward kind 4) and the login present (59), which run over 28 days.
-	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
+	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20, RewardGachaPoint = 50;
 	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { RewardGold, 4 }, { RewardCash, 5 }, { RewardCoin, 6 }, { RewardRedCube, 23 } };
-	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28;
+	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28, FriendQuests = 10;
 	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
 
 	/// Reward kinds (4100 field 1) that change more than their list: a building worked, a material sold, a
@@ -390,6 +390,10 @@ static class GameServer
 		{
 			Msg heart = guild.All(24)[(int)(type - RewardHeart)];
 			SetAt(guild, 24, (int)(type - RewardHeart), Msg.Encode(Math.Max(Num(heart, 1) + count, 0), Num(heart, 2)));
+		}
+		else if (type == RewardGachaPoint)
+		{
+			self.GachaPoint += (int)count;
 		}
 		else if (type == RewardItem)
 		{
@@ -512,13 +516,15 @@ static class GameServer
 	}
 
 	/// The presents of a new day (GuildManager.OnTodayFirstLogin): today's is not yet taken, nor the login
-	/// present while its days have not all been taken.
+	/// present while its days have not all been taken; and the day's three friend quests (guild param 10,
+	/// as the cheat sets them beside the day's first login).
 	static void NewDayPresents(Account self)
 	{
 		Msg guild;
 		if (self.Saves.TryGetValue(4002, out guild) && guild.All(25).Count > PresentParams[PresentLogin][0])
 		{
 			SetAt(guild, 25, PresentParams[PresentToday][0], 0L);
+			SetAt(guild, 25, FriendQuests, 3L);
 			if (Num(guild.All(25)[PresentParams[PresentLogin][1]], 0) < _loginRewardTable.GetCount())
 			{
 				SetAt(guild, 25, PresentParams[PresentLogin][0], 0L);
@@ -542,8 +548,8 @@ static class GameServer
 	}
 
 	/// A guild level up the client saved (4002) or a clear gave (5001) since oldLevel: each new level's
-	/// row of the client's table (gold, cash, item) is granted and sent as a server reward (4101), as the
-	/// game leaves it to the server in network play (GuildManager.LevelupReward).
+	/// row of the client's table (gold, cash, item) and ten hope points are granted and sent as a server
+	/// reward (4101), as the game leaves it to the server in network play (GuildManager.LevelupReward).
 	static void LevelReward(Account self, long oldLevel)
 	{
 		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(Guild(self), 2); level++)
@@ -566,6 +572,7 @@ static class GameServer
 			{
 				rewards.Add(new long[] { row._rewardItemType, row._rewardCode, row._rewardCount });
 			}
+			rewards.Add(new long[] { RewardGachaPoint, 0, 10 });
 			var push = new Packet();
 			push.Int(GuildLevelReward);
 			push.Str(level.ToString());
@@ -878,6 +885,14 @@ static class GameServer
 					update.Int(0);
 					_pushes[self.SessionId] = new Queue<byte[]>(new[] { update.ToPackage(0, 0, string.Empty, 4102) });
 				}
+				// A story stage won is kept (4008, loaded by 2008) as the reward scene counts it: its best score and
+				// stars (1 to 3), one clear more.
+				if (won && clearMode == 0)
+				{
+					long stageId = Num(result, 2);
+					Msg kept = Saved(self, 4008).All(2).Find(s => Num(s, 1) == stageId);
+					SetRecord(Saved(self, 4008), 1, stageId, Msg.Encode(stageId, Math.Max(Num(kept, 2), Num(result, 7)), Math.Max(Num(kept, 3), Math.Clamp(Num(result, 6), 1, 3)), Num(kept, 4) + 1));
+				}
 				// A win's exp (the reply's addexp) and a PvP win's points are kept; the reply gives the points back.
 				if (won && clearMode != DefenceMode)
 				{
@@ -1168,6 +1183,7 @@ static class GameServer
 				Msg start;
 				return Value(self != null && self.Saves.TryGetValue(5000, out start) && start.Get(2) is long mode && mode == 10 ? "i!heart1" : "i!heart0", msg, c);
 			case "arena": return self != null ? self.ArenaIndex : 0;
+			case "gacha": return self != null ? self.GachaPoint : 0;
 			case "weekly": return self != null ? self.WeeklyCount : 0;
 			case "defence": return self != null ? self.DefenceCount : 0;
 			case "defencescore": return self != null ? self.DefenceScore : 0;
