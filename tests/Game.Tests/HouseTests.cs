@@ -92,7 +92,7 @@ public class HouseTests
 		TestGame.ToHouse();
 		GuildManager guild = GuildManager.Instance;
 		AssetGuildReward reward;
-		int gold = guild.GetGold(), rewardGold = 0;
+		int gold = guild.GetGold(), rewardGold = 0, bread = guild.GetData().gachaPoint, startLevel = guild.GetLevel();
 		do
 		{
 			reward = AssetManager.Instance.GuildReward.FindID(guild.GetLevel() + 1);
@@ -122,6 +122,8 @@ public class HouseTests
 		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
 		Assert.Equal(level, guild.GetLevel());
 		Assert.Equal(gold + rewardGold, guild.GetGold());
+		// Each level gives ten hope points (bread) besides, as the game's own level up does.
+		Assert.Equal(bread + 10 * (level - startLevel), (int)guild.GetData().gachaPoint);
 	}
 
 	[Fact]

@@ -141,5 +141,11 @@ public class StageModeTests : System.IDisposable
 			Commands.Wait(1f);
 		Assert.Equal(level, GuildManager.Instance.GetLevel());
 		Assert.Equal(stage._clearExp, GuildManager.Instance.GetExp());
+		// The server keeps the clear: a new start loads its stars back.
+		Commands.Wait(3f);
+		int stars = ScoreManager.Instance.GetBestStarCount(stage.ID);
+		TestGame.ToHouse();
+		Assert.InRange(stars, 1, 3);
+		Assert.Equal(stars, ScoreManager.Instance.GetBestStarCount(stage.ID));
 	}
 }
