@@ -295,9 +295,10 @@ static class GameServer
 	static GameAsset.AssetBuildData_Helper _buildTable = new GameAsset.AssetBuildData_Helper();
 	static GameAsset.AssetLoginReward_Helper _loginRewardTable = new GameAsset.AssetLoginReward_Helper();
 
-	/// The reward types (defRewardType) the server keeps (hope points apart from the guild packet, which leaves them out), the guild packet's (4002) field of each money,
-	/// and the guild packet's params (25) of the presents: today's taken and its day, for the daily
-	/// present (reward kind 4) and the login present (59), which run over 28 days.
+	/// The reward types (defRewardType) the server keeps (hope points apart, as the guild packet leaves them
+	/// out), the guild packet's (4002) field of each money, and the guild packet's params (25) of the
+	/// presents: today's taken and its day, for the daily present (reward kind 4) and the login present
+	/// (59), which run over 28 days; and param 10, the friend quests left.
 	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20, RewardGachaPoint = 50;
 	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { RewardGold, 4 }, { RewardCash, 5 }, { RewardCoin, 6 }, { RewardRedCube, 23 } };
 	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28, FriendQuests = 10;
