@@ -7,7 +7,7 @@ public enum eEquipSlot
     WEAPON = defEquipSlotType.Weapon,
     COSTUME_2 = defEquipSlotType.Costume2,
     COSTUME_3 = defEquipSlotType.Costume3,
-    ARMOR = defEquipSlotType.Wing,
+    ARMOR = defEquipSlotType.Costume3,
 }
 
 public enum eEquipType
