@@ -38,7 +38,7 @@ namespace GameAsset
             RegistStep(eTutorial.farming, 0, 4, 9);
             RegistStep(eTutorial.pvp, 1, 0, 10);            // 대인전은 길드 10 부터
             RegistStep(eTutorial.potion, 0, 5, 11);
-            RegistStep(eTutorial.drink, 0, 0, 11);
+            RegistStep(eTutorial.drink, 0, 0, 22);          // 길드 11, 22 보상 약재 (조합 5:1, 2개)
             RegistStep(eTutorial.shop, 0, 0, 12);           // 재료 상점 (건물 14)
             RegistStep(eTutorial.roullet, 0, 0, 13);        // 룰렛 (건물 15)
             RegistStep(eTutorial.desk, 0, 9, 14);
