@@ -155,10 +155,10 @@ public static class GameScenes
 		string[] languages = { "korean", "english", "japanese", "tagalog", "chinese1", "chinese2" };
 		for (int i = 0; i < languages.Length; i++)
 			Widgets["UI_Option/set_popup_language/" + languages[i]] = (typeof(UIButton), "SelectLanguage", i + 1);
-		// The game mode buttons, by the mode each enters.
 		// The house's four scroll buttons (the scroll of each index).
 		for (int i = 0; i < 4; i++)
 			Widgets["UI_House/set_boostItem/child0/child" + i] = (typeof(UIButton), "UseBoostItem", i);
+		// The game mode buttons, by the mode each enters.
 		string[] modes = { "set1/bt_pvp", "set1/bt_explore", "set2/bt_quest", "set2/bt_weekly", "set2/bt_defense", "set2/bt_arena" };
 		for (int i = 0; i < modes.Length; i++)
 			Widgets["UI_GameMode/" + modes[i]] = (typeof(UIButton), "SetMode", i);
