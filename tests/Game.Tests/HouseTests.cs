@@ -96,15 +96,14 @@ public class HouseTests
 		guild.SaveGameData(1);
 		Commands.Wait(1f);
 		TestGame.Run("call GameManager.MoveScene House", "wait 5");
+		// The player closes the screen the house opens on entering (the last game mode's, or the event shop).
+		UI_Control.Instance.CloseAllUI();
 		Transform icons = TestGame.Active<UI_House>().set_buildIcon.transform;
 		for (int i = 0; i < 60 && !icons.gameObject.activeInHierarchy; i++)
 			Commands.Wait(0.5f);
 		int id = BuildManager.Instance.m_ltBuildData.Find(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1).m_Assset.ID, place = 0;
 		while (icons.GetChild(place).GetChild(0).GetComponent<ButtonHelper>().index != id)
 			place++;
-		// The icon shows while its building is in the camera's view, which follows the walking knight.
-		for (int i = 0; i < 60 && !icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy; i++)
-			Commands.Wait(0.5f);
 		Assert.True(icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy);
 		TestGame.Run("click " + Commands.Path(icons) + "/" + place + "/child0", "wait 1");
 		var buildID = typeof(Cha_Control_House).GetField("buildID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
