@@ -918,18 +918,19 @@ static class GameServer
 				if (c.Result == 0 && IntField(c, "Type") == GmSendMail)
 				{
 					string[] countAndText = Field(c.Request, "Value3").Split('#', 2);
+					string text = countAndText.Length > 1 ? countAndText[1] : string.Empty;
 					Msg mails;
 					if (c.Target.Saves.TryGetValue(4009, out mails) == false)
 					{
 						c.Target.Saves[4009] = mails = new Msg();
 					}
 					long id = mails.All(2).Select(m => m.Get(1) is long n ? n : 0).DefaultIfEmpty(0).Max() + 1;
-					mails.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(id, MailSendGM, MailTypeGM, countAndText.Length > 1 ? countAndText[1] : string.Empty, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), IntField(c, "Value1"), IntField(c, "Value2"), int.Parse(countAndText[0]), 0)));
+					mails.Fields.Add(new KeyValuePair<int, object>(2, Msg.Encode(id, MailSendGM, MailTypeGM, text, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), IntField(c, "Value1"), IntField(c, "Value2"), int.Parse(countAndText[0]), 0)));
 					// The target's session is told its mail (2009) and the message (2504, a chat line from the operator).
 					Push(c.Target, Load(2009, c.Target));
 					var message = new Packet();
 					message.Int(ServerMessageChat);
-					message.Str(countAndText.Length > 1 ? countAndText[1] : string.Empty);
+					message.Str(text);
 					for (int i = 0; i < 5; i++)
 					{
 						message.Str(string.Empty);

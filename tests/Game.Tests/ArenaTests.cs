@@ -8,11 +8,6 @@ public class ArenaTests
 {
 	const int ArenaPlaces = 10;
 
-	static string Data<T>(T packet)
-	{
-		return System.Uri.EscapeDataString(System.Convert.ToBase64String(ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(packet)));
-	}
-
 	[Fact]
 	public void ArenaShowsItsPlacesAndAWinMovesThePlayerOn()
 	{
@@ -22,8 +17,8 @@ public class ArenaTests
 		foreach (string nick in new[] { "ArenaA", "ArenaB" })
 		{
 			OtherPlayer other = StageTests.Rival(nick);
-			other.Post("ActionId=4002&Data=" + Data(new CGuildPacket { _saveType = 100, _level = 1 }));
-			other.Post("ActionId=5001&Data=" + Data(new CStageClearPacket { modeType = 10, isClear = true }));
+			other.Post("ActionId=4002&Data=" + OtherPlayer.Data(new CGuildPacket { _saveType = 100, _level = 1 }));
+			other.Post("ActionId=5001&Data=" + OtherPlayer.Data(new CStageClearPacket { modeType = 10, isClear = true }));
 		}
 		TestGame.ToHouse();
 		StageTests.TeamOfThree();

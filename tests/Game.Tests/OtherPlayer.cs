@@ -43,6 +43,12 @@ public class OtherPlayer
 		Str(r);
 	}
 
+	// A packet as the client sends it in a save's Data field.
+	public static string Data<T>(T packet)
+	{
+		return System.Uri.EscapeDataString(System.Convert.ToBase64String(ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(packet)));
+	}
+
 	public byte[] Post(string fields)
 	{
 		var content = new StringContent("MsgId=1&Sid=" + Sid + "&Uid=" + Id + "&" + fields);

@@ -353,9 +353,7 @@ public class ShopTests
 		TestGame.ToHouse();
 		// Another player's defence game gives its score to the ranking (the PvP tests' rival, no new name in the arena).
 		var rival = new OtherPlayer("rival-Rival", "Rival");
-		var clear = new System.IO.MemoryStream();
-		ProtoBuf.Serializer.Serialize(clear, new PacketModel.CStageClearPacket { modeType = 13, score = 777 });
-		rival.Post("ActionId=5001&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(clear.ToArray())));
+		rival.Post("ActionId=5001&Data=" + OtherPlayer.Data(new PacketModel.CStageClearPacket { modeType = 13, score = 777 }));
 		PlayerPrefs.SetInt("rankingFactor", 1);
 		UI_Ranking screen = TestGame.Open<UI_Ranking>("Ranking");
 		Assert.Contains(Field<System.Collections.Generic.List<Packet_RankData>>(screen, "rankData"), r => r.Nickname == rival.Nick && r.PvpPoint == 777);

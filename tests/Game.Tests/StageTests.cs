@@ -127,8 +127,7 @@ public class StageTests
 		var team = new CKnightPacket { _saveType = 100 };
 		for (int i = 1; i <= 3; i++)
 			team.knightList.Add(new CKnightData { knightID = i, Code = 30001000 + i, Level = 1 });
-		byte[] data = ZyGames.Framework.Common.Serialization.ProtoBufUtils.serializerProtoObject(team);
-		rival.Post("ActionId=4003&Data=" + System.Uri.EscapeDataString(System.Convert.ToBase64String(data)));
+		rival.Post("ActionId=4003&Data=" + OtherPlayer.Data(team));
 		return rival;
 	}
 
