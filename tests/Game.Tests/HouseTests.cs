@@ -101,9 +101,14 @@ public class HouseTests
 		Transform icons = TestGame.Active<UI_House>().set_buildIcon.transform;
 		for (int i = 0; i < 60 && !icons.gameObject.activeInHierarchy; i++)
 			Commands.Wait(0.5f);
-		int id = BuildManager.Instance.m_ltBuildData.Find(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1).m_Assset.ID, place = 0;
+		var build = BuildManager.Instance.m_ltBuildData.Find(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1);
+		int id = build.m_Assset.ID, place = 0;
 		while (icons.GetChild(place).GetChild(0).GetComponent<ButtonHelper>().index != id)
 			place++;
+		// With three knights the house opens on the battle area; the building's shortcut brings the camera to it.
+		TestGame.Run("click " + Commands.Path(TestGame.Active<UI_House>().buildShortCuts.GetChild(0).Find(build.m_Assset._index.ToString())));
+		for (int i = 0; i < 20 && !icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy; i++)
+			Commands.Wait(0.5f);
 		Assert.True(icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy);
 		TestGame.Run("click " + Commands.Path(icons) + "/" + place + "/child0", "wait 1");
 		var buildID = typeof(Cha_Control_House).GetField("buildID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
