@@ -91,22 +91,24 @@ public class HouseTests
 	{
 		TestGame.ToHouse();
 		GuildManager guild = GuildManager.Instance;
-		while (!BuildManager.Instance.m_ltBuildData.Exists(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1))
+		System.Predicate<HiBuildData> built = b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1;
+		while (!BuildManager.Instance.m_ltBuildData.Exists(built))
 			guild.AddExp(guild.GetLevelupNeedExp(guild.GetLevel()) - guild.GetExp());
 		guild.SaveGameData(1);
 		Commands.Wait(1f);
 		TestGame.Run("call GameManager.MoveScene House", "wait 5");
 		// The player closes the screen the house opens on entering (the last game mode's, or the event shop).
 		UI_Control.Instance.CloseAllUI();
-		Transform icons = TestGame.Active<UI_House>().set_buildIcon.transform;
+		UI_House house = TestGame.Active<UI_House>();
+		Transform icons = house.set_buildIcon.transform;
 		for (int i = 0; i < 60 && !icons.gameObject.activeInHierarchy; i++)
 			Commands.Wait(0.5f);
-		var build = BuildManager.Instance.m_ltBuildData.Find(b => b.m_Data.m_level > 0 && b.m_Assset._buildType == 1);
+		HiBuildData build = BuildManager.Instance.m_ltBuildData.Find(built);
 		int id = build.m_Assset.ID, place = 0;
 		while (icons.GetChild(place).GetChild(0).GetComponent<ButtonHelper>().index != id)
 			place++;
-		// With three knights the house opens on the battle area; the building's shortcut brings the camera to it.
-		TestGame.Run("click " + Commands.Path(TestGame.Active<UI_House>().buildShortCuts.GetChild(0).Find(build.m_Assset._index.ToString())));
+		// With three or more knights the house opens on the battle area; the building's shortcut brings the camera to it.
+		TestGame.Run("click " + Commands.Path(house.buildShortCuts.GetChild(0).Find(build.m_Assset._index.ToString())));
 		for (int i = 0; i < 20 && !icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy; i++)
 			Commands.Wait(0.5f);
 		Assert.True(icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy);
