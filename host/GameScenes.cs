@@ -129,8 +129,10 @@ public static class GameScenes
 		for (int i = 0; i < 6; i++)
 			Widgets["UI_Shop/set_goods/goods" + i] = (typeof(UIButton), "BuyGoods", -1);
 		// The prefabs their rows and icons are copied from.
-		foreach (string field in new[] { "InvenGuildItem.bt_item", "UI_Present.bt_item", "UI_Present2.bt_item", "UI_Shop_Material.bt_item", "UI_Shop_Material.bt_item_small", "UI_Roulette.p_roulette", "UI_Quest.bt_portrait", "UI_Quest.bt_item", "UI_Quest.bt_stage", "UI_Dispatch.icon_portrait", "UI_Dispatch.icon_map", "UI_GuildLevelReward.bt_skill" })
+		foreach (string field in new[] { "InvenGuildItem.bt_item", "UI_Present.bt_item", "UI_Present2.bt_item", "UI_Shop_Material.bt_item", "UI_Shop_Material.bt_item_small", "UI_Roulette.p_roulette", "UI_Quest.bt_portrait", "UI_Quest.bt_item", "UI_Quest.bt_stage", "UI_Dispatch.icon_portrait", "UI_Dispatch.icon_map", "UI_GuildLevelReward.bt_skill", "UIPopupToastReward.item" })
 			PlayerLoop.Fields[field] = null;
+		// The popup that lists what a reward gave.
+		PlayerLoop.Prefabs["UI/set_popup_toast_reward"] = new[] { typeof(UIPopupToastReward) };
 		PlayerLoop.Prefabs["UI/set_Stage_Explore"] = new[] { typeof(UIStage_Explore) };
 		// The chapter map: its first child holds one panel per world, before the stage mark "ef".
 		PlayerLoop.Prefabs["UI/set_Stage_Explore/set_stage/worlds"] = new[] { typeof(UIPanel) };

@@ -128,6 +128,11 @@ public class SocialTests
 		TestGame.Run("call UI_MailBox.ConfirmMail " + index, "wait 1");
 
 		Assert.Equal(gold + 500, Singleton<GuildManager>.Instance.GetGold());
+		// The reward's popup lists the gold given, and closes by itself.
+		UIPopupToastReward popup = TestGame.Active<UIPopupToastReward>();
+		Assert.Equal("500", popup.set_reward.GetChild(0).GetChild(0).GetChild(1).GetComponent<UILabel>().text);
+		Commands.Wait(2f);
+		Assert.False(popup.gameObject.activeSelf);
 		Assert.Equal(count - 1, MailManager.Instance.GetMailCount());
 		MailManager.Instance.SendRequestMail(0, 0, 0);
 		Commands.Wait(0.1f);
