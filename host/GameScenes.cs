@@ -136,6 +136,17 @@ public static class GameScenes
 		PlayerLoop.Prefabs["UI/set_Stage_Explore"] = new[] { typeof(UIStage_Explore) };
 		// The chapter map: its first child holds one panel per world, before the stage mark "ef".
 		PlayerLoop.Prefabs["UI/set_Stage_Explore/set_stage/worlds"] = new[] { typeof(UIPanel) };
+		// A world's panel holds its stages' marks first (six in the first world, four in the second), each picking its stage;
+		// a mark holds its ground and star sprites and its name before "ef" joins the chosen one.
+		int[] stageCounts = { 6, 4 };
+		for (int w = 0; w < stageCounts.Length; w++)
+			for (int i = 0; i < stageCounts[w]; i++)
+			{
+				string mark = "UIStage_Explore/set_stage/worlds/child" + w + "/child0/child" + i;
+				Widgets[mark] = (typeof(UIButton), "SetStage", i + 1);
+				for (int j = 0; j < 3; j++)
+					Widgets[mark + "/child" + j] = (j < 2 ? typeof(UISprite) : typeof(UILabel), null, -1);
+			}
 		PlayerLoop.Prefabs["UI/set_Weekly"] = new[] { typeof(UIStage_Weekly) };
 		PlayerLoop.Prefabs["UI/set_Stage_Pvp"] = new[] { typeof(UIStage_Pvp) };
 		PlayerLoop.Prefabs["UI/set_Stage_Defense"] = new[] { typeof(UIStage_Defence) };

@@ -155,5 +155,13 @@ public class StageModeTests : System.IDisposable
 		TestGame.ToHouse();
 		Assert.InRange(stars, 1, 3);
 		Assert.Equal(stars, ScoreManager.Instance.GetBestStarCount(stage.ID));
+
+		// The map opens on the next stage: the player picks the cleared one by its mark (its chapter's, after a chapter's
+		// last stage) and plays it again.
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", stage._stageNum == 6 ? "call UIStage_Explore.ChapterPrev" : "",
+			"click UIPanel/set_Stage_Explore(Clone)/set_stage/worlds/child0/child0/child" + (stage._stageNum - 1), "call UIStage_Explore.StageStart");
+		ToStageScene();
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Equal(stage.ID, StageManager.Instance.m_selectStageAsset.ID);
 	}
 }
