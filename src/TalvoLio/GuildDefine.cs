@@ -64,7 +64,7 @@ namespace TalvoLio
 
 	public enum REWARD_TYPE
 	{
-		HOPE_POINT = defRewardType.GachaPoint,
+		HOPE_POINT = defRewardType.Heart,
 	}
 
 	public enum HEART_TYPE

@@ -30,7 +30,7 @@ namespace TalvoLio
 			DISPATCH = 31,
 		}
 
-		const int WORK_BUILDING = 3;
+		const int WORK_BUILDING = 3, CHAPTER_REPEAT = 15, KNIGHT_GIFT = 44;
 
 		// SetCallbackAction 으로 정해 두면 콜백 없이 부른 다음 Create 가 쓴다.
 		Action m_callbackAction;
@@ -157,17 +157,23 @@ namespace TalvoLio
 				ShowReward(ltGet);
 		}
 
-		// 건물 일(reqType 3): 건물 코드, 기사 코드, 남은 기력, 남은 포인트 (네트워크면 서버가 센 값).
-		void ApplyWork(int _reqType, string _buildCode, string _knightCode, string _energy, string _point)
+		// 응답이 정하는 값 (네트워크면 서버가 센 값). 건물 일(reqType 3): 건물 코드, 기사 코드, 남은 기력, 남은 포인트.
+		// 챕터 반복 보상(15): 챕터, 남은 클리어 횟수. 기사 선물(44): 기사 코드, 오늘은 받았다.
+		void ApplyWork(int _reqType, string _param, string _result1, string _result2, string _result3)
 		{
+			if (_reqType == CHAPTER_REPEAT)
+				Singleton<GuildManager>.Instance.SetChapterClearCount(int.Parse(_param), int.Parse(_result1), false);
+			KnightPlayer gifted = (_reqType == KNIGHT_GIFT) ? Singleton<KnightManager>.Instance.FindCode(int.Parse(_param)) : null;
+			if (gifted != null)
+				gifted.SetMissionReward(true, false);
 			if (_reqType != WORK_BUILDING)
 				return;
-			KnightPlayer knight = Singleton<KnightManager>.Instance.FindCode(int.Parse(_knightCode));
+			KnightPlayer knight = Singleton<KnightManager>.Instance.FindCode(int.Parse(_result1));
 			if (knight != null)
-				knight.SetActionEnergy(int.Parse(_energy), 0);
-			HiBuildData build = Singleton<BuildManager>.Instance.FindCode(int.Parse(_buildCode));
+				knight.SetActionEnergy(int.Parse(_result2), 0);
+			HiBuildData build = Singleton<BuildManager>.Instance.FindCode(int.Parse(_param));
 			if (build != null)
-				Singleton<BuildManager>.Instance.SetBuildPoint(build, int.Parse(_point), (int)eDATA_SAVE_TYPE.LOCAL_ONLY);
+				Singleton<BuildManager>.Instance.SetBuildPoint(build, int.Parse(_result3), (int)eDATA_SAVE_TYPE.LOCAL_ONLY);
 		}
 
 		// 차감되는 재화/아이템이 충분한지.
@@ -209,12 +215,12 @@ namespace TalvoLio
 				case defRewardType.Cash:
 				case defRewardType.Coin:
 				case defRewardType.RedCube:
-					bGet = Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, 0);
+					bGet = Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, _isSave ? 1 : 0);
 					break;
 
 				case defRewardType.Heart:
 					Singleton<GuildManager>.Instance.SetHeartCount(defHeartIndex.Stage, Singleton<GuildManager>.Instance.GetHeartCount(defHeartIndex.Stage) + _count);
-					bGet = Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, 0);
+					bGet = Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, _isSave ? 1 : 0);
 					break;
 
 				case defRewardType.PvpHeart:

@@ -42,7 +42,7 @@ static class GameServer
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 * * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i!gacha i=23 i!arena" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 @2002 *1( i=0 ) @4002 * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
@@ -289,25 +289,29 @@ static class GameServer
 	const int UseFriend = 10, SendItem = 11, RecvItem = 12;
 
 	/// The client's own tables, filled as the client fills them: a material's sell gold, a guild level's
-	/// reward row, a building's type and energy, and the login rewards.
+	/// reward row, a building's type and energy, the login rewards and a chapter's rewards.
 	static GameAsset.AssetItemData_Helper _itemTable = new GameAsset.AssetItemData_Helper();
 	static GameAsset.AssetGuildReward_Helper _guildRewardTable = new GameAsset.AssetGuildReward_Helper();
 	static GameAsset.AssetBuildData_Helper _buildTable = new GameAsset.AssetBuildData_Helper();
 	static GameAsset.AssetLoginReward_Helper _loginRewardTable = new GameAsset.AssetLoginReward_Helper();
+	static GameAsset.AssetChapterReward_Helper _chapterRewardTable = new GameAsset.AssetChapterReward_Helper();
 
-	/// The reward types (defRewardType) the server keeps (hope points apart, as the guild packet leaves them
-	/// out), the guild packet's (4002) field of each money, and the guild packet's params (25) of the
+	/// The reward types (defRewardType) the server keeps, the guild packet's (4002) field of each money, and the guild packet's params (25) of the
 	/// presents: today's taken and its day, for the daily present (reward kind 4) and the login present
 	/// (59), which run over 28 days; and param 10, the friend quests left.
-	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20, RewardGachaPoint = 50;
+	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
 	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { RewardGold, 4 }, { RewardCash, 5 }, { RewardCoin, 6 }, { RewardRedCube, 23 } };
 	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28, FriendQuests = 10;
 	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
 
 	/// Reward kinds (4100 field 1) that change more than their list: a building worked, a material sold, a
-	/// guild mission taken (its flag), a knight's level, grade and weapon up, and the guild level's reward
-	/// the server sends (4101) on a level up.
-	const int WorkBuilding = 3, SellMaterial = 21, GuildMission = 40, KnightLevelUp = 24, KnightGradeUp = 25, KnightWeaponUp = 43, GuildLevelReward = 19;
+	/// guild mission taken (its flag), a knight's level, grade and weapon up, a chapter's repeat reward, the
+	/// main knight's gift, and the guild level's reward the server sends (4101) on a level up.
+	const int WorkBuilding = 3, SellMaterial = 21, GuildMission = 40, KnightLevelUp = 24, KnightGradeUp = 25, KnightWeaponUp = 43, ChapterRepeat = 15, KnightGift = 44, GuildLevelReward = 19;
+
+	/// The story clears a chapter's repeat reward takes (UIStage_Explore.ChapterRepeatReward), and the
+	/// knight packet's (4003) field of the day's gift taken (MissionReward).
+	const int RepeatClears = 5, GiftTaken = 11;
 
 	/// A PvP win's points (the client's reward scene counts 5 for a win, none for a defeat).
 	const int PvpWinPoints = 5;
@@ -392,10 +396,6 @@ static class GameServer
 			Msg heart = guild.All(24)[(int)(type - RewardHeart)];
 			SetAt(guild, 24, (int)(type - RewardHeart), Msg.Encode(Math.Max(Num(heart, 1) + count, 0), Num(heart, 2)));
 		}
-		else if (type == RewardGachaPoint)
-		{
-			self.GachaPoint += (int)count;
-		}
 		else if (type == RewardItem)
 		{
 			long total = Saved(self, 4004).All(2).Where(i => Num(i, 1) == code).Select(i => Num(i, 2)).FirstOrDefault() + count;
@@ -429,10 +429,25 @@ static class GameServer
 	{
 		long kind = Num(reward, 1);
 		string param = Text(reward, 4);
-		if (kind == WorkBuilding && Work(self, reward, param) == false)
+		if (kind == WorkBuilding && Work(self, reward, param) == false || kind == ChapterRepeat && ChapterClears(self, int.Parse(param), 0) < RepeatClears)
 		{
 			c.Result = BadRequest;
 			return;
+		}
+		// A chapter's repeat reward: its rows of the client's table (clear type 1) for five of its clears; the
+		// clears left go back as resultStr1 (field 5).
+		for (int i = 0; kind == ChapterRepeat && i < _chapterRewardTable.GetCount(); i++)
+		{
+			GameAsset.AssetChapterReward row = _chapterRewardTable[i];
+			if (row._chapterNum == int.Parse(param) && row._clearType == 1)
+			{
+				reward.Fields.Add(new KeyValuePair<int, object>(8, Msg.Encode(row._rewardType, row._rewardCode, row._rewardValue, 0, string.Empty)));
+			}
+		}
+		if (kind == ChapterRepeat)
+		{
+			reward.Fields.RemoveAll(f => f.Key == 5);
+			reward.Fields.Add(new KeyValuePair<int, object>(5, Encoding.UTF8.GetBytes(ChapterClears(self, int.Parse(param), -RepeatClears).ToString())));
 		}
 		var granted = new List<byte[]>();
 		foreach (Msg r in reward.All(8))
@@ -471,6 +486,15 @@ static class GameServer
 			if (knight != null)
 			{
 				SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(field, Math.Min(Num(knight, field) + 1, kind == KnightLevelUp ? short.MaxValue : kind == KnightGradeUp ? 12 : 49)));
+			}
+		}
+		else if (kind == KnightGift)
+		{
+			// The main knight's gift is taken until the day's first login.
+			Msg knight = Saved(self, 4003).All(2).Find(k => Convert.ToString(Num(k, 2)) == param);
+			if (knight != null)
+			{
+				SetRecord(Saved(self, 4003), 2, Num(knight, 2), knight.With(GiftTaken, 1));
 			}
 		}
 		reward.Fields.RemoveAll(f => f.Key == 8);
@@ -517,11 +541,15 @@ static class GameServer
 	}
 
 	/// The presents of a new day (GuildManager.OnTodayFirstLogin): today's is not yet taken, nor the login
-	/// present while its days have not all been taken; and the day's three friend quests (guild param 10,
-	/// as the cheat sets them beside the day's first login).
+	/// present while its days have not all been taken, nor each knight's gift; and the day's three friend
+	/// quests (guild param 10, as the cheat sets them beside the day's first login).
 	static void NewDayPresents(Account self)
 	{
-		Msg guild;
+		Msg guild, knights;
+		foreach (Msg knight in self.Saves.TryGetValue(4003, out knights) ? knights.All(2) : new List<Msg>())
+		{
+			SetRecord(knights, 2, Num(knight, 2), knight.With(GiftTaken, 0));
+		}
 		if (self.Saves.TryGetValue(4002, out guild) && guild.All(25).Count > PresentParams[PresentLogin][0])
 		{
 			SetAt(guild, 25, PresentParams[PresentToday][0], 0L);
@@ -531,6 +559,20 @@ static class GameServer
 				SetAt(guild, 25, PresentParams[PresentLogin][0], 0L);
 			}
 		}
+	}
+
+	/// Adds add to the story clears of a chapter (ScoreManager.ClearChapter), kept as the account's save
+	/// 2002 (field 1, one count a chapter from the first, loaded by 2002), and gives the count.
+	static long ChapterClears(Account self, int chapter, long add)
+	{
+		Msg clears = Saved(self, 2002);
+		for (int n = clears.All(1).Count; n < chapter; n++)
+		{
+			clears.Fields.Add(new KeyValuePair<int, object>(1, 0L));
+		}
+		long count = Num(clears.All(1)[chapter - 1], 0) + add;
+		SetAt(clears, 1, chapter - 1, count);
+		return count;
 	}
 
 	/// A clear's exp added to the saved guild (4002) as the client's GuildManager.AddExp counts it: a level
@@ -549,7 +591,7 @@ static class GameServer
 	}
 
 	/// A guild level up the client saved (4002) or a clear gave (5001) since oldLevel: each new level's
-	/// row of the client's table (gold, cash, item) and ten hope points are granted and sent as a server
+	/// row of the client's table (gold, cash, item) and ten bread (stage hearts) are granted and sent as a server
 	/// reward (4101), as the game leaves it to the server in network play (GuildManager.LevelupReward).
 	static void LevelReward(Account self, long oldLevel)
 	{
@@ -573,7 +615,7 @@ static class GameServer
 			{
 				rewards.Add(new long[] { row._rewardItemType, row._rewardCode, row._rewardCount });
 			}
-			rewards.Add(new long[] { RewardGachaPoint, 0, 10 });
+			rewards.Add(new long[] { RewardHeart, 0, 10 });
 			var push = new Packet();
 			push.Int(GuildLevelReward);
 			push.Str(level.ToString());
@@ -887,10 +929,14 @@ static class GameServer
 					_pushes[self.SessionId] = new Queue<byte[]>(new[] { update.ToPackage(0, 0, string.Empty, 4102) });
 				}
 				// A story stage won is kept (4008, loaded by 2008) as the reward scene counts it: its best score and
-				// stars (1 to 3), one clear more.
+				// stars (1 to 3), one clear more, and one more for its chapter on the main story's map.
 				if (won && clearMode == 0)
 				{
 					long stageId = Num(result, 2);
+					if (stageId / 10000 % 100 == 1)
+					{
+						ChapterClears(self, (int)(stageId / 100 % 100), 1);
+					}
 					Msg kept = Saved(self, 4008).All(2).Find(s => Num(s, 1) == stageId);
 					SetRecord(Saved(self, 4008), 1, stageId, Msg.Encode(stageId, Math.Max(Num(kept, 2), Num(result, 7)), Math.Max(Num(kept, 3), Math.Clamp(Num(result, 6), 1, 3)), Num(kept, 4) + 1));
 				}
@@ -1185,7 +1231,6 @@ static class GameServer
 				Msg start;
 				return Value(self != null && self.Saves.TryGetValue(5000, out start) && start.Get(2) is long mode && mode == 10 ? "i!heart1" : "i!heart0", msg, c);
 			case "arena": return self != null ? self.ArenaIndex : 0;
-			case "gacha": return self != null ? self.GachaPoint : 0;
 			case "weekly": return self != null ? self.WeeklyCount : 0;
 			case "defence": return self != null ? self.DefenceCount : 0;
 			case "defencescore": return self != null ? self.DefenceScore : 0;

@@ -19,8 +19,6 @@ class Account
 	// The last defence score and the best one.
 	public int DefenceScore, DefenceBest;
 	public int ArenaIndex = 1;
-	// The hope points (bread) rewards gave, which the client's guild save leaves out.
-	public int GachaPoint;
 	public DateTime LastLogin, GameLogin;
 	public Dictionary<int, Msg> Saves = new Dictionary<int, Msg>();
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using EvvafenStd;
 using GameAsset;
 using TalvoLio;
@@ -123,7 +125,7 @@ public class HouseTests
 		TestGame.ToHouse();
 		GuildManager guild = GuildManager.Instance;
 		AssetGuildReward reward;
-		int gold = guild.GetGold(), rewardGold = 0, bread = guild.GetData().gachaPoint, startLevel = guild.GetLevel();
+		int gold = guild.GetGold(), rewardGold = 0, bread = guild.GetHeartCount(defHeartIndex.Stage), startLevel = guild.GetLevel();
 		do
 		{
 			reward = AssetManager.Instance.GuildReward.FindID(guild.GetLevel() + 1);
@@ -153,8 +155,33 @@ public class HouseTests
 		Assert.Equal(reward._buildLevel, BuildManager.Instance.GetBuildLevel(index));
 		Assert.Equal(level, guild.GetLevel());
 		Assert.Equal(gold + rewardGold, guild.GetGold());
-		// Each level gives ten hope points (bread) besides, as the game's own level up does.
-		Assert.Equal(bread + 10 * (level - startLevel), (int)guild.GetData().gachaPoint);
+		// Each level gives ten bread (stage hearts) besides, as its popup shows.
+		Assert.Equal(bread + 10 * (level - startLevel), guild.GetHeartCount(defHeartIndex.Stage));
+	}
+
+	// A knight picked as the main knight gives its gift once a day: the server keeps it taken across a new start.
+	[Fact]
+	public void KnightGiftComesOnceADay()
+	{
+		TestGame.ToHouse();
+		KnightManager knights = KnightManager.Instance;
+		Func<bool> allGiven = () => Enumerable.Range(0, knights.GetCount()).All(i => knights.ltKnightPlayer[i].GetMissionReward());
+		for (int i = 0; i < 4 * knights.GetCount() && !allGiven(); i++)
+		{
+			TestGame.Active<Cha_Control_House>().SelectMainKnight(knights.ltKnightPlayer[i % knights.GetCount()], false);
+			Commands.Wait(3f);
+		}
+		Assert.True(allGiven());
+		TestGame.ToHouse();
+		Assert.True(allGiven());
+		int gold = GuildManager.Instance.GetGold(), coin = GuildManager.Instance.GetCoin();
+		for (int i = 0; i < knights.GetCount(); i++)
+		{
+			TestGame.Active<Cha_Control_House>().SelectMainKnight(knights.ltKnightPlayer[i], false);
+			Commands.Wait(3f);
+		}
+		Assert.Equal(gold, GuildManager.Instance.GetGold());
+		Assert.Equal(coin, GuildManager.Instance.GetCoin());
 	}
 
 	[Fact]

@@ -228,6 +228,11 @@ public class OptionTests
 		UI_flagList flags = OpenFlags();
 		int gems = GuildManager.Instance.GetCash() + ((GuildManager.Instance.GetGuildFlag() & 1) == 0 ? 1 : 0);
 		flags.transform.GetChild(0).GetChild(0).gameObject.SendMessage("OnClick");
+		// The unlock's reward stands after the game is opened again, though the guild was saved before its reply.
+		TestGame.Run("wait 1");
+		TestGame.ToHouse();
+		Assert.Equal(gems, GuildManager.Instance.GetCash());
+		OpenFlags().transform.GetChild(0).GetChild(0).gameObject.SendMessage("OnClick");
 		TestGame.Run("call UI_flagList.ChangeFlag", "wait 1");
 		Assert.Equal(0, GuildManager.Instance.GetIconIndex());
 		Assert.Equal(1L, GuildManager.Instance.GetGuildFlag() & 1);

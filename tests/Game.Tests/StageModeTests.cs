@@ -130,6 +130,48 @@ public class StageModeTests : System.IDisposable
 		Assert.NotNull(TestGame.Active<UIStage_Explore>());
 	}
 
+	// Five story clears of a chapter, kept by the server across a new start, give its repeat reward once: the chapter's
+	// rows of the game's table, five clears taken.
+	[Fact]
+	public void ChapterRepeatRewardComesForFiveClears()
+	{
+		ToHouse();
+		GuildManager guild = GuildManager.Instance;
+		guild.SetHeartCount(defHeartIndex.Stage, 30);
+		guild.SaveGameData(1);
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.StageStart");
+		ToStageScene();
+		int chapter = StageManager.Instance.m_selectStageAsset._chapterNum;
+		while (true)
+		{
+			Commands.Wait(3f);
+			TestGame.Active<Cha_Control>().StageClear();
+			for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
+				Commands.Wait(1f);
+			Commands.Wait(3f);
+			if (guild.GetChapterClearCount(chapter) >= 5)
+				break;
+			TestGame.Run("call UI_Reward.ToRetryStage");
+			ToStageScene();
+		}
+		int clears = guild.GetChapterClearCount(chapter);
+		TestGame.ToHouse();
+		Assert.Equal(clears, guild.GetChapterClearCount(chapter));
+
+		int gold = guild.GetGold(), rewardGold = 0;
+		for (int i = 0; i < AssetManager.Instance.ChapterReward.GetCount(); i++)
+		{
+			AssetChapterReward row = AssetManager.Instance.ChapterReward[i];
+			rewardGold += row._chapterNum == chapter && row._clearType == 1 && row._rewardType == defRewardType.Gold ? row._rewardValue : 0;
+		}
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.ChapterRepeatReward " + chapter, "wait 2",
+			"call UIStage_Explore.ChapterRepeatReward " + chapter, "wait 2");
+		Assert.Equal(clears - 5, guild.GetChapterClearCount(chapter));
+		Assert.Equal(gold + rewardGold, guild.GetGold());
+		TestGame.ToHouse();
+		Assert.Equal(clears - 5, guild.GetChapterClearCount(chapter));
+	}
+
 	[Fact]
 	public void StageStartTakesTheStagesHeartsOnTheServerAndItsClearGivesTheStagesExp()
 	{
