@@ -763,10 +763,11 @@ static class GameServer
 			case 2101:
 				c.Other = true;
 				c.Target = _accounts.Find(a => a.Id == IntField(c, "FriendUserId") || (a.NickName.Length > 0 && a.NickName == Field(c.Request, "FriendNickName")));
-				// Request 3 looks for a PvP opponent: any other player with a name.
+				// Request 3 looks for a PvP opponent: any other player with a name and a team of three knights or
+				// more, as the game shows no rival with fewer (PvpManager).
 				if (IntField(c, "RequestType") == 3)
 				{
-					List<Account> others = _accounts.FindAll(a => a != self && a.NickName.Length > 0);
+					List<Account> others = _accounts.FindAll(a => a != self && a.NickName.Length > 0 && (int)KnightValue(a, "knights") >= 3);
 					c.Target = others.Count > 0 ? others[_random.Next(others.Count)] : null;
 				}
 				c.Result = c.Target == null ? FindNotGameUser : 0;
