@@ -33,7 +33,7 @@ static class GameServer
 
 	const string Knight = "l=1 i=2 s=3 i=4 h=5 h=6 l=7 i=8 i=9 s=10 b=11 b=12 l=13 i i i";
 	const string Friend = "i=1 i=2 s=3 i=4 i=5 i=7 l=6 i=8 i=9";
-	const string OtherUser = "s!tnick @4002 i=21 i=2 i=12 l!tlogin i i";
+	const string OtherUser = "s!tnick @4002 i=21 i=2 i=12 l!tlogin i!bestjob i!bestlevel";
 
 	static Dictionary<int, string> _layouts = new Dictionary<int, string>
 	{
@@ -264,7 +264,7 @@ static class GameServer
 		{
 			friend.Saves.TryGetValue(4002, out guild);
 			guild = guild ?? new Msg();
-			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0)));
+			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0, KnightValue(friend, "bestjob"), KnightValue(friend, "bestlevel"))));
 		}
 	}
 
@@ -1104,8 +1104,9 @@ static class GameServer
 
 	/// The client's knight table: code 300010NN is job NN, and each job's attack power. A ranking row
 	/// gives an account's best knight (the highest level, the first of them), the count of its knights
-	/// and their attack at their level as KnightPlayer.GetKnightAttack counts it, weapons aside. VIP
-	/// points come only with purchases, which are never confirmed here: the rows give none.
+	/// and their attack at their level as KnightPlayer.GetKnightAttack counts it, weapons aside; another
+	/// player's row and a friend entry give the best knight as the main one, which only its device knows.
+	/// VIP points come only with purchases, which are never confirmed here: the rows give none.
 	static readonly int[] KnightAttackPow = { 48, 67, 44, 45, 58, 39, 58, 50, 50, 42, 67, 47 };
 
 	static object KnightValue(Account account, string name)
