@@ -555,6 +555,7 @@ static class GameServer
 	{
 		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(Guild(self), 2); level++)
 		{
+			FullEnergy(self);
 			GameAsset.AssetGuildReward row = _guildRewardTable.FindID((int)level);
 			if (row == null)
 			{
@@ -597,6 +598,18 @@ static class GameServer
 				_pushes[self.SessionId] = queue = new Queue<byte[]>();
 			}
 			queue.Enqueue(push.ToPackage(0, 0, string.Empty, 4101));
+		}
+	}
+
+	/// Every knight's energy full as the guild level up sets it on the device (GuildManager.LevelupReward,
+	/// KnightPlayer.SetActionEnergy): 100, no charge time.
+	static void FullEnergy(Account self)
+	{
+		Msg knights;
+		foreach (Msg knight in self.Saves.TryGetValue(4003, out knights) ? knights.All(2) : new List<Msg>())
+		{
+			knight.With(6, 100);
+			SetRecord(knights, 1, Num(knight, 1), knight.With(7, 0));
 		}
 	}
 
