@@ -533,6 +533,16 @@ static class GameServer
 		}
 	}
 
+	/// The friend quests left (guild param 10) are counted here alone: a guild save of the client, which never
+	/// lowers them, leaves them as they were.
+	static void KeepFriendQuests(Account self, Msg old)
+	{
+		if (old.All(25).Count > FriendQuests && Guild(self).All(25).Count > FriendQuests)
+		{
+			SetAt(Guild(self), 25, FriendQuests, Num(old.All(25)[FriendQuests], 0));
+		}
+	}
+
 	/// A clear's exp added to the saved guild (4002) as the client's GuildManager.AddExp counts it: a level
 	/// up at each level's exp of the client's table, none past level 100.
 	static void AddExp(Account self, long add)
@@ -745,6 +755,7 @@ static class GameServer
 					if (self.LastLogin.Date != self.GameLogin.Date)
 					{
 						SetFriendFlag(self, 0, SendItem, 0);
+						SetFriendFlag(self, 0, UseFriend, 0);
 						self.WeeklyCount = WeeklyPerDay;
 						self.DefenceCount = DefencePerDay;
 						self.Saves[2011] = NewDailyAchives();
@@ -819,7 +830,13 @@ static class GameServer
 				}
 				else if (bread == 5)
 				{
+					// A friend game spends one of the day's friend quests (guild param 10).
 					SetFriendFlag(self, to, UseFriend, 1);
+					Msg quests = Guild(self);
+					if (quests.All(25).Count > FriendQuests)
+					{
+						SetAt(quests, 25, FriendQuests, Math.Max(Num(quests.All(25)[FriendQuests], 0) - 1, 0));
+					}
 				}
 				break;
 			case 5000:
@@ -1014,6 +1031,7 @@ static class GameServer
 			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys);
 			if (saveId == 4002 && old != null)
 			{
+				KeepFriendQuests(self, old);
 				LevelReward(self, Num(old, 2));
 			}
 		}
