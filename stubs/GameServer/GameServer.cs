@@ -135,9 +135,9 @@ static class GameServer
 		}
 	}
 
-	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
-	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
-	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
+	/// The GM command (10000): its types that act here (send a mail with a reward, user count, the cheat's
+	/// full hearts), and the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
+	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, GmMaxHeart = 101, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
 
 	/// The operators' GM level (GM.GMLv.Master), the error of a GM command from anyone else, and the
 	/// server message (2504) type the client shows as a chat line.
@@ -944,8 +944,16 @@ static class GameServer
 					return new Packet().ToPackage(NoPermission, msgId, "not an operator", actionId);
 				}
 				c.Other = true;
-				c.Target = _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
+				// A command with no target is the operator's own (the cheat screen's).
+				c.Target = Field(c.Request, "Target").Length == 0 ? self : _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
 				c.Result = c.Target == null && IntField(c, "Type") != GmUserCount ? FindNotGameUser : 0;
+				if (c.Result == 0 && IntField(c, "Type") == GmMaxHeart)
+				{
+					// Both hearts at their cap, no charge time, as the cheat sets them on the device (GuildData.InitHeartData).
+					Msg hearts = Guild(c.Target);
+					hearts.Fields.RemoveAll(f => f.Key == 24);
+					hearts.Fields.AddRange(HeartMax.Select(max => new KeyValuePair<int, object>(24, Msg.Encode(max, 0))));
+				}
 				if (c.Result == 0 && IntField(c, "Type") == GmSendMail)
 				{
 					string[] countAndText = Field(c.Request, "Value3").Split('#', 2);
