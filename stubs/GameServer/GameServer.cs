@@ -33,7 +33,7 @@ static class GameServer
 
 	const string Knight = "l=1 i=2 s=3 i=4 h=5 h=6 l=7 i=8 i=9 s=10 b=11 b=12 l=13 i i i";
 	const string Friend = "i=1 i=2 s=3 i=4 i=5 i=7 l=6 i=8 i=9";
-	const string OtherUser = "s!tnick @4002 i=21 i=2 i=12 l!tlogin i i";
+	const string OtherUser = "s!tnick @4002 i=21 i=2 i=12 l!tlogin i!bestjob i!bestlevel";
 
 	static Dictionary<int, string> _layouts = new Dictionary<int, string>
 	{
@@ -135,9 +135,9 @@ static class GameServer
 		}
 	}
 
-	/// The GM command (10000): its types that act here (send a mail with a reward, user count), and
-	/// the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
-	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
+	/// The GM command (10000): its types that act here (send a mail with a reward, user count, the cheat's
+	/// full hearts), and the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
+	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, GmMaxHeart = 101, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
 
 	/// The operators' GM level (GM.GMLv.Master), the error of a GM command from anyone else, and the
 	/// server message (2504) type the client shows as a chat line.
@@ -264,7 +264,7 @@ static class GameServer
 		{
 			friend.Saves.TryGetValue(4002, out guild);
 			guild = guild ?? new Msg();
-			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0)));
+			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0, KnightValue(friend, "bestjob"), KnightValue(friend, "bestlevel"))));
 		}
 	}
 
@@ -575,6 +575,16 @@ static class GameServer
 		return count;
 	}
 
+	/// The friend quests left (guild param 10) are counted here alone: a guild save of the client, which never
+	/// lowers them, leaves them as they were.
+	static void KeepFriendQuests(Account self, Msg old)
+	{
+		if (old.All(25).Count > FriendQuests && Guild(self).All(25).Count > FriendQuests)
+		{
+			SetAt(Guild(self), 25, FriendQuests, Num(old.All(25)[FriendQuests], 0));
+		}
+	}
+
 	/// A clear's exp added to the saved guild (4002) as the client's GuildManager.AddExp counts it: a level
 	/// up at each level's exp of the client's table, none past level 100.
 	static void AddExp(Account self, long add)
@@ -597,6 +607,7 @@ static class GameServer
 	{
 		for (long level = oldLevel + 1; oldLevel > 0 && level <= Num(Guild(self), 2); level++)
 		{
+			FullEnergy(self);
 			GameAsset.AssetGuildReward row = _guildRewardTable.FindID((int)level);
 			if (row == null)
 			{
@@ -639,6 +650,18 @@ static class GameServer
 				_pushes[self.SessionId] = queue = new Queue<byte[]>();
 			}
 			queue.Enqueue(push.ToPackage(0, 0, string.Empty, 4101));
+		}
+	}
+
+	/// Every knight's energy full as the guild level up sets it on the device (GuildManager.LevelupReward,
+	/// KnightPlayer.SetActionEnergy): 100, no charge time.
+	static void FullEnergy(Account self)
+	{
+		Msg knights;
+		foreach (Msg knight in self.Saves.TryGetValue(4003, out knights) ? knights.All(2) : new List<Msg>())
+		{
+			knight.With(6, 100);
+			SetRecord(knights, 1, Num(knight, 1), knight.With(7, 0));
 		}
 	}
 
@@ -774,6 +797,7 @@ static class GameServer
 					if (self.LastLogin.Date != self.GameLogin.Date)
 					{
 						SetFriendFlag(self, 0, SendItem, 0);
+						SetFriendFlag(self, 0, UseFriend, 0);
 						self.WeeklyCount = WeeklyPerDay;
 						self.DefenceCount = DefencePerDay;
 						self.Saves[2011] = NewDailyAchives();
@@ -805,10 +829,11 @@ static class GameServer
 			case 2101:
 				c.Other = true;
 				c.Target = _accounts.Find(a => a.Id == IntField(c, "FriendUserId") || (a.NickName.Length > 0 && a.NickName == Field(c.Request, "FriendNickName")));
-				// Request 3 looks for a PvP opponent: any other player with a name.
+				// Request 3 looks for a PvP opponent: any other player with a name and a team of three knights or
+				// more, as the game shows no rival with fewer (PvpManager).
 				if (IntField(c, "RequestType") == 3)
 				{
-					List<Account> others = _accounts.FindAll(a => a != self && a.NickName.Length > 0);
+					List<Account> others = _accounts.FindAll(a => a != self && a.NickName.Length > 0 && (int)KnightValue(a, "knights") >= 3);
 					c.Target = others.Count > 0 ? others[_random.Next(others.Count)] : null;
 				}
 				c.Result = c.Target == null ? FindNotGameUser : 0;
@@ -847,7 +872,13 @@ static class GameServer
 				}
 				else if (bread == 5)
 				{
+					// A friend game spends one of the day's friend quests (guild param 10).
 					SetFriendFlag(self, to, UseFriend, 1);
+					Msg quests = Guild(self);
+					if (quests.All(25).Count > FriendQuests)
+					{
+						SetAt(quests, 25, FriendQuests, Math.Max(Num(quests.All(25)[FriendQuests], 0) - 1, 0));
+					}
 				}
 				break;
 			case 5000:
@@ -959,8 +990,16 @@ static class GameServer
 					return new Packet().ToPackage(NoPermission, msgId, "not an operator", actionId);
 				}
 				c.Other = true;
-				c.Target = _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
+				// A command with no target is the operator's own (the cheat screen's).
+				c.Target = Field(c.Request, "Target").Length == 0 ? self : _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
 				c.Result = c.Target == null && IntField(c, "Type") != GmUserCount ? FindNotGameUser : 0;
+				if (c.Result == 0 && IntField(c, "Type") == GmMaxHeart)
+				{
+					// Both hearts at their cap, no charge time, as the cheat sets them on the device (GuildData.InitHeartData).
+					Msg hearts = Guild(c.Target);
+					hearts.Fields.RemoveAll(f => f.Key == 24);
+					hearts.Fields.AddRange(HeartMax.Select(max => new KeyValuePair<int, object>(24, Msg.Encode(max, 0))));
+				}
 				if (c.Result == 0 && IntField(c, "Type") == GmSendMail)
 				{
 					string[] countAndText = Field(c.Request, "Value3").Split('#', 2);
@@ -1046,6 +1085,7 @@ static class GameServer
 			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys);
 			if (saveId == 4002 && old != null)
 			{
+				KeepFriendQuests(self, old);
 				LevelReward(self, Num(old, 2));
 			}
 		}
@@ -1149,8 +1189,9 @@ static class GameServer
 
 	/// The client's knight table: code 300010NN is job NN, and each job's attack power. A ranking row
 	/// gives an account's best knight (the highest level, the first of them), the count of its knights
-	/// and their attack at their level as KnightPlayer.GetKnightAttack counts it, weapons aside. VIP
-	/// points come only with purchases, which are never confirmed here: the rows give none.
+	/// and their attack at their level as KnightPlayer.GetKnightAttack counts it, weapons aside; another
+	/// player's row and a friend entry give the best knight as the main one, which only its device knows.
+	/// VIP points come only with purchases, which are never confirmed here: the rows give none.
 	static readonly int[] KnightAttackPow = { 48, 67, 44, 45, 58, 39, 58, 50, 50, 42, 67, 47 };
 
 	static object KnightValue(Account account, string name)
