@@ -129,12 +129,15 @@ namespace TalvoLio
 
 			bool isSave = (_sendPacket == null) || _sendPacket.isSave;
 			bool showUI = (_sendPacket == null) || _sendPacket.showUI;
-			ApplyResult((ActionResult[])ret["Children_1"], isSave, showUI);
+			List<CRewardData> ltGet = ApplyResult((ActionResult[])ret["Children_1"], isSave, showUI);
 			ApplyWork((int)ret["reqType"], (string)ret["paramStr"], (string)ret["resultStr1"], (string)ret["resultStr2"], (string)ret["resultStr3"]);
 			if (_sendPacket != null)
 				ApplyRequest(_sendPacket.reqType);
 			if (_successCB != null)
 				_successCB();
+			// 저장하는 보상이 길드 값(재화, 빵)을 바꾸면 콜백까지 마친 길드를 저장한다: 응답 전에 보낸 길드 저장이 서버의 보상을 덮었을 수 있다.
+			if (isSave && ltGet.Exists(r => (r.type >= defRewardType.Gold && r.type <= defRewardType.RedCube) || r.type == defRewardType.Heart))
+				Singleton<GuildManager>.Instance.SaveGameData(1);
 		}
 
 		// 서버가 지급한 보상.
@@ -144,7 +147,7 @@ namespace TalvoLio
 			ApplyResult((ActionResult[])ret["Children_1"], true, true);
 		}
 
-		void ApplyResult(ActionResult[] _children, bool _isSave, bool _showUI)
+		List<CRewardData> ApplyResult(ActionResult[] _children, bool _isSave, bool _showUI)
 		{
 			List<CRewardData> ltGet = new List<CRewardData>();
 			for (int i = 0; _children != null && i < _children.Length; i++)
@@ -155,6 +158,7 @@ namespace TalvoLio
 			}
 			if (_showUI)
 				ShowReward(ltGet);
+			return ltGet;
 		}
 
 		// 응답이 정하는 값 (네트워크면 서버가 센 값). 건물 일(reqType 3): 건물 코드, 기사 코드, 남은 기력, 남은 포인트.
@@ -215,12 +219,12 @@ namespace TalvoLio
 				case defRewardType.Cash:
 				case defRewardType.Coin:
 				case defRewardType.RedCube:
-					bGet = Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, _isSave ? 1 : 0);
+					bGet = Singleton<GuildManager>.Instance.ChargeMoney(_type, _count, true, 0);
 					break;
 
 				case defRewardType.Heart:
 					Singleton<GuildManager>.Instance.SetHeartCount(defHeartIndex.Stage, Singleton<GuildManager>.Instance.GetHeartCount(defHeartIndex.Stage) + _count);
-					bGet = Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, _isSave ? 1 : 0);
+					bGet = Singleton<GuildManager>.Instance.SaveHeartData(defHeartIndex.Stage, 0);
 					break;
 
 				case defRewardType.PvpHeart:

@@ -109,10 +109,10 @@ public class HouseTests
 		int id = build.m_Assset.ID, place = 0;
 		while (icons.GetChild(place).GetChild(0).GetComponent<ButtonHelper>().index != id)
 			place++;
-		// With three or more knights the house opens on the battle area; the building's shortcut brings the camera to it.
-		TestGame.Run("click " + Commands.Path(house.buildShortCuts.GetChild(0).Find(build.m_Assset._index.ToString())));
+		// With three or more knights the house opens on the battle area; the building's shortcut brings the camera to it
+		// (tapped again while the camera is taken elsewhere).
 		for (int i = 0; i < 20 && !icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy; i++)
-			Commands.Wait(0.5f);
+			TestGame.Run("click " + Commands.Path(house.buildShortCuts.GetChild(0).Find(build.m_Assset._index.ToString())), "wait 0.5");
 		Assert.True(icons.GetChild(place).GetChild(0).gameObject.activeInHierarchy);
 		TestGame.Run("click " + Commands.Path(icons) + "/" + place + "/child0", "wait 1");
 		var buildID = typeof(Cha_Control_House).GetField("buildID", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);

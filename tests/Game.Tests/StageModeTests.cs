@@ -145,6 +145,7 @@ public class StageModeTests : System.IDisposable
 		while (true)
 		{
 			Commands.Wait(3f);
+			guild.GetData().SetExp(0);
 			TestGame.Active<Cha_Control>().StageClear();
 			for (int i = 0; i < 30 && Application.loadedLevelName != "Reward"; i++)
 				Commands.Wait(1f);
