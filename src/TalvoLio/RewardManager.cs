@@ -135,8 +135,14 @@ namespace TalvoLio
 				ApplyRequest(_sendPacket.reqType);
 			if (_successCB != null)
 				_successCB();
-			// 저장하는 보상이 길드 값(재화, 빵)을 바꾸면 콜백까지 마친 길드를 저장한다: 응답 전에 보낸 길드 저장이 서버의 보상을 덮었을 수 있다.
-			if (isSave && ltGet.Exists(r => (r.type >= defRewardType.Gold && r.type <= defRewardType.RedCube) || r.type == defRewardType.Heart))
+			if (isSave)
+				SaveGuildValues(ltGet);
+		}
+
+		// 받은 보상이 길드 값(재화, 빵)을 바꾸면 (콜백까지) 다 받은 길드를 저장한다: 응답 전에 보낸 길드 저장이 서버의 보상을 덮었을 수 있다.
+		void SaveGuildValues(List<CRewardData> _ltGet)
+		{
+			if (_ltGet.Exists(r => (r.type >= defRewardType.Gold && r.type <= defRewardType.RedCube) || r.type == defRewardType.Heart))
 				Singleton<GuildManager>.Instance.SaveGameData(1);
 		}
 
@@ -144,7 +150,7 @@ namespace TalvoLio
 		public void Recv_ServerReward(eNetReceiveType type, GameAction gameAction)
 		{
 			ActionResult ret = gameAction.GetResponseData();
-			ApplyResult((ActionResult[])ret["Children_1"], true, true);
+			SaveGuildValues(ApplyResult((ActionResult[])ret["Children_1"], true, true));
 		}
 
 		List<CRewardData> ApplyResult(ActionResult[] _children, bool _isSave, bool _showUI)
