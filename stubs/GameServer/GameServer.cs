@@ -436,18 +436,19 @@ static class GameServer
 		}
 		// A chapter's repeat reward: its rows of the client's table (clear type 1) for five of its clears; the
 		// clears left go back as resultStr1 (field 5).
-		for (int i = 0; kind == ChapterRepeat && i < _chapterRewardTable.GetCount(); i++)
-		{
-			GameAsset.AssetChapterReward row = _chapterRewardTable[i];
-			if (row._chapterNum == int.Parse(param) && row._clearType == 1)
-			{
-				reward.Fields.Add(new KeyValuePair<int, object>(8, Msg.Encode(row._rewardType, row._rewardCode, row._rewardValue, 0, string.Empty)));
-			}
-		}
 		if (kind == ChapterRepeat)
 		{
+			int chapter = int.Parse(param);
+			for (int i = 0; i < _chapterRewardTable.GetCount(); i++)
+			{
+				GameAsset.AssetChapterReward row = _chapterRewardTable[i];
+				if (row._chapterNum == chapter && row._clearType == 1)
+				{
+					reward.Fields.Add(new KeyValuePair<int, object>(8, Msg.Encode(row._rewardType, row._rewardCode, row._rewardValue, 0, string.Empty)));
+				}
+			}
 			reward.Fields.RemoveAll(f => f.Key == 5);
-			reward.Fields.Add(new KeyValuePair<int, object>(5, Encoding.UTF8.GetBytes(ChapterClears(self, int.Parse(param), -RepeatClears).ToString())));
+			reward.Fields.Add(new KeyValuePair<int, object>(5, Encoding.UTF8.GetBytes(ChapterClears(self, chapter, -RepeatClears).ToString())));
 		}
 		var granted = new List<byte[]>();
 		foreach (Msg r in reward.All(8))
@@ -661,7 +662,7 @@ static class GameServer
 		foreach (Msg knight in self.Saves.TryGetValue(4003, out knights) ? knights.All(2) : new List<Msg>())
 		{
 			knight.With(6, 100);
-			SetRecord(knights, 1, Num(knight, 1), knight.With(7, 0));
+			SetRecord(knights, 2, Num(knight, 2), knight.With(7, 0));
 		}
 	}
 
