@@ -42,7 +42,7 @@ static class GameServer
 		{ 1160, "i!rc" },
 		{ 1201, "s" },
 		{ 2000, "i!rc s!nick" },
-		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 @2002 *1( i=0 ) @4002 * l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i i=23 i!arena" },
+		{ 2002, "@4002 i i=2 i=3 i=4 i=5 i=6 i=7 l=8 i=9 i=10 l=11 i=12 i=13 i=14 i=15 i=16 i=17 l=18 i=19 i=20 *24( [ i=1 l=2 ] ) *25( i=0 ) * i=21 @2002 *1( i=0 ) *2( i=0 ) @4002 l=22 * s i i!weekly i i * i!defence i!defencescore i!defencebest i i!clan s!clanname l!clanjoin i i=23 i!arena" },
 		{ 2003, "@4003 i *2( [ " + Knight + " ] )" },
 		{ 2004, "@4004 i *2( [ i=1 i=2 ] )" },
 		{ 2005, "@4005 i *2( [ l=1 i=2 i=3 i=4 i=5 i=6 ] )" },
@@ -136,8 +136,8 @@ static class GameServer
 	}
 
 	/// The GM command (10000): its types that act here (send a mail with a reward, user count, the cheat's
-	/// full hearts), and the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
-	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, GmMaxHeart = 101, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
+	/// full hearts and full gauge), and the mail it sends; a reward packet (4100) of type UPDATE_MAIL takes the mail it names.
+	const int GmCommand = 10000, GmSendMail = 4, GmUserCount = 10, GmMaxHeart = 101, GmFullGauge = 100, MailSendGM = 2, MailTypeGM = 16, RewardFromMail = 38;
 
 	/// The operators' GM level (GM.GMLv.Master), the error of a GM command from anyone else, and the
 	/// server message (2504) type the client shows as a chat line.
@@ -254,7 +254,7 @@ static class GameServer
 	/// Takes friend out of one list of owner's saved friends and, with add, puts them back in.
 	static void SetFriend(Account owner, int list, Account friend, int friendType, bool add)
 	{
-		Msg friends, guild;
+		Msg friends;
 		if (owner.Saves.TryGetValue(4010, out friends) == false)
 		{
 			owner.Saves[4010] = friends = new Msg();
@@ -262,10 +262,18 @@ static class GameServer
 		friends.Fields.RemoveAll(f => f.Key == list && Msg.Parse((byte[])f.Value).Get(1) is long id && id == friend.Id);
 		if (add)
 		{
-			friend.Saves.TryGetValue(4002, out guild);
-			guild = guild ?? new Msg();
-			friends.Fields.Add(new KeyValuePair<int, object>(list, Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0, KnightValue(friend, "bestjob"), KnightValue(friend, "bestlevel"))));
+			friends.Fields.Add(new KeyValuePair<int, object>(list, FriendRow(friend, friendType, 0, 0, 0)));
 		}
+	}
+
+	/// A friend entry (4010) with the friend as it is now: its name, guild level, flag, login, PvP points and
+	/// best knight; then the entry's flags.
+	static byte[] FriendRow(Account friend, long friendType, long useFriend, long sendItem, long recvItem)
+	{
+		Msg guild;
+		friend.Saves.TryGetValue(4002, out guild);
+		guild = guild ?? new Msg();
+		return Msg.Encode(friend.Id, friendType, friend.NickName, guild.Get(21) ?? 0, guild.Get(2) ?? 0, new DateTimeOffset(friend.GameLogin).ToUnixTimeMilliseconds(), guild.Get(12) ?? 0, KnightValue(friend, "bestjob"), KnightValue(friend, "bestlevel"), useFriend, sendItem, recvItem);
 	}
 
 	/// Sets a flag of the friends in owner's friend list (all of them for friendId 0).
@@ -305,13 +313,16 @@ static class GameServer
 	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
 
 	/// Reward kinds (4100 field 1) that change more than their list: a building worked, a material sold, a
-	/// guild mission taken (its flag), a knight's level, grade and weapon up, a chapter's repeat reward, the
-	/// main knight's gift, and the guild level's reward the server sends (4101) on a level up.
-	const int WorkBuilding = 3, SellMaterial = 21, GuildMission = 40, KnightLevelUp = 24, KnightGradeUp = 25, KnightWeaponUp = 43, ChapterRepeat = 15, KnightGift = 44, GuildLevelReward = 19;
+	/// guild mission taken (its flag), a knight's level, grade and weapon up, a chapter's repeat and star
+	/// rewards, the main knight's gift, and the guild level's reward the server sends (4101) on a level up.
+	const int WorkBuilding = 3, SellMaterial = 21, GuildMission = 40, KnightLevelUp = 24, KnightGradeUp = 25, KnightWeaponUp = 43, ChapterRepeat = 15, ChapterStars = 16, KnightGift = 44, GuildLevelReward = 19;
 
 	/// The story clears a chapter's repeat reward takes (UIStage_Explore.ChapterRepeatReward), and the
 	/// knight packet's (4003) field of the day's gift taken (MissionReward).
 	const int RepeatClears = 5, GiftTaken = 11;
+
+	/// The chapter counts of save 2002: the story clears and the star reward's state, 2 once taken.
+	const int ChapterClears = 1, StarReward = 2, StarRewardTaken = 2;
 
 	/// A PvP win's points (the client's reward scene counts 5 for a win, none for a defeat).
 	const int PvpWinPoints = 5;
@@ -429,26 +440,34 @@ static class GameServer
 	{
 		long kind = Num(reward, 1);
 		string param = Text(reward, 4);
-		if (kind == WorkBuilding && Work(self, reward, param) == false || kind == ChapterRepeat && ChapterClears(self, int.Parse(param), 0) < RepeatClears)
+		if (kind == WorkBuilding && Work(self, reward, param) == false || kind == ChapterRepeat && ChapterCount(self, ChapterClears, int.Parse(param), 0) < RepeatClears
+			|| kind == ChapterStars && ChapterCount(self, StarReward, int.Parse(param), 0) == StarRewardTaken)
 		{
 			c.Result = BadRequest;
 			return;
 		}
 		// A chapter's repeat reward: its rows of the client's table (clear type 1) for five of its clears; the
-		// clears left go back as resultStr1 (field 5).
-		if (kind == ChapterRepeat)
+		// clears left go back as resultStr1 (field 5). Its star reward: the rows of clear type 2, once.
+		if (kind == ChapterRepeat || kind == ChapterStars)
 		{
 			int chapter = int.Parse(param);
 			for (int i = 0; i < _chapterRewardTable.GetCount(); i++)
 			{
 				GameAsset.AssetChapterReward row = _chapterRewardTable[i];
-				if (row._chapterNum == chapter && row._clearType == 1)
+				if (row._chapterNum == chapter && row._clearType == (kind == ChapterRepeat ? 1 : 2))
 				{
 					reward.Fields.Add(new KeyValuePair<int, object>(8, Msg.Encode(row._rewardType, row._rewardCode, row._rewardValue, 0, string.Empty)));
 				}
 			}
-			reward.Fields.RemoveAll(f => f.Key == 5);
-			reward.Fields.Add(new KeyValuePair<int, object>(5, Encoding.UTF8.GetBytes(ChapterClears(self, chapter, -RepeatClears).ToString())));
+			if (kind == ChapterStars)
+			{
+				ChapterCount(self, StarReward, chapter, StarRewardTaken);
+			}
+			else
+			{
+				reward.Fields.RemoveAll(f => f.Key == 5);
+				reward.Fields.Add(new KeyValuePair<int, object>(5, Encoding.UTF8.GetBytes(ChapterCount(self, ChapterClears, chapter, -RepeatClears).ToString())));
+			}
 		}
 		var granted = new List<byte[]>();
 		foreach (Msg r in reward.All(8))
@@ -541,6 +560,18 @@ static class GameServer
 		return true;
 	}
 
+	/// The day's first login: the friends free again, the weekly and defence entries, the daily
+	/// achievements and the presents of a new day.
+	static void NewDay(Account self)
+	{
+		SetFriendFlag(self, 0, SendItem, 0);
+		SetFriendFlag(self, 0, UseFriend, 0);
+		self.WeeklyCount = WeeklyPerDay;
+		self.DefenceCount = DefencePerDay;
+		self.Saves[2011] = NewDailyAchives();
+		NewDayPresents(self);
+	}
+
 	/// The presents of a new day (GuildManager.OnTodayFirstLogin): today's is not yet taken, nor the login
 	/// present while its days have not all been taken, nor each knight's gift; and the day's three friend
 	/// quests (guild param 10, as the cheat sets them beside the day's first login).
@@ -562,17 +593,18 @@ static class GameServer
 		}
 	}
 
-	/// Adds add to the story clears of a chapter (ScoreManager.ClearChapter), kept as the account's save
-	/// 2002 (field 1, one count a chapter from the first, loaded by 2002), and gives the count.
-	static long ChapterClears(Account self, int chapter, long add)
+	/// Adds add to a chapter's count, kept as the account's save 2002 (one count a chapter from the first,
+	/// loaded by 2002) and gives it: the story clears (field 1, ScoreManager.ClearChapter) or the star
+	/// reward's state (field 2, GuildData.chapterRewardList, 2 taken).
+	static long ChapterCount(Account self, int field, int chapter, long add)
 	{
-		Msg clears = Saved(self, 2002);
-		for (int n = clears.All(1).Count; n < chapter; n++)
+		Msg counts = Saved(self, 2002);
+		for (int n = counts.All(field).Count; n < chapter; n++)
 		{
-			clears.Fields.Add(new KeyValuePair<int, object>(1, 0L));
+			counts.Fields.Add(new KeyValuePair<int, object>(field, 0L));
 		}
-		long count = Num(clears.All(1)[chapter - 1], 0) + add;
-		SetAt(clears, 1, chapter - 1, count);
+		long count = Num(counts.All(field)[chapter - 1], 0) + add;
+		SetAt(counts, field, chapter - 1, count);
 		return count;
 	}
 
@@ -797,12 +829,7 @@ static class GameServer
 					self.GameLogin = DateTime.Now;
 					if (self.LastLogin.Date != self.GameLogin.Date)
 					{
-						SetFriendFlag(self, 0, SendItem, 0);
-						SetFriendFlag(self, 0, UseFriend, 0);
-						self.WeeklyCount = WeeklyPerDay;
-						self.DefenceCount = DefencePerDay;
-						self.Saves[2011] = NewDailyAchives();
-						NewDayPresents(self);
+						NewDay(self);
 					}
 					Achieve(self, Connected, 1);
 				}
@@ -852,6 +879,19 @@ static class GameServer
 					SetFriend(self, RequestList, c.Target, 2, reqType == 1);
 					SetFriend(self, ReceiveList, c.Target, 3, false);
 					SetFriend(self, FriendList, c.Target, 1, reqType == 3);
+				}
+				break;
+			case 2010:
+				// The friend list gives each friend as it is now, with the entry's flags as kept.
+				Msg rows;
+				for (int i = 0; self.Saves.TryGetValue(4010, out rows) && i < rows.Fields.Count; i++)
+				{
+					Msg row = rows.Fields[i].Key >= FriendList && rows.Fields[i].Key <= RequestList ? Msg.Parse((byte[])rows.Fields[i].Value) : null;
+					Account friend = row == null ? null : _accounts.Find(a => a.Id == Num(row, 1));
+					if (friend != null)
+					{
+						rows.Fields[i] = new KeyValuePair<int, object>(rows.Fields[i].Key, FriendRow(friend, Num(row, 2), Num(row, UseFriend), Num(row, SendItem), Num(row, RecvItem)));
+					}
 				}
 				break;
 			case 2103:
@@ -967,7 +1007,7 @@ static class GameServer
 					long stageId = Num(result, 2);
 					if (stageId / 10000 % 100 == 1)
 					{
-						ChapterClears(self, (int)(stageId / 100 % 100), 1);
+						ChapterCount(self, ChapterClears, (int)(stageId / 100 % 100), 1);
 					}
 					Msg kept = Saved(self, 4008).All(2).Find(s => Num(s, 1) == stageId);
 					SetRecord(Saved(self, 4008), 1, stageId, Msg.Encode(stageId, Math.Max(Num(kept, 2), Num(result, 7)), Math.Max(Num(kept, 3), Math.Clamp(Num(result, 6), 1, 3)), Num(kept, 4) + 1));
@@ -994,12 +1034,19 @@ static class GameServer
 				// A command with no target is the operator's own (the cheat screen's).
 				c.Target = Field(c.Request, "Target").Length == 0 ? self : _accounts.Find(a => a.NickName.Length > 0 && a.NickName == Field(c.Request, "Target"));
 				c.Result = c.Target == null && IntField(c, "Type") != GmUserCount ? FindNotGameUser : 0;
+				if (c.Result == 0 && IntField(c, "Type") == GmFullGauge)
+				{
+					// The cheat's full gauge does the day's first login on the device (UI_cheat.Max_Full_Gauge).
+					NewDay(c.Target);
+				}
 				if (c.Result == 0 && IntField(c, "Type") == GmMaxHeart)
 				{
-					// Both hearts at their cap, no charge time, as the cheat sets them on the device (GuildData.InitHeartData).
+					// A heart below its cap is filled, with no charge time, as GuildData.InitHeartData raises a count
+					// below its cap; one above it (guild level rewards) stays.
 					Msg hearts = Guild(c.Target);
+					List<object> had = hearts.Fields.Where(f => f.Key == 24).Select(f => f.Value).ToList();
 					hearts.Fields.RemoveAll(f => f.Key == 24);
-					hearts.Fields.AddRange(HeartMax.Select(max => new KeyValuePair<int, object>(24, Msg.Encode(max, 0))));
+					hearts.Fields.AddRange(HeartMax.Select((max, n) => new KeyValuePair<int, object>(24, had.Count > n && Num(Msg.Parse((byte[])had[n]), 1) >= max ? had[n] : Msg.Encode(max, 0))));
 				}
 				if (c.Result == 0 && IntField(c, "Type") == GmSendMail)
 				{
@@ -1083,11 +1130,17 @@ static class GameServer
 			self.Saves.TryGetValue(saveId, out old);
 			Dictionary<int, int[]> keys;
 			_mergeKeys.TryGetValue(saveId, out keys);
-			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys);
+			// A knight save of type 9999 holds the one knight named (KnightManager.Send_KnightData).
+			self.Saves[saveId] = Msg.Merge(old, Msg.Parse(Convert.FromBase64String(data)), keys, saveId != 4003);
 			if (saveId == 4002 && old != null)
 			{
 				KeepFriendQuests(self, old);
 				LevelReward(self, Num(old, 2));
+			}
+			else if (saveId == 4002 && Guild(self).All(25).Count > FriendQuests)
+			{
+				// A new account's first guild save comes on its first login, the day's first login too.
+				SetAt(Guild(self), 25, FriendQuests, 3L);
 			}
 		}
 		var packet = new Packet();

@@ -120,13 +120,13 @@ class Msg
 		return string.Join("|", keyFields.Select(k => Get(k) is byte[] b ? Convert.ToBase64String(b) : Convert.ToString(Get(k))));
 	}
 
-	/// saveType (field 1) 100 or 9999 saves everything; otherwise the listed repeated fields are
-	/// updated element by element (3 deletes), keyed by the given element fields, and every other
-	/// field takes the new value.
-	public static Msg Merge(Msg old, Msg save, Dictionary<int, int[]> keys)
+	/// saveType (field 1) 100, or 9999 where whole9999, saves everything; otherwise the listed repeated
+	/// fields are updated element by element (3 deletes), keyed by the given element fields, and every
+	/// other field takes the new value.
+	public static Msg Merge(Msg old, Msg save, Dictionary<int, int[]> keys, bool whole9999)
 	{
 		long saveType = save.Get(1) is long t ? t : 0;
-		if (old == null || keys == null || saveType == 100 || saveType == 9999)
+		if (old == null || keys == null || saveType == 100 || (saveType == 9999 && whole9999))
 		{
 			return save;
 		}

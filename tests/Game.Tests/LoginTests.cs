@@ -137,9 +137,9 @@ public class LoginTests
 	public void NewAccountSignsUpNamesItselfAndSeesStory()
 	{
 		TestGame.ToHouse();
-		string taken = UserManager.Instance.NickName;
+		string taken = UserManager.Instance.NickName, id = NewName();
 		UI_LogIn login = StartPage();
-		LogIn(login, NewName(), "1234", true);
+		LogIn(login, id, "1234", true);
 		Assert.True(UserManager.Instance.IsLogined());
 		Assert.Equal((int)eAccountType.Normal, UserManager.Instance.AccountType);
 		login.nickname.value = "x";
@@ -170,6 +170,11 @@ public class LoginTests
 			Commands.Wait(0.5f);
 		}
 		Assert.Equal("House", Application.loadedLevelName);
+		// The new account's first login was the day's first: its friend quests are there at the next login.
+		LogIn(StartPage(), id, "1234", false);
+		for (int i = 0; i < 60 && Application.loadedLevelName != "House"; i++)
+			Commands.Wait(0.5f);
+		Assert.Equal(3, GuildManager.Instance.GetParam(10));
 	}
 
 	[Fact]

@@ -121,6 +121,18 @@ public class OptionTests
 		UI_cheat cheat = TestGame.Active<UI_cheat>();
 		Assert.True(cheat.transform.Find("Panel/Page2").gameObject.activeSelf);
 		Assert.False(cheat.transform.Find("Panel/Page1").gameObject.activeSelf);
+
+		// After a new start: the weapon cheat, which saves the main knight alone, leaves the other knights; the full
+		// hearts leave hearts above their cap; the full gauge gives back the day's friend quests, one of them spent.
+		int knights = KnightManager.Instance.GetCount();
+		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 150);
+		GuildManager.Instance.SaveGameData(1);
+		Singleton<FriendManager>.Instance.Send_FriendCommand(5, 0);
+		TestGame.Run("wait 1", "call UI_cheat.Cheat_UpgradePlus", "call UI_cheat.Max_Full_Gauge", "wait 1", "call UI_cheat.Cheat_Heart", "wait 1");
+		TestGame.ToHouse();
+		Assert.Equal(knights, KnightManager.Instance.GetCount());
+		Assert.Equal(150, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
+		Assert.Equal(3, GuildManager.Instance.GetParam(10));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text;
 using EvvafenStd;
+using PacketModel;
 using TalvoLio;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,15 @@ public class SocialTests
 		Commands.Wait(0.1f);
 		Assert.NotEqual(-1, Find(Singleton<FriendManager>.Instance.GetMyFriendList(), bob.Nick));
 		Assert.Contains(UserManager.Instance.NickName, Encoding.UTF8.GetString(bob.Post("ActionId=2010&FriendType=1")));
+
+		// The friend's row shows the knight the friend has since levelled.
+		var team = new CKnightPacket { _saveType = 100 };
+		team.knightList.Add(new CKnightData { knightID = 1, Code = 30001001, Level = 7 });
+		bob.Post("ActionId=4003&Data=" + OtherPlayer.Data(team));
+		Singleton<FriendManager>.Instance.Send_RefreshFriendInfo(1);
+		Commands.Wait(0.1f);
+		BetterList<BaseFriendData> friends = Singleton<FriendManager>.Instance.GetMyFriendList();
+		Assert.Equal(7, friends[Find(friends, bob.Nick)].knightLevel);
 	}
 
 	[Fact]

@@ -173,6 +173,33 @@ public class StageModeTests : System.IDisposable
 		Assert.Equal(clears - 5, guild.GetChapterClearCount(chapter));
 	}
 
+	// A chapter's eighteen stars give its star reward once: the chapter's rows of clear type 2 of the game's table,
+	// taken for good across a new start.
+	[Fact]
+	public void ChapterStarRewardComesOnce()
+	{
+		ToHouse();
+		GuildManager guild = GuildManager.Instance;
+		int chapter = 1, gold = guild.GetGold(), rewardGold = 0;
+		for (int i = 0; i < AssetManager.Instance.StageList.GetCount(); i++)
+		{
+			AssetStageData stage = AssetManager.Instance.StageList[i];
+			if (stage._mapType == (int)eWorldType.MAIN_STORY && stage._chapterNum == chapter)
+				ScoreManager.Instance.ClearStage(stage.ID, 1, 3, true);
+		}
+		for (int i = 0; i < AssetManager.Instance.ChapterReward.GetCount(); i++)
+		{
+			AssetChapterReward row = AssetManager.Instance.ChapterReward[i];
+			rewardGold += row._chapterNum == chapter && row._clearType == 2 && row._rewardType == defRewardType.Gold ? row._rewardValue : 0;
+		}
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.ChapterAllClearReward " + chapter, "wait 2");
+		Assert.Equal(gold + rewardGold, guild.GetGold());
+		TestGame.ToHouse();
+		TestGame.Run("call UI_House.UIOn_StageExplore", "wait 2", "call UIStage_Explore.ChapterAllClearReward " + chapter, "wait 2");
+		Assert.Equal(2, guild.GetChapterRewardType(chapter));
+		Assert.Equal(gold + rewardGold, guild.GetGold());
+	}
+
 	[Fact]
 	public void StageStartTakesTheStagesHeartsOnTheServerAndItsClearGivesTheStagesExp()
 	{
