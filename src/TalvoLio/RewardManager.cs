@@ -91,15 +91,17 @@ namespace TalvoLio
 				MaterialShopMng.Instance.RenewalShop(true);
 		}
 
-		// 패킷의 보상을 바로 지급한다. 콜백은 부르는 쪽이 처리한다.
+		// 패킷의 보상을 바로 지급한다. 저장하라는 패킷이면 길드를 저장한다. 콜백은 부르는 쪽이 처리한다.
 		public void ExcutePacket(CUserRewardPacket _packet)
 		{
 			m_callbackAction = null;
-			if (_packet != null)
+			if (_packet != null && _packet.isSave)
+				SaveGuildValues(ExcuteRewards(_packet));
+			else if (_packet != null)
 				ExcuteRewards(_packet);
 		}
 
-		void ExcuteRewards(CUserRewardPacket _packet)
+		List<CRewardData> ExcuteRewards(CUserRewardPacket _packet)
 		{
 			List<CRewardData> ltGet = new List<CRewardData>();
 			foreach (CRewardData reward in _packet.rewardList)
@@ -109,6 +111,7 @@ namespace TalvoLio
 			if (_packet.showUI)
 				ShowReward(ltGet);
 			ApplyWork(_packet.reqType, _packet.paramStr, _packet.resultStr1, _packet.resultStr2, _packet.resultStr3);
+			return ltGet;
 		}
 
 		public void Recv_UserReward(eNetReceiveType type, GameAction gameAction)

@@ -157,7 +157,14 @@ public class StageTests
 			Commands.Wait(1f);
 		Commands.Wait(3f);
 		Assert.Equal(points + 5, GuildManager.Instance.GetData().GetPvpPoint());
+		// The gift flag's coins and gold stand after a new start too.
+		int coin = GuildManager.Instance.GetCoin();
+		TestGame.Run("click get_pvpflag(Clone)", "wait 1");
+		Assert.Equal(coin + 2, GuildManager.Instance.GetCoin());
+		int gold = GuildManager.Instance.GetGold();
 		TestGame.ToHouse();
 		Assert.Equal(points + 5, GuildManager.Instance.GetData().GetPvpPoint());
+		Assert.Equal(coin + 2, GuildManager.Instance.GetCoin());
+		Assert.Equal(gold, GuildManager.Instance.GetGold());
 	}
 }
