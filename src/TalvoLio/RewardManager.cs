@@ -95,10 +95,11 @@ namespace TalvoLio
 		public void ExcutePacket(CUserRewardPacket _packet)
 		{
 			m_callbackAction = null;
-			if (_packet != null && _packet.isSave)
-				SaveGuildValues(ExcuteRewards(_packet));
-			else if (_packet != null)
-				ExcuteRewards(_packet);
+			if (_packet == null)
+				return;
+			List<CRewardData> ltGet = ExcuteRewards(_packet);
+			if (_packet.isSave)
+				SaveGuildValues(ltGet);
 		}
 
 		List<CRewardData> ExcuteRewards(CUserRewardPacket _packet)

@@ -306,10 +306,10 @@ static class GameServer
 
 	/// The reward types (defRewardType) the server keeps, the guild packet's (4002) field of each money, and the guild packet's params (25) of the
 	/// presents: today's taken and its day, for the daily present (reward kind 4) and the login present
-	/// (59), which run over 28 days; and param 10, the friend quests left.
+	/// (59), which run over 28 days; and param 10, the friend quests left, three a day.
 	const int RewardGold = 1, RewardCash = 2, RewardCoin = 3, RewardRedCube = 4, RewardHeart = 9, RewardPvpHeart = 10, RewardKnight = 11, RewardEquip = 12, RewardItem = 20;
 	static readonly Dictionary<long, int> MoneyFields = new Dictionary<long, int> { { RewardGold, 4 }, { RewardCash, 5 }, { RewardCoin, 6 }, { RewardRedCube, 23 } };
-	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28, FriendQuests = 10;
+	const int PresentToday = 4, PresentLogin = 59, PresentDays = 28, FriendQuests = 10, FriendQuestsADay = 3;
 	static readonly Dictionary<long, int[]> PresentParams = new Dictionary<long, int[]> { { PresentToday, new[] { 0, 1 } }, { PresentLogin, new[] { 15, 2 } } };
 
 	/// Reward kinds (4100 field 1) that change more than their list: a building worked, a material sold, a
@@ -585,7 +585,7 @@ static class GameServer
 		if (self.Saves.TryGetValue(4002, out guild) && guild.All(25).Count > PresentParams[PresentLogin][0])
 		{
 			SetAt(guild, 25, PresentParams[PresentToday][0], 0L);
-			SetAt(guild, 25, FriendQuests, 3L);
+			SetAt(guild, 25, FriendQuests, (long)FriendQuestsADay);
 			if (Num(guild.All(25)[PresentParams[PresentLogin][1]], 0) < _loginRewardTable.GetCount())
 			{
 				SetAt(guild, 25, PresentParams[PresentLogin][0], 0L);
@@ -1140,7 +1140,7 @@ static class GameServer
 			else if (saveId == 4002 && Guild(self).All(25).Count > FriendQuests)
 			{
 				// A new account's first guild save comes on its first login, the day's first login too.
-				SetAt(Guild(self), 25, FriendQuests, 3L);
+				SetAt(Guild(self), 25, FriendQuests, (long)FriendQuestsADay);
 			}
 		}
 		var packet = new Packet();
