@@ -128,10 +128,13 @@ public class OptionTests
 		GuildManager.Instance.SetHeartCount(defHeartIndex.Stage, 150);
 		GuildManager.Instance.SaveGameData(1);
 		Singleton<FriendManager>.Instance.Send_FriendCommand(5, 0);
-		TestGame.Run("wait 1", "call UI_cheat.Cheat_UpgradePlus", "call UI_cheat.Max_Full_Gauge", "wait 1", "call UI_cheat.Cheat_Heart", "wait 1");
+		// Bread of guild level rewards still on its way (an earlier level up's) comes with these replies.
+		TestGame.Run("wait 1");
+		int hearts = GuildManager.Instance.GetHeartCount(defHeartIndex.Stage);
+		TestGame.Run("call UI_cheat.Cheat_UpgradePlus", "call UI_cheat.Max_Full_Gauge", "wait 1", "call UI_cheat.Cheat_Heart", "wait 1");
 		TestGame.ToHouse();
 		Assert.Equal(knights, KnightManager.Instance.GetCount());
-		Assert.Equal(150, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
+		Assert.Equal(hearts, GuildManager.Instance.GetHeartCount(defHeartIndex.Stage));
 		Assert.Equal(3, GuildManager.Instance.GetParam(10));
 	}
 
