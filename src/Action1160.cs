@@ -17,7 +17,7 @@ public class Action1160 : GameAction
 
     protected override void SendParameter(NetWriter writer, ActionParam actionParam)
     {
-        actionParam = new ActionParam();
+        if (actionParam == null) actionParam = new ActionParam();
 
         int accountType = PlayerPrefs.GetInt("s_AccountType");
         string accountId = PlayerPrefs.GetString("s_AccountId");
