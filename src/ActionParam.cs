@@ -105,6 +105,7 @@ public class ActionParam
 	public void SetValue<T>(T value) where T : new()
 	{
 		_value = value;
+		HasValue = true;
 	}
 	
 	public T GetValue<T>() where T : new()
