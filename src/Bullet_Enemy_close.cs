@@ -15,6 +15,7 @@ public class Bullet_Enemy_close : MonoBehaviour {
 
 	void OnEnable(){
 		myTransform.rotation = Quaternion.identity;
+		collider.enabled = false;
 		StartCoroutine(FireOn());
 	}
 
