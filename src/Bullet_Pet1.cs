@@ -112,6 +112,8 @@ public class Bullet_Pet1 : MonoBehaviour {
 	
 
 	void OnTriggerEnter(Collider other) {
+		if(!fire) return;
+		StopAllCoroutines();
 		Vector3 effPos = Vector3.zero;
 		effPos = other.bounds.center;
 
@@ -122,8 +124,8 @@ public class Bullet_Pet1 : MonoBehaviour {
 	IEnumerator DestroyObj(){
 		// Deactivation waits one frame after the effect is started.
 		script_cha.EffectOn(1, myTransform.position);
-		yield return null;
 		fire = false;
+		yield return null;
 		gameObject.SetActive(false);
 	}
 
