@@ -32,8 +32,8 @@ public class Bullet_ally_plant : MonoBehaviour
 			gameObject.layer = 16;
 		}
 		
-		// Both hit flags come from the incoming stat's _explode; the hitHigh field is not used.
-		myBulletStat._jump = _myStat._explode;
+		// The high-hit flag comes from the hitHigh field; explode comes from the incoming stat.
+		myBulletStat._jump = hitHigh;
 		myBulletStat._explode = _myStat._explode;
 		gameObject.SetActive(false);
 	}
