@@ -62,18 +62,20 @@ public class Bullet_ally_reflect : MonoBehaviour
 		while(cur_range < range)
 		{
 			yield return null;
-			// Beyond x = ±10 the orbit axis is mirrored so the shot bounces sideways; pos is
-			// computed but never written back.
+			// Beyond x = ±10 the orbit axis is mirrored so the shot bounces sideways; the
+			// position is clamped back to the edge.
 			if(myTransform.position.x > 10f)
 			{
 				Vector3 pos = myTransform.position;
 				pos.x = 10;
+				myTransform.position = pos;
 				axis = Vector3.Reflect(axis, Vector3.forward);
 			}
 			else if(myTransform.position.x < -10f)
 			{
 				Vector3 pos = myTransform.position;
 				pos.x = -10;
+				myTransform.position = pos;
 				axis = Vector3.Reflect(axis, Vector3.forward);
 			}
 			// After a penetrating hit the shot pauses 0.03 s, and that pause does not count
