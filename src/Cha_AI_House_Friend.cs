@@ -456,6 +456,15 @@ public class Cha_AI_House_Friend : MonoBehaviour
 		}
 	}
 
+	private void OnAnimatorIK(int layerIndex)
+	{
+		if (d_look != null & cur_lookWeight > 0.01f)
+		{
+			myAnim.SetLookAtPosition(d_look.GetChild(0).position);
+			myAnim.SetLookAtWeight(cur_lookWeight, 0, 1, 0, 0.5f);
+		}
+	}
+
 	void Update()
 	{
 		if (pKnightPlayer == null)
@@ -500,12 +509,6 @@ public class Cha_AI_House_Friend : MonoBehaviour
 		// clamp to 0.
 		float dist = 20;
 		cur_lookWeight = Mathf.Lerp(cur_lookWeight, lookWeight, Time.deltaTime * 5);
-
-		if (d_look != null & cur_lookWeight > 0.01f)
-		{
-			myAnim.SetLookAtPosition(d_look.GetChild(0).position);
-			myAnim.SetLookAtWeight(cur_lookWeight, 0, 1, 0, 0.5f);
-		}
 
 		Vector3 target = Vector3.zero;
 
