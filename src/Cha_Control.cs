@@ -2193,7 +2193,7 @@ public class Cha_Control : MonoBehaviour
         script_ui.PlusTime(22);
         script_ui.TimeStop(false); // change ui time
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < allyChaCount; i++)
         {
             if (cha[i]._body != null)
             {
@@ -2897,7 +2897,7 @@ public class Cha_Control : MonoBehaviour
                         newAlly = EvvafenStd.Singleton<KnightManager>.Instance.ltKnightPlayer[i];
                     }
 
-                    if(!newAlly.used)
+                    if(newAlly != null && !newAlly.used)
                     {
                         StartCoroutine(TagCharacter(_delay, _chaIndex, false, newAlly));
                         break;
@@ -3044,7 +3044,7 @@ public class Cha_Control : MonoBehaviour
             _index = mainEnemyIndex;
             for (int i = 0; i < enemyChaCount; i++)
             {
-                _index = (_index + 1) % enemyChaCount + allyChaCount;
+                _index = (_index - allyChaCount + 1) % enemyChaCount + allyChaCount;
                 if (cha[_index]._life)
                 {
                     mainEnemyIndex = _index;
@@ -3417,7 +3417,7 @@ public class Cha_Control : MonoBehaviour
                 ultimateSkill_ing_enemy = false;
 
             }
-            ultimateSkill_ing_enemy = false;
+            ultimateSkill_ing_enemy = otherIng;
 
             for (int i = allyChaCount; i < maxIndex; i++)
             {
@@ -4279,7 +4279,7 @@ public class Cha_Control : MonoBehaviour
         int _maxIndex = allyChaCount + enemyChaCount;
         float _enemySideX = 4.5f;
         int _followingIndex = mainEnemyIndex;
-        if (cha[enemyIndex_ultimateSkill]._ultimateSkillOn)
+        if (enemyIndex_ultimateSkill >= allyChaCount && cha[enemyIndex_ultimateSkill]._ultimateSkillOn)
         {
             _followingIndex = enemyIndex_ultimateSkill;
         }
