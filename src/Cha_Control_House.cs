@@ -337,7 +337,7 @@ public class Cha_Control_House : MonoBehaviour {
                 }
             }
         }
-        if (knightPlayer == null) {
+        if (knightPlayer == null || knightPlayer.body == null) {
             return;
         }
 
