@@ -115,9 +115,9 @@ public class Cha_Magic : MonoBehaviour {
 			ef_water.gameObject.SetActive(true); 
 			break;
 		case 14 :
-			ef_water.GetComponent<MagicImpact>().CastOn();
-			ef_water.position = tgPos;
-			ef_water.gameObject.SetActive(true); 
+			ef_wind.GetComponent<MagicImpact>().CastOn();
+			ef_wind.position = tgPos;
+			ef_wind.gameObject.SetActive(true); 
 			break;
 		}
 	}
