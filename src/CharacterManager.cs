@@ -199,7 +199,7 @@ public class CharacterManager : MonoBehaviour
 		{
 			Debug.LogError("SetFace Load Error! name: " + resName);
 			prefabFace = Resources.Load("CharacterFace/face_Knight") as GameObject;
-			return false;
+			if (null == prefabFace) return false;
 		}
         // 표정 인스턴스 생성하고
         Transform instanceTransformFace = Instantiate(prefabFace.transform, Vector3.zero, Quaternion.identity) as Transform;
