@@ -156,11 +156,12 @@ public class ChatProcess
 	}
 
 	/// <summary>
-	/// Each call builds a new NetProc without touching any earlier one; the login is sent later
+	/// Each call disconnects any earlier NetProc and builds a new one; the login is sent later
 	/// from onConnect.
 	/// </summary>
 	public void Connect(string inLoginUrl, string inNickname, int inGuildId = 0)
 	{
+		Disconnect();
 		Init();
 		_nickname = inNickname;
 		_guildid = inGuildId;
@@ -493,6 +494,11 @@ public class ChatProcess
 					_logined = true;
 					_onStart();
 
+					if (_timerHeartbeat != null)
+					{
+						_timerHeartbeat.Stop();
+						_timerHeartbeat.Close();
+					}
 					_timerHeartbeat = new System.Timers.Timer(HEARTBEAT_TIMER_TICK);
 					_timerHeartbeat.Elapsed += new System.Timers.ElapsedEventHandler(onHeartbeatTimer);
 					_timerHeartbeat.AutoReset = true;
