@@ -46,7 +46,7 @@ public class Ef_ani_UV : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(duration > 0){
-			curTime += Time.deltaTime;
+			curTime += realTime ? RealTime.deltaTime : Time.deltaTime;
 			if(curTime > duration){
 				if(autoDisable) gameObject.SetActive(false);
 				else return;
