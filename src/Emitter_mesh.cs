@@ -190,6 +190,7 @@ public class Emitter_mesh : MonoBehaviour
 					{
 						item.gameObject.SetActive(false);
 						script_sound.GetCoin();
+						ef_shine.transform.localPosition = c_item[j]._targetPos;
 						ef_shine.Emit();
 					}
 				}
