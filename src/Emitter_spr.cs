@@ -64,6 +64,11 @@ public class Emitter_spr : MonoBehaviour
 		{
 			Transform item = myTransform.GetChild(j);
 
+			if (!item.gameObject.activeSelf)
+				continue;
+
+			i++;
+
 			// A scale above 1 marks a released child; SetSpr resets the scale to 1.
 			if (item.localScale.x > 1)
 			{
@@ -73,8 +78,6 @@ public class Emitter_spr : MonoBehaviour
 				{
 					item.gameObject.SetActive(false);
 				}
-
-				i++;
 			}
 		}
 
