@@ -120,7 +120,8 @@ public class Emotion : MonoBehaviour
 	public void SetDefaultEmotion(eEmotionKind _name)
 	{
 		defaultEmotion = _name.ToString ();
-		StartCoroutine (NoFace ());
+		if (delay_emotion <= 0)
+			StartCoroutine (NoFace ());
 	}
 
 	public IEnumerator EmotionChange (string _from, string _to, float _delay)
