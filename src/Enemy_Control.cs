@@ -146,6 +146,7 @@ public class Enemy_Control : MonoBehaviour
 					StartCoroutine(FlyingMove(14f, 24f));
 				}
 				
+				originScale = myTransform.localScale;
 				shadow.localScale = new Vector3(6f, 1f, 6.1f) * originScale.x;
 				break;
 				
