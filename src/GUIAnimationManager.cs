@@ -4,14 +4,22 @@ public class GUIAnimationManager : MonoBehaviour {
 
 	Transform myTransform;
 	bool disabled = false;
+	Vector3 originalScale;
 
 	void Awake()
 	{
 		myTransform = transform;
+		originalScale = myTransform.localScale;
 	}
 
 	void OnEnable()
 	{
+		if(disabled)
+		{
+			disabled = false;
+			collider.enabled = true;
+			myTransform.localScale = originalScale;
+		}
 		UIPlayAnimation button = GetComponent<UIPlayAnimation>();
 		EventDelegate.Add(button.onFinished, DisableButton);
 	}
