@@ -63,6 +63,8 @@ public static class GameScenes
 		PlayerLoop.Tags[typeof(Camera_Main)] = "MainCamera";
 		// The reward screen hides the collected gold with the box it stands in.
 		PlayerLoop.Fields["UI_Reward.num_collectedGold"] = "box_collectedGold/num_collectedGold";
+		// The stage title slides in and out with the panel it stands in, which hides itself after it.
+		PlayerLoop.Fields["UI_ingame.txt_stage"] = "set_stageTitle/txt_stage";
 		// The characters' collider prefab: its first child is the magnet that draws coins.
 		PlayerLoop.FieldScripts["Cha_Control.childCollider_og/magnetic"] = new[] { typeof(SphereCollider) };
 		// The screens' follow markers (the team's name cards) are left without a camera: they follow the main camera.

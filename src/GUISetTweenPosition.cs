@@ -76,6 +76,8 @@ Debug.Log("tweenStart" + gameObject.name);
 		{
 			if(playTime > duration)
 			{
+				tweenStartOn = false;
+				duration = 0f;
 				setDisable();
 			}
 			else
