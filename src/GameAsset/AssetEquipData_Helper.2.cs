@@ -17,7 +17,7 @@ namespace GameAsset
             AssetHelper<AssetEquipData>.AssetContext context = assetDataList.Find(
                 delegate(AssetHelper<AssetEquipData>.AssetContext item)
                 {
-                    string key = item._assetData._resName;
+                    string key = "equipName_" + item._assetData._resName;
                     return Localization.Get(key) == _name;
                 }
             );
