@@ -288,14 +288,14 @@ namespace GameAsset
         public const int Boss5 = 200001005;
         public const int Boss6 = 200001006;
         public const int Boss7 = 200001007;
-        public const int Boss100 = 20001110;
-        public const int Boss101 = 20001111;
-        public const int Boss102 = 20001112;
-        public const int Boss103 = 20001113;
-        public const int Boss104 = 20001114;
-        public const int Boss105 = 20001115;
-        public const int Boss106 = 20001116;
-        public const int Boss107 = 20001117;
+        public const int Boss100 = 200001110;
+        public const int Boss101 = 200001111;
+        public const int Boss102 = 200001112;
+        public const int Boss103 = 200001113;
+        public const int Boss104 = 200001114;
+        public const int Boss105 = 200001115;
+        public const int Boss106 = 200001116;
+        public const int Boss107 = 200001117;
     }
     #endregion
     public class defStage
