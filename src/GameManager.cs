@@ -1862,7 +1862,7 @@ public class GameManager : MonoBehaviour
 		try
 		{
 			string lang = "kr";
-			AndroidJavaObject ApplicationContext = new AndroidJavaObject("android.telephony.TelephonyManager");
+			AndroidJavaObject ApplicationContext = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getSystemService", "phone");
 			lang = ApplicationContext.Call<string>("getNetworkCountryIso");
 			
 			// Falls back to the SIM country when the network country is empty. Any exception is
@@ -1952,7 +1952,7 @@ public class GameManager : MonoBehaviour
 
 					if(u != index)
 					{
-						comPopupObj[index].SetActive(false);
+						comPopupObj[u].SetActive(false);
 					}
 				}
 			}
