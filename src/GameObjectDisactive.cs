@@ -15,6 +15,6 @@ public class GameObjectDisactive : MonoBehaviour {
 	}
 	
 	void OnDisable() {
-		gameObject.SetActive(false);
+		StopAllCoroutines();
 	}
 }
