@@ -110,6 +110,7 @@ public class HouseManager : MonoBehaviour
 
 	public void SetBuildLevelupObj(int _buildIndex, int _buildLevel, bool _levelUp)
 	{
+		bool animStarted=false;
 
 
 		try{
@@ -136,6 +137,7 @@ public class HouseManager : MonoBehaviour
 			{
 				obj.localScale=Vector3.zero;
 				obj.gameObject.SetActive(true);
+				animStarted=true;
 				StartCoroutine(ShowAnimation(obj));
 			}
 			else{
@@ -156,6 +158,7 @@ public class HouseManager : MonoBehaviour
 
 					levelupObj.localScale=Vector3.zero;
 
+					animStarted=true;
 					StartCoroutine(ShowAnimation(levelupObj));
 				}
 
@@ -180,6 +183,13 @@ public class HouseManager : MonoBehaviour
 
 
 		}
-		catch{}
+		catch(System.Exception e)
+		{
+			Debug.LogException(e);
+			if(_levelUp && !animStarted)
+			{
+				GameObject.FindWithTag("ui").GetComponent<UI_House>().HouseLevelUpFinish();
+			}
+		}
 	}
 }
