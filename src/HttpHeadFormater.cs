@@ -51,34 +51,44 @@ internal class HttpHeadFormater : IHeadFormater
             return false;
         }
 
-        int len = this.GetInt(data, ref pos);
-        // The length prefix counts itself too, so a 12-byte packet must start with 12.
-        if (len != data.Length)
+        try
         {
+            int len = this.GetInt(data, ref pos);
+            // The length prefix counts itself too, so a 12-byte packet must start with 12.
+            if (len != data.Length)
+            {
+                return false;
+            }
+
+            head = new PackageHead();
+            head.StatusCode = this.GetInt(data, ref pos);
+            head.MsgId = this.GetInt(data, ref pos);
+            head.Description = this.GetString(data, ref pos);
+            head.ActionId = this.GetInt(data, ref pos);
+            head.StrTime = this.GetString(data, ref pos);
+
+            // Whatever follows the time string is the body; when nothing is left, an empty array is
+            // returned rather than null.
+            int bodyLen = data.Length - pos;
+            if (bodyLen > 0)
+            {
+                bodyBytes = new byte[bodyLen];
+                Buffer.BlockCopy(data, pos, bodyBytes, 0, bodyLen);
+            }
+            else
+            {
+                bodyBytes = new byte[0];
+            }
+
+            return true;
+        }
+        catch (ArgumentException ex)
+        {
+            Debug.Log("HttpHeadFormater ex:" + ex);
+            head = null;
+            bodyBytes = null;
             return false;
         }
-
-        head = new PackageHead();
-        head.StatusCode = this.GetInt(data, ref pos);
-        head.MsgId = this.GetInt(data, ref pos);
-        head.Description = this.GetString(data, ref pos);
-        head.ActionId = this.GetInt(data, ref pos);
-        head.StrTime = this.GetString(data, ref pos);
-
-        // Whatever follows the time string is the body; when nothing is left, an empty array is
-        // returned rather than null.
-        int bodyLen = data.Length - pos;
-        if (bodyLen > 0)
-        {
-            bodyBytes = new byte[bodyLen];
-            Buffer.BlockCopy(data, pos, bodyBytes, 0, bodyLen);
-        }
-        else
-        {
-            bodyBytes = new byte[0];
-        }
-
-        return true;
     }
 
     public byte[] BuildHearbeatPackage()
