@@ -1,6 +1,6 @@
 /*
- * Steers the lead character by dragging while riding. Start spawns the ride from Resources, makes
- * a separate shadow copy, mounts the character on the ride's returned node, marks it and starts a
+ * Steers the lead character by dragging while riding. Start spawns the ride from Resources, sets
+ * the ride's shadow material, mounts the character on the ride's returned node, marks it and starts a
  * jump. Dragging follows the same clamped formula as on foot, but it is triggered by any key,
  * tests the UI within 30 units, still drags after closing a UI, and sends the X position every
  * frame.
@@ -53,9 +53,8 @@ public class Input_Riding : MonoBehaviour
 		Transform riding=(Transform)Instantiate((Resources.Load("dino_ride") as GameObject).transform);
 		script_ridePet=riding.GetComponent<RidePet>();
 
-		// The shadow is its own clone of the ride's child 1, left unparented and given the
-		// character's shadow material.
-		Transform riding_shadow=(Transform)Instantiate(riding.GetChild(1));
+		// The shadow is the ride's child 1, given the character's shadow material.
+		Transform riding_shadow=riding.GetChild(1);
 		riding_shadow.renderer.sharedMaterial=script_cha.shadowMaterial;
 
 		// The transform returned by RideOn is handed to RideTarget along with the ride.
