@@ -146,7 +146,7 @@ public class InvenEquip : MonoBehaviour {
 		transform.Find("set_unlock").gameObject.SetActive(false);
 		items.gameObject.SetActive(true);
 		
-		maxComposePage = _itemCount / 16;
+		maxComposePage = (_itemCount + 15) / 16;
 		
 		for(int i = 0;  i < 8; i++) {
 			Transform pageParent = ltEquipPageObj[i];
@@ -178,6 +178,8 @@ public class InvenEquip : MonoBehaviour {
 	private void OnStartCompose(){
 		GameManager.Instance.SetUIcamLayer(20);
 		composeMode = true;
+		select_page_index_compose = 0;
+		SetTabColor(0);
 		
 		bt_funtion_all.GetChild(0).gameObject.SetActive(false);
 		
@@ -299,7 +301,7 @@ public class InvenEquip : MonoBehaviour {
 		} else {
 			// 하나는 전용  장비
 			if(pEquipItem.GetJobType() != 0){
-				if(Random.Range(0, 100) > 80){
+				if(Random.Range(0, 100) >= 80){
 					option.jobType = pEquipItem.GetJobType();
 				} else {
 					option.jobType = 0;
@@ -781,9 +783,10 @@ public class InvenEquip : MonoBehaviour {
 
 			if (pEquipItem.Data.upgrade < 9)
 			{
-				SetUpgradeBtn();
+				if (pEquipItem.assetEquip._eventType < 2)
+					SetUpgradeBtn();
 			} else {
-				if (pEquipItem.GetGrade() < (int)eRarity.L)
+				if (pEquipItem.GetGrade() < (int)eRarity.L && pEquipItem.assetEquip._eventType < 2)
 				{
 					script_pop.SetComposeBtn (true, OpenComposeUI);
 				}
@@ -1032,7 +1035,7 @@ public class InvenEquip : MonoBehaviour {
 				if(isValid) {
 					tr.GetChild(1).GetComponent<UISprite>().color = defaultColor;
 				} else {
-					tr.GetChild(1).GetComponent<UISprite>().color = new Color(1.0f, 0.6f, 0.5f);
+					tr.GetChild(1).GetComponent<UISprite>().color = new Color(1.0f, 0.3f, 0.3f);
 				}
 			} else {
 				if(pItem.IsEquiped() == false) {
@@ -1276,9 +1279,6 @@ public class InvenEquip : MonoBehaviour {
 		
 		int cnt = 0;
 		for (int i = 0; i < invenList.size; ++i) {
-			if (itemIdx >= ltEquipItemObj.Count) {
-				break;
-			}
 			
 			var eqipData = invenList [i];
 			
@@ -1293,6 +1293,10 @@ public class InvenEquip : MonoBehaviour {
 
 			int upgradeCount = eqipData.Data.upgrade;
 			if(upgradeCount >= 9) {
+				if (itemIdx >= ltEquipItemObj.Count) {
+					++cnt;
+					continue;
+				}
 				UILabel count = ltEquipItemObj[itemIdx].GetChild(3).GetComponent<UILabel>();
 				count.gameObject.SetActive(true);
 				count.text = "+" + upgradeCount.ToString();
