@@ -617,9 +617,9 @@ public class InvenKnightEquip : MonoBehaviour {
             }
             else
             {
-                strColor += GameManager.Instance.ToHexString ((int)(itemColor.r * 256f));
-                strColor += GameManager.Instance.ToHexString ((int)(itemColor.g * 256f));
-                strColor += GameManager.Instance.ToHexString ((int)(itemColor.b * 256f));
+                strColor += GameManager.Instance.ToHexString ((int)(itemColor.r * 255f));
+                strColor += GameManager.Instance.ToHexString ((int)(itemColor.g * 255f));
+                strColor += GameManager.Instance.ToHexString ((int)(itemColor.b * 255f));
             }
             num_rarity.text = "[c][" + strColor + "]" + Localization.Get("item_Rarity" + rarity) + "[-][/c]";
             spr_star.spriteName = "star_circle_" + grade;
