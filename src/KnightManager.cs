@@ -192,6 +192,7 @@ public class KnightManager : EvvafenStd.Singleton<KnightManager>
                 if (ltCodeList.Exists((item) => item == knightCode) == false)
                 {
                     RemoveKnight(knightCode);
+                    i = -1;
                 }
             }
         }
@@ -476,7 +477,7 @@ public class KnightManager : EvvafenStd.Singleton<KnightManager>
             }
         }
 
-        if (ltGameTeamId.Count < 3 && ltKnightPlayer.size >= 3 )
+        if (GetGameTeamCount() == 0 && ltKnightPlayer.size >= 3 )
         {
             // 설정된 정보가 없음..
             ltGameTeamId.Clear();
