@@ -16,6 +16,7 @@ public class KnightWorkControl : MonoBehaviour {
 	KnightPlayer workKnightPlayer;
 	float workTime = 3f;
 	float maxWorkTime = 3f;
+	Coroutine workCoroutine;
 	
 	void Awake()
 	{
@@ -145,7 +146,7 @@ public class KnightWorkControl : MonoBehaviour {
 		
 		if (maxWorkTime > 0f)
 		{
-			StartCoroutine(WorkingKnightProcess());
+			workCoroutine = StartCoroutine(WorkingKnightProcess());
 		}
 	}
 	
@@ -174,6 +175,11 @@ public class KnightWorkControl : MonoBehaviour {
 		}
 		else
 		{
+			if (workCoroutine != null)
+			{
+				StopCoroutine(workCoroutine);
+				workCoroutine = null;
+			}
 			script_chaControl.ValidActionCancel();
 		}
 		

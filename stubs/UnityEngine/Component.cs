@@ -77,6 +77,8 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine, null); }
 
+		public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, c => c == routine); }
+
 		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
