@@ -46,7 +46,7 @@ public void MoveOn (bool _on)
 
 public void SetTargetPosAxis(int _axis, float _value)
 {
-	targetPos = transform.position; 
+	targetPos = transform.localPosition; 
 	// _axis 0, 1 or 2 picks x, y or z; other values make the Vector3 indexer throw.
 	targetPos[_axis] = _value;
 }
@@ -65,7 +65,7 @@ IEnumerator MoveForward()
 	while(myTransform.localPosition != targetPos)
 	{
 			if(!moveOn)
-				break;
+				yield break;
 			
 		// At speed 8 and a 0.02 s frame each step is 0.16 units; MoveTowards never overshoots, so
 		// the loop ends exactly on the target.
@@ -83,7 +83,7 @@ IEnumerator MoveBackward()
 	while(myTransform.localPosition != originPos)
 	{
 			if(moveOn)
-				break;
+				yield break;
 		
 		myTransform.localPosition = Vector3.MoveTowards(myTransform.localPosition, originPos, Time.deltaTime * speed);
 
