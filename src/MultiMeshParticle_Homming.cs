@@ -46,6 +46,7 @@ public class MultiMeshParticle_Homming : MonoBehaviour {
 
 		particle newParticle;
 		newParticle._mTrans = (Transform)Instantiate(particleObj_og);
+		newParticle._mTrans.position = myTransform.position;
 		newParticle._forceDir = new Vector3(Random.Range(0.0f,1.0f),1,Random.Range(0.0f,1.0f));
 		particleObjs.Add(newParticle);
 	}
