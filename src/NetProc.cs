@@ -63,6 +63,16 @@ public class NetProc
     {
         try
         {
+            if (null != socket)
+            {
+                socket.OnOpen -= new EventHandler(EventHandler_Open);
+                socket.OnMessage -= new EventHandler<MessageEventArgs>(EventHandler_Message);
+                socket.OnError -= new EventHandler<ErrorEventArgs>(EventHandler_Error);
+                socket.OnClose -= new EventHandler<CloseEventArgs>(EventHandler_Close);
+                socket.Close();
+                socket = null;
+            }
+
             socket = new WebSocket(inAddress);
 
             if (null != socket)
