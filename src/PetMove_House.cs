@@ -46,7 +46,7 @@ public class PetMove_House : MonoBehaviour {
 	}
 
 	public void SetDx (int _dx) {
-		cur_dx = _dx;
+		dx = _dx;
 	}
 
 	// Update is called once per frame
