@@ -59,7 +59,7 @@ public class Pet_Control : MonoBehaviour {
 			pet.transform.position = _cha.position + (Vector3.right * 5.0f);
 		}
 
-		return pet.gameObject;
+		return pet != null ? pet.gameObject : null;
 	}
 
 	public GameObject LoadPet_Stage (AssetEquipData _pAsset, TalvoLio.KnightPlayer _player, int _chaIndex, bool _isEnemy) {
@@ -80,7 +80,7 @@ public class Pet_Control : MonoBehaviour {
 			petMove.InitPet(_isEnemy, _chaIndex, _pAsset._grade, _player, newShadow);
 		}
 		
-		return pet.gameObject;
+		return pet != null ? pet.gameObject : null;
 	}
 
 	public void RemovePet (GameObject _pet) {
