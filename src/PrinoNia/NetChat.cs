@@ -235,6 +235,8 @@ namespace PrinoNia
             if (noticeTrans.gameObject.activeInHierarchy)
             {
                 duration_notice = 5f;
+                noticeTrans.GetComponent<TextMesh>().text = _txt;
+                yield break;
             }
             else
             {
@@ -388,7 +390,7 @@ namespace PrinoNia
                             NetUser.AddChatMsg_GetEquip(p.Sender, nItemCode, sEffectCode);
                         }
                     }
-                    return;
+                    continue;
 
                     case ChatType.Type.Guild:
                         txt = sender + "[c][00ffff]" + txt + "[-][/c]";
