@@ -271,12 +271,12 @@ namespace PrinoNia {
                 GameManager.Instance.SetNetWorking( false );
             }
 
-            // After a reply to a SEND ping, the counters advance as if another ping had gone out,
-            // so s_waitPingCount ends at 1 and the send time restarts at the current tick.
+            // After a reply to a SEND ping, the send count advances and the send time restarts at
+            // the current tick, while s_waitPingCount stays at 0.
             if ( reqPingType == (int)CommonValue.ePingType.SEND ) { // send ping.
                 // 서버에 ping을 보낸 상태면 다시 준비.
                 s_sendPingCount++;
-                s_waitPingCount++;
+                s_waitPingCount = 0;
                 s_pingSendTime = currServerTick;
             } else if ( reqPingType == (int)CommonValue.ePingType.RESPONSE ) { // response ping.
                 long serverElapsedTime = (long)resData["ServerElapsedTime"];
