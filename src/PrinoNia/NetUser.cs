@@ -375,7 +375,10 @@ namespace PrinoNia
                 int iteamCount = (int)item["ItemCount"];
 
                 EvvafenStd.Singleton<MailManager>.Instance.NewMail((int)eMailType.COUPON, string.Empty, rewardType, itemIndex, iteamCount, 0,true);
+            }
 
+            if (0 < couponList.Length)
+            {
                 // coupon success popup close.
                 EvvafenStd.Singleton<UI_Control>.Instance.CloseUI(eGUISetID.OptionInfo);
 
