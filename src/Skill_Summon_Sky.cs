@@ -43,6 +43,7 @@ public class Skill_Summon_Sky : MonoBehaviour
     public void MagicStart()
     {
         count = 0 ;
+        CancelInvoke("SummonOn");
         InvokeRepeating("SummonOn",0.1f,delay);
     }
     void SummonOn()
@@ -69,5 +70,9 @@ public class Skill_Summon_Sky : MonoBehaviour
         c_target[count].gameObject.SetActive(true );
         
         count++ ;
+        if ( count >= amount )
+        {
+            CancelInvoke("SummonOn");
+        }
     }
 }
