@@ -197,7 +197,7 @@ namespace TalvoLio
 				cachiveData.AlramType = (int)actionResult["AlramType"];
 				cachiveData.UserCompleteType = (int)actionResult["UserCompleteType"];
 				cachiveData.UserAchiveValue1 = (int)actionResult["UserAchiveValue1"];
-				cachiveData.UserAchiveValue2 = (int)actionResult["UserAchiveValue1"];
+				cachiveData.UserAchiveValue2 = (int)actionResult["UserAchiveValue2"];
 				this.UpdateAchiveData(cachiveData);
 			}
 			if (Singleton<UI_Control>.Instance.IsOpenUI(eGUISetID.DailyMission))
