@@ -74,7 +74,7 @@ namespace TalvoLio
         public void Send_ReqArenaData(bool _refresh)
         {
             //! 아레나 리스트가 있다면 보내지 않는다.
-            if( playerList.Count == 10 )
+            if( !_refresh && playerList.Count == 10 )
             {
                 Transform panelArena = EvvafenStd.Singleton<UI_Control>.Instance.GetScriptObj(eGUISetID.Arena);
                 if (panelArena != null)
