@@ -95,12 +95,12 @@ namespace TalvoLio
         }
 
         /// <summary>
-        /// Serializes the obscured fields as they are with Newtonsoft.Json's default settings, not
-        /// through a BuildSaveData copy.
+        /// Serializes the fields with Newtonsoft.Json's default settings through a BuildSaveData
+        /// copy that holds plain values.
         /// </summary>
         public string ToJson()
         {
-            string json = Newtonsoft.Json.JsonConvert.SerializeObject(this);
+            string json = Newtonsoft.Json.JsonConvert.SerializeObject(new BuildSaveData(this));
             return json;
         }
 
