@@ -201,7 +201,7 @@ namespace TalvoLio
             if (masterData != null)
                 m_memberList.Insert(0, masterData);
             if (myData != null)
-                m_memberList.Insert(1, myData);
+                m_memberList.Insert(Math.Min(1, m_memberList.Count), myData);
             var ui = Singleton<UI_Control>.Instance.GetScriptObj(eGUISetID.Clan).GetComponent<UI_Clan>();
             ui.ShowMemberList();
         }
@@ -209,10 +209,7 @@ namespace TalvoLio
         //compare, 정렬 레벨 순으로
         private int CompareLevel(ClanMemberData a, ClanMemberData b)
         {
-            if (a.guildLevel > b.guildLevel)
-                return -1;
-            else
-                return 1;
+            return b.guildLevel.CompareTo(a.guildLevel);
         }
 
         //	클랜 신청 유저 전송
