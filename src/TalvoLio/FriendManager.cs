@@ -927,6 +927,7 @@ namespace TalvoLio
                 if (friend != null && friend.recvItem == true)
                 {
                     friend.recvItem = false;
+                    this.SaveData(0, (int)FriendData.Type.MY_FRIEND, friendId);
 
                     Singleton<GuildManager>.Instance.ChargeMoney(3,
                         1, true, 0);
@@ -1180,7 +1181,8 @@ namespace TalvoLio
 
 
 
-            Cha_Control_House ctrlPlayer = GameObject.FindWithTag("Player").GetComponent<Cha_Control_House>();
+            GameObject playerObj = GameObject.FindWithTag("Player");
+            Cha_Control_House ctrlPlayer = (playerObj != null) ? playerObj.GetComponent<Cha_Control_House>() : null;
             if (ctrlPlayer != null)
             {
                 friendPlayer = GetKnightPlayer(selectFriendData.userId);
