@@ -371,12 +371,12 @@ namespace TalvoLio
 
 
         /// <summary>
-        /// Mathf.Abs makes a negative itemCount subtract too, but the first check lets any negative
-        /// amount through. Reaching zero deletes the entry.
+        /// Mathf.Abs makes a negative itemCount subtract too, and the first check compares that
+        /// magnitude with the stored count. Reaching zero deletes the entry.
         /// </summary>
         public bool DelItem(HiGuildItem pFindItem, int itemCount)
         {
-            if (itemCount > pFindItem.GetCount())
+            if (Mathf.Abs(itemCount) > pFindItem.GetCount())
                 return false;
 
             int tempCount = pFindItem.GetCount() - Mathf.Abs(itemCount);
