@@ -1205,7 +1205,7 @@ namespace TalvoLio
                         AssetGameReward pAsset = ltGradeUpper[getRandom];
                         bool getItem = false;
                         int getRandomProb = UnityEngine.Random.Range(0, 10000);
-                        if (getRandomProb <= pAsset._probability)
+                        if (getRandomProb < pAsset._probability)
                         {
                             getItem = true;
                         }
@@ -1294,7 +1294,7 @@ namespace TalvoLio
             }
             DateTime serverTime = UserManager.Instance.GetServerTime();
             DateTime nowTime = NetTimeUtil.TimeFromTimestamp(GetTodayLoginTime());
-            if (serverTime.Month != nowTime.Month || serverTime.Day != nowTime.Day)
+            if (serverTime.Year != nowTime.Year || serverTime.Month != nowTime.Month || serverTime.Day != nowTime.Day)
             {
                 if (NetManager.Instance.IsNetworkPlay())
                 {
