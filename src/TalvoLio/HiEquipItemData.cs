@@ -319,6 +319,7 @@ namespace TalvoLio
 
             this.assetEquip = assetEquip;
             Data.SetCode(code);
+            this.SetLocalData();
             this.UpdateTime();
 
             return true;
