@@ -363,6 +363,10 @@ namespace TalvoLio
 			this.SaveData(0, 15, 0L);
 			this.SaveData(0, 14, 0L);
 			this.bLoadData = true;
+			if (_netSave)
+			{
+				this.Send_SaveData(100, 0, 0L);
+			}
 		}
 
 		public bool IsLoadedData()
