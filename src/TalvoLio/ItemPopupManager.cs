@@ -120,7 +120,7 @@ namespace TalvoLio
 	{
 		//Item 획득시 팝업창 출력을 위함.
 
-		ItemPopupData popupData = new ItemPopupData();
+		ItemPopupData popupData = null;
 		GameObject m_objRewardPopup;
 
 
