@@ -48,8 +48,8 @@ namespace TalvoLio
                 name = _name;
             }
         
-            myEquip.NewEquipItem( 0, (int)EQUIP_SLOT.HEAD, GetHairCode(), false );
-            myEquip.NewEquipItem( 0, (int)EQUIP_SLOT.BODY, GetBodyCode(), false );
+            myEquip.NewEquipItem( 0, (int)EQUIP_SLOT.HEAD, _hairCode > 0 ? _hairCode : GetHairCode(), false );
+            myEquip.NewEquipItem( 0, (int)EQUIP_SLOT.BODY, _bodyCode > 0 ? _bodyCode : GetBodyCode(), false );
 
             SetWeaponLevel( _weaponLevel, 0 );
             UpdateAll();
