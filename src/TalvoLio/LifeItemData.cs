@@ -148,6 +148,7 @@ namespace TalvoLio
 
         public void ClearData()
         {
+            myLifeItemDataList.Clear();
             bLoadData = false;
         }
 
@@ -354,6 +355,11 @@ namespace TalvoLio
                             {
                                 rewardFilter.Add(tb[i]);
                             }
+                        }
+
+                        if (rewardFilter.Count == 0)
+                        {
+                            return;
                         }
 
                         // Reward Probability. if Same, Random Reward-Choose.
