@@ -391,7 +391,10 @@ namespace TalvoLio
 		{
 			bool delResult = RemoveMail( this.cur_mailId, false );
 
-			ui_script.GetMailCB( delResult  );
+			if ( this.ui_script != null )
+			{
+				this.ui_script.GetMailCB( delResult  );
+			}
 		}
 
 		/// <summary>
