@@ -133,6 +133,7 @@ namespace TalvoLio
 			m_Data.m_code			= pMissionData.m_code;
 			m_Data.m_count			= pMissionData.m_count;
 			m_Data.m_knightCode		= pMissionData.m_knightCode;
+			m_Data.m_status			= pMissionData.m_status;
 			m_Data.m_updateTime		= pMissionData.m_updateTime;
 			SetLocalData();
 			
@@ -521,6 +522,7 @@ namespace TalvoLio
 					if ( item.m_knightCode == 0 ) Debug.LogError("invalid knightId is Zero. [Mission KnightId]");
 					KnightPlayer knight = Singleton<KnightManager>.Instance.FindCode( item.m_knightCode );
 					if ( knight == null ) continue;
+					knight.myMission.LoadMission( item );
 				}
 			}
 			bLoadData = true;
