@@ -587,7 +587,6 @@ namespace TalvoLio
 
 					chapterNum = _newData.m_Assset._chapterNum;
 					starCount = _newData.m_Data.m_BestStarCount;
-					AddChapterStarCount(chapterNum, starCount);
 					
 					if (_newData.GetStageID() > m_HighStageId_2)
 						SetHighStageId(_newData.GetStageID());
@@ -608,6 +607,10 @@ namespace TalvoLio
 				int prevStageId = StageManager.Instance.GetPrevStageId(_stageId);
 				SetHighStageId(prevStageId);
 			}
+			
+			m_TotalStarCount -= scoreData.m_Data.m_BestStarCount;
+			if (scoreData.m_Assset._mapType == (int)eWorldType.MAIN_STORY)
+				AddChapterStarCount(scoreData.m_Assset._chapterNum, -scoreData.m_Data.m_BestStarCount);
 			
 			return m_scoreList.Remove(scoreData);
 		}
