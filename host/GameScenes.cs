@@ -18,6 +18,9 @@ public static class GameScenes
 
 	static void Wire(MonoBehaviour script)
 	{
+		// The house camera stands above and before the buildings, looking at them.
+		if (script is Camera_Main_House)
+			script.transform.position = new Vector3(0f, 5f, -10f);
 		string prefix = script.GetType().Name + "/";
 		foreach (var w in Widgets)
 			if (w.Key.StartsWith(prefix))

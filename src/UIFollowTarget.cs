@@ -100,7 +100,7 @@ public class UIFollowTarget : MonoBehaviour
 
             // The inequalities are strict, so a point exactly on the viewport edge counts as
             // outside.
-            bool isVisible = (pos.x > 0f && pos.x < 1f) && (pos.y > 0f && pos.y < 1f);
+            bool isVisible = pos.z > 0f && (pos.x > 0f && pos.x < 1f) && (pos.y > 0f && pos.y < 1f);
 
             // 대상이 카메라뷰에 들어왔으면
             if (mIsVisible != isVisible)
