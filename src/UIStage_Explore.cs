@@ -312,10 +312,10 @@ public class UIStage_Explore : MonoBehaviour
 			panel.transform.Find("set_starReward/txt_clear").gameObject.SetActive(true);
 		}else{ //not clear
             label_starnum.gameObject.SetActive(true);
-            label_starnum.GetComponent<UILabel>().text = starCount.ToString() + "/" + (6*3).ToString();
+            label_starnum.GetComponent<UILabel>().text = starCount.ToString() + "/" + (maxstage*3).ToString();
             panel.transform.Find("set_starReward/txt_clear").gameObject.SetActive(false);
             
-			if(starCount >= 6*3)
+			if(starCount >= maxstage*3)
 			{
                 panel.transform.Find("set_starReward/star").animation.Play();
 			}else{
@@ -600,7 +600,7 @@ public class UIStage_Explore : MonoBehaviour
         boss.localRotation = Quaternion.Euler(0, -150, 0);
         boss.animation["idle_enemy"].speed = 0.1f;
 
-		panel.transform.Find( "txt_chapter" ).GetComponent<UILabel>().text = Localization.Get("Chapter" + _index.ToString());
+		panel.transform.Find( "txt_chapter" ).GetComponent<UILabel>().text = Localization.Get("Chapter" + curChapter.ToString());
 		chapterMove = false;
     }
 
