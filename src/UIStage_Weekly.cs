@@ -125,6 +125,11 @@ public class UIStage_Weekly : MonoBehaviour {
         set_stageInfo.Find("txt_lv").GetComponent<UILabel>().text = curLevel.ToString() + "[sub]/" + StageManager.Instance.GetWeeklyMaxLevel().ToString() + "[/sub]";
         set_stageInfo.Find("img").GetComponent<UISprite>().spriteName = "chaList_" + knightCodeList[tabIndex];
 
+        for (int i=0; i<5; i++)
+        {
+            set_reward.GetChild(i).gameObject.SetActive(i < listRewardData.Count);
+        }
+
         //보상 확률계산.
         if (0 < listRewardData.Count)
         {
@@ -157,6 +162,7 @@ public class UIStage_Weekly : MonoBehaviour {
                 
                 for (int k=0; k<5; k++)
                 {
+                    group.GetChild(k).gameObject.SetActive(0 != codes[k]);
                     if (0 != codes[k])
                     {
                         group.GetChild(k).GetChild(0).GetComponent<UISprite>().spriteName = RewardManager.Instance.GetIconName(listRewardData[i]._rewardType, codes[k]);
@@ -455,6 +461,8 @@ public class UIStage_Weekly : MonoBehaviour {
 		int index = UIButton.current.GetComponent<ButtonHelper>().index;
 
 		int listIndex = (int)(index/10);
+		if (listIndex >= listRewardData.Count)
+			return;
 		index = index%10;
 		int _equipcode = 0;
 		switch (index) {
@@ -476,6 +484,8 @@ public class UIStage_Weekly : MonoBehaviour {
 		}
 
 		AssetEquipData assetData = AssetManager.Instance.EquipList.FindCode(_equipcode);
+		if (assetData == null)
+			return;
 
 		script_UI_House.UIOn_PopDetail();
 		UI_PopupDetail script_popupUI = UI_Control.Instance.GetUIObj(eGUISetID.Popup_Detail).GetComponent<UI_PopupDetail>();
