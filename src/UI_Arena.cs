@@ -69,7 +69,7 @@ public class UI_Arena : MonoBehaviour
             this.set_stage.gameObject.AddComponent<SpringPanel>();
         int index =  this.myArenaIndex;
         index = Mathf.Clamp(index, 0, 10);
-	    this.set_stage.GetComponent<SpringPanel>().target.y = this.myArenaIndex * -134 + 150;
+	    this.set_stage.GetComponent<SpringPanel>().target.y = index * -134 + 150;
         this.set_stage.GetComponent<SpringPanel>().enabled = true;
 
 	    //아레나버프 UI 내용
