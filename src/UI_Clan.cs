@@ -363,7 +363,7 @@ public class UI_Clan : MonoBehaviour
 				bt_join.gameObject.SetActive(false);
 
 				bt_check.gameObject.SetActive(true);
-				if(cmd.loginDate.Day == UserManager.Instance.GetServerTime().Day)
+				if(cmd.loginDate.Date == UserManager.Instance.GetServerTime().Date)
 					bt_check.GetChild(0).gameObject.SetActive(true);
 				else
 					bt_check.GetChild(0).gameObject.SetActive(false);
