@@ -104,9 +104,9 @@ public class UI_ConsoleWindow : MonoBehaviour
 		else
 			bt_close.gameObject.SetActive (true);
 
-        this.mode = TNetPacket<NetChat>.Instance.GetMode();
+        int newMode = TNetPacket<NetChat>.Instance.GetMode();
 
-        if (this.mode == 1)
+        if (newMode == 1)
         {
             whisperNick = TNetPacket<NetChat>.Instance.GetWhisperNick();
         }
@@ -116,15 +116,15 @@ public class UI_ConsoleWindow : MonoBehaviour
         if (clanID == 0)
         {
             set_mode.Find("bt_clan").gameObject.SetActive(false);
-            if (this.mode == (int)TNetPacket<NetChat>.ChatMode.Clan)
-                this.mode = (int)TNetPacket<NetChat>.ChatMode.Normal;
+            if (newMode == (int)TNetPacket<NetChat>.ChatMode.Clan)
+                newMode = (int)TNetPacket<NetChat>.ChatMode.Normal;
         }
         else
         {
             set_mode.Find("bt_clan").gameObject.SetActive(true);
         }
 
-        SetMode_Direct(this.mode);
+        SetMode_Direct(newMode);
 
         mInput.label.text = Localization.Get("chatGuide");
 	}
@@ -283,7 +283,7 @@ public class UI_ConsoleWindow : MonoBehaviour
                 break;
             case (int)TNetPacket<NetChat>.ChatMode.Direct:
                 {
-                    subTitle = whisperNick;
+                    subTitle = TNetPacket<NetChat>.Instance.GetWhisperNick();
 
                     if (string.IsNullOrEmpty(subTitle))
                         subTitle = Localization.Get("Search");
@@ -434,8 +434,8 @@ public class UI_ConsoleWindow : MonoBehaviour
                             TNetPacket<NetChat>.Instance.SendNormalMessage(text);
                             break;
                         case (int)TNetPacket<NetChat>.ChatMode.Direct:
-                            if (whisperNick != string.Empty)
-                                TNetPacket<NetChat>.Instance.SecretMessage(text, whisperNick);
+                            if (TNetPacket<NetChat>.Instance.GetWhisperNick() != string.Empty)
+                                TNetPacket<NetChat>.Instance.SecretMessage(text, TNetPacket<NetChat>.Instance.GetWhisperNick());
                             break;
                         case (int)TNetPacket<NetChat>.ChatMode.Clan:
                             TNetPacket<NetChat>.Instance.SendGuildMessage(text);
