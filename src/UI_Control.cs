@@ -267,9 +267,9 @@ public class UI_Control : EvvafenStd.Singleton<UI_Control>
 
 		case TalvoLio.eSceneType.Game:
 			Cha_Control control = GameObject.FindWithTag("Player").GetComponent<Cha_Control>();
-			if (control != null)
+			if (control != null && ltOpenUI.Count <= 0)
 			{
-				// Control is re-enabled on every close, even when other windows are still open.
+				// Control is re-enabled only when the last open window closes.
 				control.SetControlEnable(true);
 			}
 			break;
@@ -502,9 +502,12 @@ public class UI_Control : EvvafenStd.Singleton<UI_Control>
 
 	public void RefreshChattingChannel()
 	{
-		// Throws if Chatting is not registered, since GetScriptObj then returns null.
-		// PrintMoveFailChannel below checks for this.
-		UI_ConsoleWindow chat = GetScriptObj(eGUISetID.Chatting).GetComponent<UI_ConsoleWindow>();
+		// Does nothing if Chatting is not registered, since GetScriptObj then returns null.
+		// PrintMoveFailChannel below checks for this too.
+		Transform window = GetScriptObj(eGUISetID.Chatting);
+		if (window == null)
+			return;
+		UI_ConsoleWindow chat = window.GetComponent<UI_ConsoleWindow>();
 		chat.RefreshChannelUI();
 	}
 	
