@@ -304,6 +304,12 @@ public class UI_DeliveryGuildItem : MonoBehaviour
                     
             listCounter++;
         }
+
+        for (int itr = listCounter; itr < ltMyItemList.Count; ++itr)
+        {
+            if (ltMyItemList[itr] != null)
+                ltMyItemList[itr].gameObject.SetActive(false);
+        }
     }
 
     public void RenewalDeliveryQuest()
