@@ -112,6 +112,8 @@ public class UI_Dispatch : MonoBehaviour {
 			subMenu2.Find ("set_time/bt_boostItem/num_count").GetComponent<UILabel>().text = itemCount.ToString();
 			if (itemCount <= 0) {
 				useBoostItem = false;
+				timeReduce = 1.0f;
+				subMenu2.Find ("set_time/time/num_time").GetComponent<UILabel>().text = HiStdUtil.TimeFormatedPastString((int)(37800*timeReduce));
 				subMenu2.Find ("set_time/bt_boostItem/icon_check").gameObject.SetActive (false);
 			}
 		}
