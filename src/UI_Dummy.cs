@@ -30,7 +30,7 @@ public class UI_Dummy : MonoBehaviour {
 	void Update () {
 		if (async != null) {
 			gauge_loading.value = async.progress;
-			if (async.progress >= 0.9f) {
+			if (async.progress >= 0.9f && !async.allowSceneActivation) {
 				ChangeScene ();
 			}
 		}
