@@ -302,7 +302,7 @@ public class UI_GuildQuest : MonoBehaviour
         }
 
         // 채택 버튼 보이기.
-        if (ltSelectKnightId.Count >= assetInfo._knightCount)
+        if (ltSelectKnightId.Count == assetInfo._knightCount)
         {
             transform.Find("bt_conscription").Find("animation/spr_bg/txt_conscription").GetComponent<UILabel>().color = Color.white;
         }
