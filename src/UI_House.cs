@@ -87,6 +87,7 @@ public class UI_House : MonoBehaviour {
 	public GameObject icon_buildLV_npc;
 	public GameObject icon_unlock;
 	GameObject[] c_icon_buildLV = new GameObject[17];
+	bool[] c_icon_unlock = new bool[17];
 	private GameObject uiRoot;
     public GameObject txt_nickName;
 
@@ -648,6 +649,8 @@ public class UI_House : MonoBehaviour {
 
 		if(chat_mini.activeInHierarchy) {
 			this.duration_chat = 5.0f;
+			chat_mini.transform.GetChild(0).GetComponent<UILabel>().text = _txt;
+			yield break;
 		} else {
 			this.duration_chat = 5.0f;
 			chat_mini.SetActive(true);
@@ -861,6 +864,7 @@ public class UI_House : MonoBehaviour {
 				case 14:
 				case 1:
 					c_icon_buildLV[_buildIndex] = NGUITools.AddChild(set_buildIcon, icon_unlock);
+					c_icon_unlock[_buildIndex] = true;
 					isUnlock = true;
 					sprName = string.Empty;
 					break;
@@ -2109,6 +2113,11 @@ public class UI_House : MonoBehaviour {
 			return ;
 		}
 
+		if(c_icon_unlock[_index])
+		{
+			RefreshBuildIconLV_Index(_index);
+		}
+
 		if(null==c_icon_buildLV[_index])
 		{
 			return;
@@ -2163,13 +2172,19 @@ public class UI_House : MonoBehaviour {
 
 	void RefreshBuildIconLV_Index(int _index)
 	{
-        if (null == c_icon_buildLV[_index])
+		HiBuildData hiData = BuildManager.Instance.FindIndex(_index);
+
+        if (null == c_icon_buildLV[_index] || (c_icon_unlock[_index] && null != hiData && 0 < (int)hiData.m_Data.m_level))
         {
+            if (null != c_icon_buildLV[_index])
+            {
+                Destroy(c_icon_buildLV[_index]);
+            }
+            c_icon_buildLV[_index] = null;
+            c_icon_unlock[_index] = false;
             SetBuildIcon(_index);
             return;
         }
-
-		HiBuildData hiData = BuildManager.Instance.FindIndex(_index);
         
 		if(false == BuildManager.Instance.IsBuildNpcType(_index))
 		{
@@ -3212,7 +3227,7 @@ public class UI_House : MonoBehaviour {
     {
         if (null == set_book)
         {
-            set_book = GameManager.Instance.ResourcesLoadGUI(uiRoot, "UI/set_supporter");
+            set_book = GameManager.Instance.ResourcesLoadGUI(uiRoot, "UI/set_book");
 
             UI_Control.Instance.RegistUI(eGUISetID.Book, eTwinUI_Type.Scale, eGUILayer.Main1, set_book, set_book, "OnStartUI", "OnCloseUI");
             UI_Control.Instance.SetBlur(eGUISetID.Book, false);
