@@ -199,6 +199,18 @@ public class UI_LogIn : MonoBehaviour
 		return Convert.ToInt32(temp);
 	}
 
+	private int CompareVersion(string _a, string _b)
+	{
+		string[] a = _a.Split('.');
+		string[] b = _b.Split('.');
+		for(int i=0; i<Math.Max(a.Length, b.Length); i++) {
+			int x = i < a.Length ? Convert.ToInt32(a[i]) : 0;
+			int y = i < b.Length ? Convert.ToInt32(b[i]) : 0;
+			if(x != y) return x.CompareTo(y);
+		}
+		return 0;
+	}
+
 	private IEnumerator VersionCheck()
 	{
 		TNetPacket<NetLogin>.Instance.ReqLoginChannelList(0);
@@ -223,8 +235,7 @@ public class UI_LogIn : MonoBehaviour
 		timeStart = true;
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error)) {
-			GameManager.Instance.SimpleError("errorMsg_905");
-			ServerCheck(true);	
+			GameManager.Instance.CommonPopup(GameManager.eCommonPopupType.CONFIRM, Localization.Get("errorMsg_905"), ServerCheckForce);
 		}
 		else if (www.isDone) {
 			txt_versionCheck.SetActive(false);
@@ -252,7 +263,7 @@ public class UI_LogIn : MonoBehaviour
 			
 			if (service == "0") {
 				GameManager.Instance.CommonPopup(GameManager.eCommonPopupType.CONFIRM, notice, QuitNow, null, null, 0);
-			} else if(myVersion_int >= minVersion_int)
+			} else if(CompareVersion(myVersion, minVersion) >= 0)
 			{
 				CheckPush();
 			}
@@ -716,18 +727,18 @@ public class UI_LogIn : MonoBehaviour
 			
 			if(GameManager.Instance.IsPopupOn())
 			{
-				this.SignUpPage();
+				if(this.menus[1] != null) this.SignUpPage();
 				GameManager.Instance.ClosePopup();
 			}
 			else if(this.set_language.gameObject.activeInHierarchy)
 			{
 				this.set_language.gameObject.SetActive(false);
 			}
-			else if(this.set_language.gameObject.activeInHierarchy)
+			else if(this.set_channel.gameObject.activeInHierarchy)
 			{
-				this.set_language.gameObject.SetActive(false);
+				this.set_channel.gameObject.SetActive(false);
 			}
-			else if(this.menus[1].gameObject.activeInHierarchy)
+			else if(this.menus[1] != null && this.menus[1].gameObject.activeInHierarchy)
 			{
 				this.StartPage();
 			}
