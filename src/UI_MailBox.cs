@@ -243,6 +243,10 @@ public class UI_MailBox : MonoBehaviour
 		{
 			return;
 		}
+		if ( getItemAll_ing )
+		{
+			return;
+		}
 		// Recorded so GetMailCB removes this row once the claim succeeds.
 		curMailIndex = _dataIndex;
 		callBack	= false;
