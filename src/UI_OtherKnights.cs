@@ -114,6 +114,7 @@ public class UI_OtherKnights : MonoBehaviour
 				time_circle.gameObject.SetActive(true);
 				
 				Transform num_point_enemy = time_circle.GetChild(i);
+				num_point_enemy.gameObject.SetActive(true);
 				num_point_enemy.GetComponent<UILabel>().text = EvvafenStd.Singleton<KnightManager>.Instance.AttackPointUI(knightPlayer).ToString();
 				enemyFaceAnim[i] = knightPlayer.face.GetComponent<Emotion>();
 				//표정
@@ -124,7 +125,7 @@ public class UI_OtherKnights : MonoBehaviour
 			}
 			else
 			{
-				time_circle.gameObject.SetActive(false);
+				time_circle.GetChild(i).gameObject.SetActive(false);
 				//Body가 NULL일경우
 				Transform newBody = GameManager.Instance.ResourcesLoadGameObject(
 					"npc/body_costume00");
