@@ -37,8 +37,9 @@ public class UI_Present : MonoBehaviour
 			txtWeekCount.text = string.Format(Localization.Get("weekCount"),(i+1));
 		}
 		
-		transform.GetChild(1).parent = transform.GetChild(0);
-		ltPresentItem.Add(transform.GetChild(1));
+		Transform item6 = transform.GetChild(1);
+		item6.parent = transform.GetChild(0);
+		ltPresentItem.Add(item6);
 
 		ef = transform.Find("ef");
 	}
@@ -249,7 +250,7 @@ public class UI_Present : MonoBehaviour
 
 		EvvafenStd.Singleton<TalvoLio.GuildManager>.Instance.SaveGameData(0);
 
-		day = EvvafenStd.Singleton<TalvoLio.GuildManager>.Instance.GetParam((int)TalvoLio.eLocalParam.RewardDay);
+		day = loginNum + 1;
 		ShowUI();
 	}
 	
