@@ -44,8 +44,9 @@ public class UI_Present2 : MonoBehaviour
 				tab.gameObject.SetActive(false);
 		}
 		
-		transform.GetChild(1).parent = transform.GetChild(0);
-		ltPresentItem.Add(transform.GetChild(1));
+		Transform movedItem = transform.GetChild(1);
+		movedItem.parent = transform.GetChild(0);
+		ltPresentItem.Add(movedItem);
 
 		ef = transform.Find("ef");
 	}
@@ -230,7 +231,7 @@ public class UI_Present2 : MonoBehaviour
 
 		EvvafenStd.Singleton<TalvoLio.GuildManager>.Instance.SaveGameData(0);
 
-		day = EvvafenStd.Singleton<TalvoLio.GuildManager>.Instance.GetParam((int)TalvoLio.eLocalParam.RewardDay_KR);
+		day = loginNum + 1;
 		ShowUI();
 	}
 	
