@@ -204,7 +204,7 @@ public class UI_Quest : MonoBehaviour {
 		for(int i=0; i<items.childCount; i++) items.GetChild(i).gameObject.SetActive(false);							   
 		for(int i=0; i<cnt; i++)
 		{
-			if(cnt > items.childCount)
+			if(i >= items.childCount)
 			{
 				NGUITools.AddChild(items.gameObject, bt_item);
 				items.GetChild(i).GetChild(2).gameObject.SetActive(false);
