@@ -193,6 +193,7 @@ public class UI_Roulette : MonoBehaviour
         {
             string temp = Localization.Get("errorMsg_020");
             GameManager.Instance.CommonPopup(GameManager.eCommonPopupType.TOAST, temp, null, null, null);
+            script_UI_House.HideTopBar(false);
             return;
         }
 
