@@ -19,6 +19,8 @@ public class UI_ScreenShot : MonoBehaviour
 
     private byte[] bytes;
 
+    private Texture2D loadedShot;
+
     public Transform img_shot;
 
     // Use this for initialization
@@ -113,7 +115,7 @@ public class UI_ScreenShot : MonoBehaviour
         File.WriteAllBytes(filename, bytes);
 
         filename = "mnt/sdcard/DCIM/RogueLife/";
-        string _addFilename = "ScreenShot_" + System.DateTime.Now.ToString("HH_mm_ss") + ".jpg";
+        string _addFilename = "ScreenShot_" + System.DateTime.Now.ToString("HH_mm_ss") + ".png";
         if (!Directory.Exists(filename))
             Directory.CreateDirectory(filename);
 
@@ -176,7 +178,10 @@ public class UI_ScreenShot : MonoBehaviour
 
             if (string.IsNullOrEmpty(www.error))
             {
-                img_shot.GetComponent<UITexture>().mainTexture = www.texture;
+                if (loadedShot != null)
+                    Destroy(loadedShot);
+                loadedShot = www.texture;
+                img_shot.GetComponent<UITexture>().mainTexture = loadedShot;
             }    
         }
         else
