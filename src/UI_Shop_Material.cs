@@ -340,7 +340,7 @@ public class UI_Shop_Material : MonoBehaviour
     void ShowBuyItem_Material()
     {        
         for( int i=0; i<6; ++i ) {
-            if( i >= MaterialShopMng.Instance.m_ltGoodsData.Count ) return;
+            if( i >= MaterialShopMng.Instance.m_ltGoodsData.Count ) { itemList[ i ].gameObject.SetActive( false ); continue; }
 
             HiMaterialGoodsData goods   = MaterialShopMng.Instance.m_ltGoodsData[ i ];
             if( goods == null ) return;
@@ -392,7 +392,7 @@ public class UI_Shop_Material : MonoBehaviour
         set_cube.transform.Find( "num_amount" ).GetComponent <UILabel>().text   = gold.ToString();
 
         for( int i=0; i<6; ++i ) {
-            if( i >= RedCubeShopMng.Instance.m_ltGoodsData.Count ) return;
+            if( i >= RedCubeShopMng.Instance.m_ltGoodsData.Count ) { itemList[ i ].gameObject.SetActive( false ); continue; }
 
             HiRedCubeGoodsData goods    = RedCubeShopMng.Instance.m_ltGoodsData[ i ];
             if( goods == null ) return;
