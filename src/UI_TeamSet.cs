@@ -225,7 +225,7 @@ public class UI_TeamSet : MonoBehaviour
         if( UI_Control.Instance.IsOpenUI( eGUISetID.GameMode_Defense ) ) {
             List<int>       myTeam  = new List<int>();
             for( int i=0; i<max; ++i ) {
-                teamKnightPlayer.Add( KnightManager.Instance.ltKnightPlayer[ max-i-1 ] );
+                teamKnightPlayer.Add( KnightManager.Instance.ltKnightPlayer[ i ] );
                 myTeam.Add( (int)KnightManager.Instance.ltKnightPlayer[ i ].GetJobIndex() );
             }
             KnightManager.Instance.SetDefenceJobIndex( myTeam );
