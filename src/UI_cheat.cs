@@ -537,7 +537,7 @@ public class UI_cheat : MonoBehaviour
 	
 	void SetChapter( int _chapter )
 	{
-		if( _chapter < StoryChapterMax )
+		if( _chapter >= 0 && _chapter < StoryChapterMax )
 		{
 			Singleton<ScoreManager>.Instance.SetHighChapter( _chapter );
 		}
