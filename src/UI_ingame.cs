@@ -331,6 +331,8 @@ public class UI_ingame : MonoBehaviour
 		if (chat_mini.activeInHierarchy)
 		{
 			duration_chat = 5;
+			chat_mini.transform.GetChild(0).GetComponent<UILabel>().text = _txt;
+			yield break;
 		}
 		else
 		{
@@ -1422,7 +1424,7 @@ public class UI_ingame : MonoBehaviour
 				yield break;
 			}
 		}
-		if (!revive)
+		if (!revive && set_countDown.gameObject.activeSelf)
 		{
 			script_cha.StageFailDirect();
 		}
