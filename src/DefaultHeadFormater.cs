@@ -51,35 +51,45 @@ internal class DefaultHeadFormater : IHeadFormater
             return false;
         }
 
-        // The first int is the whole packet's length, prefix included, so any extra or missing
-        // bytes reject the packet.
-        int len = this.GetInt(data, ref pos);
-        if (len != data.Length)
+        try
         {
+            // The first int is the whole packet's length, prefix included, so any extra or missing
+            // bytes reject the packet.
+            int len = this.GetInt(data, ref pos);
+            if (len != data.Length)
+            {
+                return false;
+            }
+
+            head = new PackageHead();
+            head.StatusCode = this.GetInt(data, ref pos);
+            head.MsgId = this.GetInt(data, ref pos);
+            head.Description = this.GetString(data, ref pos);
+            head.ActionId = this.GetInt(data, ref pos);
+            head.StrTime = this.GetString(data, ref pos);
+
+            // Example: a 40-byte packet with empty description and time has a 24-byte head (six 4-byte
+            // ints), leaving a 16-byte body.
+            int bodyLen = data.Length - pos;
+            if (bodyLen > 0)
+            {
+                bodyBytes = new byte[bodyLen];
+                Buffer.BlockCopy(data, pos, bodyBytes, 0, bodyLen);
+            }
+            else
+            {
+                bodyBytes = new byte[0];
+            }
+
+            return true;
+        }
+        catch (ArgumentException ex)
+        {
+            Debug.Log("DefaultHeadFormater ex:" + ex);
+            head = null;
+            bodyBytes = null;
             return false;
         }
-
-        head = new PackageHead();
-        head.StatusCode = this.GetInt(data, ref pos);
-        head.MsgId = this.GetInt(data, ref pos);
-        head.Description = this.GetString(data, ref pos);
-        head.ActionId = this.GetInt(data, ref pos);
-        head.StrTime = this.GetString(data, ref pos);
-
-        // Example: a 40-byte packet with empty description and time has a 24-byte head (six 4-byte
-        // ints), leaving a 16-byte body.
-        int bodyLen = data.Length - pos;
-        if (bodyLen > 0)
-        {
-            bodyBytes = new byte[bodyLen];
-            Buffer.BlockCopy(data, pos, bodyBytes, 0, bodyLen);
-        }
-        else
-        {
-            bodyBytes = new byte[0];
-        }
-
-        return true;
     }
 
     public byte[] BuildHearbeatPackage()
