@@ -39,7 +39,7 @@ public class Ef_ani_UV_tiling : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(duration > 0){
-			curTime += Time.deltaTime;
+			curTime += realTime ? RealTime.deltaTime : Time.deltaTime;
 
 			if(curTime > duration){
 				if(autoDisable) gameObject.SetActive(false);
