@@ -6,8 +6,4 @@ public class GameObjectDisactiveDirect : MonoBehaviour {
 	{
 		gameObject.SetActive(false);
 	}
-	
-	void OnDisable() {
-		gameObject.SetActive(false);
-	}
 }
