@@ -62,6 +62,9 @@ public class StageTests
 			Assert.Equal("Stage", Application.loadedLevelName);
 			Assert.NotEmpty(Monsters());
 			Assert.All(Monsters(), m => Assert.Same(GameObject.FindWithTag("Respawn").transform, m.transform.parent));
+			// The stage's title slides out once its two seconds are over.
+			Commands.Wait(4f);
+			Assert.False(TestGame.Active<UI_ingame>().txt_stage.transform.parent.gameObject.activeSelf);
 			for (int i = 0; i < 300 && Application.loadedLevelName != "Reward"; i++)
 				Commands.Wait(1f);
 			Assert.Equal("Reward", Application.loadedLevelName);
