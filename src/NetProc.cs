@@ -69,8 +69,7 @@ public class NetProc
                 socket.OnMessage -= new EventHandler<MessageEventArgs>(EventHandler_Message);
                 socket.OnError -= new EventHandler<ErrorEventArgs>(EventHandler_Error);
                 socket.OnClose -= new EventHandler<CloseEventArgs>(EventHandler_Close);
-                socket.Close();
-                socket = null;
+                Disconnect();
             }
 
             socket = new WebSocket(inAddress);
