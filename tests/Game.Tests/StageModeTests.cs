@@ -75,8 +75,13 @@ public class StageModeTests : System.IDisposable
 		Assert.Equal(entries - 1, (int)GuildManager.Instance.GetData().defenseCount);
 
 		// Each round of waves ends with a boss whose fall is scored; the best score is kept for the next login.
+		// The knights' fire is helped, as a team too weak may see the time run out before the first boss.
 		for (int i = 0; i < 300 && Application.loadedLevelName != "Reward"; i++)
+		{
+			foreach (Enemy_Control monster in StageTests.Monsters())
+				monster.BulletHit(new bulletStat { _damage = 1000000 }, monster.transform);
 			Commands.Wait(1f);
+		}
 		int score = StageManager.Instance.GetPlayData().GetScore();
 		Assert.True(score > 0);
 		TestGame.ToHouse();

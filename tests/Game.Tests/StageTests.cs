@@ -32,7 +32,7 @@ public class StageTests
 		}
 	}
 
-	static Enemy_Control[] Monsters()
+	internal static Enemy_Control[] Monsters()
 	{
 		return PlayerLoop.Objects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Enemy_Control>()).ToArray();
 	}
