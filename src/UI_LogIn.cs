@@ -584,7 +584,7 @@ public class UI_LogIn : MonoBehaviour
 		Debug.Log(this.id.value);
 
 		PlayerPrefs.SetString("save_AccountId", this.id.value);
-		PlayerPrefs.SetString("save_AccountPw", this.pw.value);
+		PlayerPrefs.DeleteKey("save_AccountPw");
 		
 		UserManager.Instance.SetAccountName(this.id.value, false);
 		UserManager.Instance.SetPassword(this.pw.value, false);

@@ -207,6 +207,8 @@ public class LoginTests
 		Assert.True(UserManager.Instance.IsLogined());
 		Assert.Equal(id, UserManager.Instance.AccountName);
 		Assert.NotEqual("LogIn", Application.loadedLevelName);
+		// The password is not kept in the device's settings.
+		Assert.NotEqual("1234", PlayerPrefs.GetString("save_AccountPw"));
 	}
 
 	[Fact]
