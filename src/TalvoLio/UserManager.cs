@@ -204,10 +204,10 @@ namespace TalvoLio
             if (_save)
             {
                 Crypto.SetPrefsInt("m_UserId", UserId);
-            }
 
-            // 유저별로 별도로 계정저장하기 위하여 새로고침
-            LoadLocal();
+                // 유저별로 별도로 계정저장하기 위하여 새로고침
+                LoadLocal();
+            }
             return true;
         }
 
