@@ -634,7 +634,7 @@ public class Enemy_Control : MonoBehaviour
 	
 	public void Crash(int _chaIndex)
 	{
-		if(enemyKind <= 10)
+		if(enemyKind < 10)
 		{
 			DestroyObj(_chaIndex);
 		}
