@@ -214,12 +214,12 @@ public class MapList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Upgrades the slot last chosen through ShowItemInfo or a click, then reloads its details into
-	/// MapManager.
+	/// Upgrades the slot last chosen through ShowItemInfo or a click, then follows the item to its
+	/// slot after the re-sort and reloads its details into MapManager.
 	/// </summary>
 	public void Upgrade()
 	{
-		script_mapData.Upgrade(isEquip, selectSlot);
+		selectSlot = script_mapData.Upgrade(isEquip, selectSlot);
 		if(isEquip)
 		{
 			script_mapData.SetEquipItem(selectSlot);

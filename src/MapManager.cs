@@ -84,8 +84,9 @@ public class MapManager : MonoBehaviour {
 		ArrayMapOrder();
 	}
 
-	public void Upgrade(bool _isEquip, short _selectSlot)
+	public short Upgrade(bool _isEquip, short _selectSlot)
 	{		
+		int value = 0;
 		if(_isEquip)
 		{
 			maporder[_selectSlot] += 10000;
@@ -93,11 +94,13 @@ public class MapManager : MonoBehaviour {
 		}
 		else
 		{
-			mapItem[_selectSlot] += 10000;
+			value = mapItem[_selectSlot] += 10000;
 			script_mapUI.ShowMapItem();
 		}
 		
 		SaveStat();
+		// The re-sort may move the upgraded inventory item, so its new slot is returned.
+		return _isEquip ? _selectSlot : (short)System.Array.IndexOf(mapItem, value);
 	}	
 	
 	private void SetItem(int _value)

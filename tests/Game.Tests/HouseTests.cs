@@ -431,5 +431,17 @@ public class HouseTests
 		slot.gameObject.SendMessage("OnClick");
 		TestGame.Run("call MapList.Upgrade");
 		Assert.Equal(first + 10000, PlayerPrefsX.GetIntArray("map")[0]);
+
+		// The last map of the inventory, upgraded twice, moves up past the map above it: its details and the second upgrade follow it.
+		MapManager data = GameObject.FindWithTag("data_map").GetComponent<MapManager>();
+		short last = 0;
+		while (data.SetInvenItem(last + 1))
+			last++;
+		TestGame.Run("call MapManager.ShowItemInfo " + last);
+		short index = data.itemIndex;
+		int value = System.Linq.Enumerable.First(PlayerPrefsX.GetIntArray("mapItem"), v => v > 0 && v % 1000 == index);
+		TestGame.Run("call MapList.Upgrade", "call MapList.Upgrade");
+		Assert.Equal(index, data.itemIndex);
+		Assert.Contains(value + 20000, PlayerPrefsX.GetIntArray("mapItem"));
 	}
 }
