@@ -373,11 +373,16 @@ public class HouseTests
 		knight.SetWeaponLevel(1, 0);
 		int level = GuildManager.Instance.GetLevel();
 		UI_GuildQuest quest = TestGame.Open<UI_GuildQuest>("GuildQuest");
+		int count = KnightManager.Instance.GetCount();
 		Transform row = quest.obj_scrollViewQuest.transform.GetChild(0);
 		row.Find("bt_select").gameObject.SendMessage("OnClick");
 		Assert.True(row.Find("bt_selected").gameObject.activeSelf);
 		TestGame.Run("call UI_GuildQuest.BtnClick_Levelup");
 		Assert.Equal(level + 1, GuildManager.Instance.GetLevel());
+		// The chosen knight has left the guild, at the next login too.
+		Assert.Equal(count - 1, KnightManager.Instance.GetCount());
+		TestGame.ToHouse();
+		Assert.Null(KnightManager.Instance.FindCode((int)knight.code));
 	}
 
 	[Fact]
