@@ -385,7 +385,7 @@ public class UI_GuildQuest : MonoBehaviour
         // The chosen knights leave the guild: the level-up spends them.
         for (int i = 0; i < ltSelectKnightId.Count; i++)
             Singleton<KnightManager>.Instance.RemoveKnight((int)Singleton<KnightManager>.Instance.FindId(ltSelectKnightId[i]).code);
-        Singleton<KnightManager>.Instance.SaveData(100);
+        Singleton<KnightManager>.Instance.Send_KnightData(100, 0);
 
         // Requires an active object named menu_character with a MenuCharacterList below it.
         UnityEngine.GameObject.Find("menu_character").GetComponentInChildren<MenuCharacterList>().ShowItem();
